@@ -1,0 +1,10 @@
+namespace coregame.engine.effect
+{
+	/// <summary>
+	/// Marker effect with no data.
+	/// </summary>
+	public class EffectEndMission : UiEffect
+	{
+
+	}
+}

@@ -1,0 +1,12 @@
+namespace coregame.engine.effect
+{
+    /// <summary>
+    /// Marker effect with no data.
+    /// </summary>
+    public class HandSwipe : UiEffect
+    {
+        public HandSwipe() : base()
+	    {
+	    }
+}
+}

@@ -1,0 +1,12 @@
+namespace state.raid
+{
+    /// <summary>
+    /// Holds no state yet.
+    /// </summary>
+    public class RaidRoom
+    {
+        public RaidRoom()
+        {
+        }
+    }
+}
