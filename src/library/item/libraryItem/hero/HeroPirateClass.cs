@@ -1,0 +1,9 @@
+namespace library.item.libraryItem.hero
+{
+    public enum HeroPirateClass
+    {
+        Warrior,
+        Range,
+        Support
+    }
+}

@@ -1,0 +1,9 @@
+namespace library.item.libraryItem.heroItem
+{
+    public enum HeroEquipType
+    {
+        Warrior,
+        Range,
+        Support
+    }
+}

@@ -1,0 +1,8 @@
+namespace library.requirements.sub.reqAmount
+{
+    public enum ReqAmountType
+    {
+        Fixed,
+        Interval
+    }
+}
