@@ -1,0 +1,9 @@
+namespace library.tutorialItem
+{
+    public enum TutorialItemType
+    {
+        InMission,
+        AfterMission,
+        AfterMissionLose
+    }
+}
