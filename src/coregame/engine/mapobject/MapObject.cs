@@ -3,7 +3,6 @@ using coregame.engine.ctx;
 using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject.mod;
 using coregame.engine.mapobject.pool;
-using coregame.engine.render;
 using coregame.engine.tile;
 using coregame.model;
 using JetBrains.Annotations;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using coregame.engine.ctx;
-using coregame.engine.render;
 using coregame.engine.tile;
 using utils.lang;
 using utils.SimpleJSON;

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using coregame.engine.clinq.Map;
+using static coregame.engine.clinq.Map;
 using coregame.engine.ctx;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
-using coregame.engine.render;
 using coregame.engine.support;
 using coregame.engine.tile;
 using utils.SimpleJSON;
@@ -30,7 +29,7 @@ namespace coregame.engine.mission
         }
 
         /// <summary>
-        /// Story uses the stored status and Raid asks StatMgr. Any other mode throws.
+        /// Field uses the stored status and Raid asks StatMgr. Any other mode throws.
         /// </summary>
         public CompleteStatus Status
         {
@@ -39,7 +38,7 @@ namespace coregame.engine.mission
                 var ctx = Context.Instance;
                 switch (ctx.GameMode)
                 {
-                    case GameMode.Story:
+                    case GameMode.Field:
                         return _status;
                     case GameMode.Raid:
                         return ctx.StatMgr.RaidComplete() ? CompleteStatus.CompletedAll : CompleteStatus.NotCompleted;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using coregame.engine.clinq;
 using coregame.engine.ctx;
 using coregame.engine.effect;
 using coregame.engine.ext;

@@ -50,7 +50,7 @@ namespace coregame.engine.skill
             var monster = ctx.Me.Qu.Circle(_radius).Filter(MapObjectType.Monster).Filter<Enemy>(MapObjectType.Monster).Random();
             if (monster != null)
             {
-                chain.Then(Action.OpenMap(monster.Location, 1, true));
+                chain.Then(ext.Action.OpenMap(monster.Location, 1, true));
                 chain.Then(monster.AddBoost(new BoostShaman(Duration()), ctx))
                      .Then(ctx.Renderer.ShowEffect(new AniEffect("ani.shaman.action"), ctx.Me));
                 

@@ -78,6 +78,7 @@ namespace coregame.engine.mapobject.impl {
 		}
 
 		public virtual Chainable AddBoost(Boost boost, Context ctx) {
+			boost.Attach(this);
 			Boosts.Add(boost);
 			return UpdateParameters(ctx);
 		}

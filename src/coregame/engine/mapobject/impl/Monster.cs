@@ -45,7 +45,7 @@ namespace coregame.engine.mapobject.impl {
 			// roll shows no bubble.
 			if (_bubbleTrigger != null)
 			{
-				if (_bubbleTrigger.TriggerType == TriggerType.Screen && ctx.PathFinder.IsInsideScreenArea(ctx.Hero.Location, Location))
+				if (_bubbleTrigger.TriggerType == TriggerType.Show && ctx.PathFinder.IsInsideScreenArea(ctx.Hero.Location, Location))
 				{
 					if(ctx.RandomBool(_bubbleChance))
 						Mods.Bubble = ctx.BubbleManager.MakeBubbleForMonster(Id, ctx);

@@ -77,7 +77,7 @@ namespace coregame.engine.mapobject.impl {
         }
 
         public Chainable ShowBubble(Context ctx) {
-            Mods.Bubble = new MBubble(_bubble);
+            Mods.Bubble = new MBubble(_bubble, 2);
             return ctx.Renderer.UpdateMapObject(this);
         }
 

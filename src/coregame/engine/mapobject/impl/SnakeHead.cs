@@ -145,7 +145,7 @@ namespace coregame.engine.mapobject.impl {
             SnakeHead head1 = new SnakeHead(null, ctx.GetPrototype(protoIds[0]), ctx._protoPool);
             head1.MoveToLocation(Location);
             head1.Health = Health / 2;
-            SnakeHead head2 = new SnakeHead(null, ctx.GetPrototype(protoIds[0]), ctx._protoPool);
+            SnakeHead head2 = new SnakeHead(null, ctx.GetPrototype(protoIds[1]), ctx._protoPool);
             head2.MoveToLocation(Location);
             head2.Health = Health - Health / 2;
             return Hide(ctx).Fork(head1.Show(ctx)).Fork(head2.Show(ctx));

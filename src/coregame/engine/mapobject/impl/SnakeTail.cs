@@ -34,5 +34,13 @@ namespace coregame.engine.mapobject.impl {
         public override bool IsAlive() {
             return _parent.IsAlive();
         }
+
+        public override Chainable Turn(Context ctx) {
+            return ctx.Renderer.Empty();
+        }
+
+        public override Chainable Attack(Context ctx) {
+            return ctx.Renderer.Empty();
+        }
     }
 }

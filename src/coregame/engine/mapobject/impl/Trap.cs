@@ -2,6 +2,7 @@ using coregame.engine.ctx;
 using coregame.engine.effect;
 using coregame.engine.ext;
 using coregame.engine.tile;
+using coregame.model.tile;
 using utils.SimpleJSON;
 
 namespace coregame.engine.mapobject.impl {

@@ -1,0 +1,11 @@
+namespace coregame.engine.boost
+{
+    public enum BoostType
+    {
+        Stun,
+        Fire,
+        Poison,
+        ExtraArmor,
+        Shaman
+    }
+}

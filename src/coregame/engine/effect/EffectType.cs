@@ -1,0 +1,8 @@
+namespace coregame.engine.effect
+{
+    public enum EffectType
+    {
+        Heal,
+        Explosion
+    }
+}

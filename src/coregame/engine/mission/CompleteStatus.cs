@@ -1,0 +1,9 @@
+namespace coregame.engine.mission
+{
+    public enum CompleteStatus
+    {
+        NotCompleted,
+        CompletedMain,
+        CompletedAll
+    }
+}

@@ -1,0 +1,9 @@
+namespace coregame.engine.support
+{
+    public enum GameMode
+    {
+        Field,
+        Raid,
+        Pvp
+    }
+}

@@ -1,0 +1,9 @@
+namespace coregame.pvp.fmod
+{
+    public enum FModType
+    {
+        Fire,
+        Poison,
+        Shaman
+    }
+}
