@@ -112,7 +112,7 @@ namespace Game.Tests.engine
     /// <summary>
     /// Mission configs in the shape of examples/field.json, drawn as rows: '.' sea, '#' wall, and
     /// a letter per object (ids count from 1 in reading order): H hero, p pirate, g gunner,
-    /// d dummy (1 hp, never moves), c chest, b box, o potion, t trap, n npc, B boss.
+    /// d dummy (1 hp, never moves), c chest, b box, o potion, t trap, T teleport to (0,1), n npc, B boss.
     /// </summary>
     public static class Cfg
     {
@@ -130,6 +130,7 @@ namespace Game.Tests.engine
 {'prototypeId':303,'type':'potion','assetKey':'potion','action':{'type':'heal','value':20}},
 {'prototypeId':304,'type':'trap','assetKey':'trap','damage':10,'radius':1,'aggressivity':1,'timeout':1},
 {'prototypeId':305,'type':'npc','assetKey':'npc'},
+{'prototypeId':306,'type':'teleport','assetKey':'teleport'},
 {'prototypeId':400,'type':'boss','level':5,'attackSpeed':1.0,'movementSpeed':1,'critMultiplier':1.5,'attackType':'ball',
  'health':300,'attack':5,'armor':5,'ignoreArmor':0,'crit':0.0,'antiCrit':0.0,'dodge':0.0,'antiDodge':0.0,'radius':1,'aggressivity':4,
  'activation':{'type':'view'},'skills':BOSS_SKILLS}]";
@@ -144,6 +145,7 @@ namespace Game.Tests.engine
             {'b', "'prototypeId':302,'contentPrototypeId':0,'rewards':[{'typeId':3,'amount':100}]"},
             {'o', "'prototypeId':303"},
             {'t', "'prototypeId':304"},
+            {'T', "'prototypeId':306,'target':[0,1],'onetime':true"},
             {'n', "'prototypeId':305,'texts':[{'key':'npc.hello','left':true}],'bubble':'npc.bubble','activation':{'type':'view'}"},
             {'B', "'prototypeId':400"}
         };
@@ -174,6 +176,21 @@ namespace Game.Tests.engine
                        ",'bubbles':[{'monsters':[2,3],'duration':2,'texts':['bubble.one']}],'skills':" + skills +
                        ",'skillRecharge':{'kill':3,'step':1,'attack':2,'receiveDamage':2}" + extra + "}";
             return JSON.Parse(json.Replace('\'', '"'));
+        }
+
+        public static JSONNode Proto(JSONNode config, int id) =>
+            config["prototypes"].Children.First(p => p["prototypeId"].AsInt == id);
+
+        /// <summary>
+        /// World turns in which the hero, standing in the top left corner, only bumps the edge.
+        /// </summary>
+        public static void Idle(Recorder r, int turns)
+        {
+            for (var i = 0; i < turns; i++)
+            {
+                // The same rejected input twice in a row would be swallowed without a turn.
+                r.Play(Context.Instance.WrongInput == PlayerInput.Up ? PlayerInput.Left : PlayerInput.Up);
+            }
         }
 
         public static string Skill(string type, int cap, params double[] args) =>

@@ -4,6 +4,7 @@ using coregame.engine.input;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
 using coregame.engine.mission;
+using library.tutorialItem;
 using library.tutorialItem.tutorialItem;
 using utils.SimpleJSON;
 using Xunit;
@@ -34,6 +35,30 @@ namespace Game.Tests.engine
             Assert.Equal(3, stats["move"].AsInt);
             Assert.Equal("[2]", stats["killed"].ToString());
             Assert.Equal("{\"1\":1,\"2\":1}", stats["missions"].ToString());
+        }
+
+        [Fact]
+        public void FieldObjectsReactToTheHero()
+        {
+            var r = Cfg.Start(Cfg.Field(new[] { "HobT", "t..n" }, Cfg.KillAll.Replace("COUNT", "1")), out var engine);
+            var hero = Cfg.Ctx.Hero;
+
+            Cfg.Idle(r, 2);
+            Assert.Equal(new[] { "Dialog npc.hello" }, r.Calls.Where(c => c.StartsWith("Dialog")));
+            Assert.Equal(78, hero.Health);
+
+            r.Play(PlayerInput.Right);
+            Assert.Equal(88, hero.Health);
+            Assert.Contains("Heal 1", r.Calls);
+
+            r.Play(PlayerInput.Right, PlayerInput.Right, PlayerInput.Down, PlayerInput.Right);
+            Assert.Equal("[3]", JSON.Parse(engine.GetJsonStatistics())["boxes"].ToString());
+            Assert.Contains("Reward 3", r.Calls);
+            Assert.Equal(("npc.bubble", 1), (Cfg.Obj<Npc>(6).Mods.Bubble.TextKey, Cfg.Obj<Npc>(6).Mods.Bubble.CoolDown));
+
+            r.Play(PlayerInput.Up, PlayerInput.Right);
+            Assert.Equal((0, 1), (hero.Location.X, hero.Location.Y));
+            Assert.False(Map.Q.Filter(MapObjectType.Teleport).Exists());
         }
 
         [Fact]
@@ -161,7 +186,7 @@ namespace Game.Tests.engine
             };
             for (var i = 0; i < triggers.Length; i++)
             {
-                engine.AddScenario(new TutorialItemInMission(JSON.Parse(("{'scenarioId':" + (i + 1) + ",'type':'inMission','trigger':" + triggers[i] +
+                engine.AddScenario((TutorialItemInMission) TutorialItem.FromJSON(JSON.Parse(("{'scenarioId':" + (i + 1) + ",'type':'inMission','trigger':" + triggers[i] +
                     ",'actions':[{'type':'dialogue','order':1,'textKey':'t" + (i + 1) + "'},{'type':'wait','order':1,'ms':500}]}").Replace('\'', '"'))));
             }
 
@@ -170,6 +195,7 @@ namespace Game.Tests.engine
 
             Assert.Equal(new[] { "Dialog t1", "Dialog t2", "Dialog t3", "Dialog t4" }, r.Calls.Where(c => c.StartsWith("Dialog")));
             Assert.Equal(new[] { "Scenario 1", "Scenario 2", "Scenario 3", "Scenario 4" }, r.Calls.Where(c => c.StartsWith("Scenario")));
+            Assert.Contains("tutorial {\"scenario\":3,\"step\":\"_\",\"action\":\"start\"}", AppMetrica.Instance.Reports);
         }
     }
 }

@@ -35,7 +35,8 @@ namespace coregame.engine.mapobject.impl {
 
         public override Chainable Turn(Context ctx) {
             Chainable chainable = base.Turn(ctx);
-            if (!Awake) {
+            // A head that has just split (Split2) is off the map and must not move back onto it.
+            if (!Awake || !_mOn) {
                 return chainable;
             }
 
