@@ -94,7 +94,7 @@ namespace Game.Tests.engine
         public Chainable EnemyMove(MapObject o, Tile d, bool animated = true) => R("EnemyMove " + o.Id + " " + d.X + "," + d.Y);
         public Chainable PushEnemy(MapObject o, Tile to) => R("Push " + o.Id + " " + to.X + "," + to.Y);
         public Chainable CameraMove(int x, int y) => R("Camera " + x + "," + y);
-        public Chainable Attack(Tile from, Tile to, Damage d, AttackType t) => R("Attack " + to.X + "," + to.Y + " " + d.Value + (d.IsCrit ? " crit" : "") + (d.IsDodge ? " dodge" : ""));
+        public Chainable Attack(Tile from, Tile to, Damage d, AttackType t) => R("Attack " + to.X + "," + to.Y + " " + d.Value + (d.IsCrit ? " crit" : "") + (d.IsDodge ? " dodge" : "") + " " + t.Animation);
         public Chainable HealCharacter(MapObject o) => R("Heal " + o.Id);
         public Chainable ShowStoryDialog(string key, string npc, bool left) => R("Dialog " + key);
         public Chainable ShowEffect(UiEffect e, Tile where = null) => R("Effect " + (e as AniEffect)?.AssetKey);

@@ -197,6 +197,41 @@ namespace Game.Tests.engine
         }
 
         [Fact]
+        public void EveryTutorialActionKindReachesTheScreenInOrder()
+        {
+            string[] actions =
+            {
+                "'openFog','x':2,'y':0,'radius':0", "'moveCamera','x':2,'y':1", "'moveCameraToHero'", "'useSkill','skillId':11",
+                "'move','id':2,'x':1,'y':1", "'attack','attackerId':1,'targetId':2", "'dialogue','textKey':'d'", "'hide','id':2",
+                "'ani','assetKey':'ani.x','x':0,'y':1", "'wait','ms':100", "'zoom','normal':true", "'showHand','x':1,'y':0",
+                "'hideHand'", "'showSwipe'", "'endMission'", "'arrow'", "'immortal'", "'runAutoPilot'"
+            };
+            var json = "{'scenarioId':7,'type':'inMission','trigger':{'type':'start'},'actions':[" +
+                       string.Join(",", actions.Select((a, i) => "{'order':" + i + ",'type':" + a + "}")) + "]}";
+            var engine = new coregame.engine.CoreEngine(Cfg.Field(new[] { "H.p", "..." }, KillOne, Cfg.Skill("sniper", 0, 30, 3)), false);
+            var r = new Recorder();
+            engine.SetRenderer(r);
+            engine.AddScenario((library.tutorialItem.tutorialItem.TutorialItemInMission) library.tutorialItem.TutorialItem.FromJSON(JSON.Parse(json.Replace('\'', '"'))));
+
+            engine.Start();
+
+            var expected = new[]
+            {
+                "Fog 2,0", "Camera 2,1", "Camera 0,0", "Attack 2,0 30 ani.snipershot", "EnemyMove 2 1,1", "Attack 1,1", "Dialog d", "Hide 2",
+                "Effect ani.x", "Pause", "Zoom", "Effect ", "Effect ", "Effect ", "Effect ", "Effect ", "RunAutopilot True"
+            };
+            var at = r.Calls.IndexOf("Scenario 7");
+            foreach (var call in expected)
+            {
+                at = r.Calls.FindIndex(at + 1, c => c.StartsWith(call));
+                Assert.True(at > 0, call);
+            }
+
+            Cfg.Ctx.Hero.IncreaseHp(-500, Cfg.Ctx);
+            Assert.Equal(1, Cfg.Ctx.Hero.Health);
+        }
+
+        [Fact]
         public void TheSeededRandomRepeatsAndStaysInRange()
         {
             var a = new coregame.engine.Random(99);
