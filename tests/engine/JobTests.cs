@@ -69,6 +69,7 @@ namespace Game.Tests.engine
             var r = Cfg.Start(Cfg.Field(new[] { "H..B..." }, Boss, bossSkills: skills, extra: ",'timeout':90"), out _, true);
             var hero = Cfg.Ctx.Hero;
             var boss = Cfg.Obj<Boss>(2);
+            Assert.Equal(5, boss.Armor);
 
             r.Play(PlayerInput.Right, PlayerInput.Right, PlayerInput.Right);
 

@@ -33,6 +33,8 @@ public class Boss : Enemy {
 		_config = config;
 		_proto = proto;
 		_baseArmor = proto["armor"].AsInt;
+		// Enemy's constructor worked out Armor before _baseArmor was set.
+		Armor = GetBaseArmor();
 		_activation = CoreTrigger.FromJson(proto["activation"], this);
 		_skills = new List<BossSkill>();
 		foreach (JSONNode c in proto["skills"].AsArray) {
