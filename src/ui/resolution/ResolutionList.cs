@@ -5,4 +5,4 @@ namespace ui.resolution;
 /// <summary>
 /// Hd is the zero member, so an unset ResolutionList reads as Hd.
 /// </summary>
-public enum ResolutionList { Hd, iHd, Xhd, Xxhd, Xxxhd }
+public enum ResolutionList { Hd, iHd, Xhd, Xxhd, Xxxhd, Mini }

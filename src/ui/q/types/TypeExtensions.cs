@@ -1,4 +1,3 @@
-using ui.q.run;
 using UnityEngine;
 
 namespace ui.q.types;
