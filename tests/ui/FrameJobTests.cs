@@ -1,6 +1,8 @@
+using System;
 using system.localization;
 using TMPro;
 using ui;
+using ui.scene;
 using ui.q.types;
 using ui.x;
 using ui.x.prop;
@@ -54,6 +56,13 @@ namespace Game.Tests.ui
             UiScene.Frame();
             Assert.Equal("Bye", txtRt.GetComponent<TextMeshProUGUI>().text);
             Assert.Equal(42f, txtRt.sizeDelta.x, 3);
+
+            // Tick handlers run first in a frame, so what they set shows in the same frame.
+            Action tick = () => label.Set(L.Fixed("Tick"));
+            Ticker.OnTick += tick;
+            UiScene.Frame();
+            Ticker.OnTick -= tick;
+            Assert.Equal("Tick", txtRt.GetComponent<TextMeshProUGUI>().text);
 
             column.Destroy();
         }

@@ -38,13 +38,14 @@ namespace ui.x.raw {
 
 		/// <summary>
 		/// Puts this node below parent. With update set, the node recomputes in the next pass. A
-		/// parent with a change still pending is waited for, and this node recomputes after it.
+		/// parent with a change still pending is waited for; without update this node then only
+		/// recomputes if the parent passes a change on.
 		/// </summary>
 		protected void AddParent(BaseProp parent, bool update) {
 			parent._children.Add(this);
 			(_parents ??= new List<BaseProp>()).Add(parent);
 			if (parent.State != NodeState.Valid)
-				Touch(NodeState.Modified, true);
+				Touch(update ? NodeState.Modified : NodeState.Unknown, true);
 			else if (update && State == NodeState.Valid) {
 				Touch(NodeState.Modified, false);
 				AddToModified(this);
