@@ -11,6 +11,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         private static readonly List<MonoBehaviour> Live = new List<MonoBehaviour>();
+        private static readonly Dictionary<(Type, string), MethodInfo> Methods = new Dictionary<(Type, string), MethodInfo>();
 
         private readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private bool _started;
@@ -34,7 +35,10 @@ namespace UnityEngine
 
         private void Call(string method)
         {
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(this, null);
+            var key = (GetType(), method);
+            if (!Methods.TryGetValue(key, out var info))
+                Methods[key] = info = key.Item1.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            info?.Invoke(this, null);
         }
 
         internal static void RunFrame()
@@ -72,7 +76,7 @@ namespace UnityEngine
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private object _wait;
 
-        public bool Done { get; private set; }
+        internal bool Done { get; private set; }
 
         internal Coroutine(IEnumerator routine)
         {

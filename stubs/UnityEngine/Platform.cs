@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's device and runtime: Time, Screen, SleepTimeout, Input,
-// Application. The host (or a test) sets the screen size and feeds the pointer.
+// Application. The screen is a 1080 x 1920 phone; the host (or a test) feeds the pointer.
 using System;
 
 namespace UnityEngine
@@ -12,23 +12,16 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
+        public static int width => 1080;
+        public static int height => 1920;
         public static int sleepTimeout { get; set; }
 
         public static Rect safeArea => new Rect(0f, 0f, width, height);
-
-        public static void SetResolution(int w, int h, bool fullscreen)
-        {
-            width = w;
-            height = h;
-        }
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Input

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, object> Loaded = new Dictionary<string, object>();
 
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        private static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object
         {

@@ -31,14 +31,32 @@ namespace Game.Tests.ui
         }
 
         [Fact]
+        public void ANodeBuiltOnAStaleParentIsCorrectedInTheNextPassAndTellsItsHandlers()
+        {
+            var a = new AVar<int>(1);
+            var twice = a.Map(v => v * 2);
+            BaseProp.Propagate();
+            a.Set(5);
+            var next = twice.Map(v => v + 1);
+            var seen = new List<int>();
+            next.MapAction(seen.Add);
+            Assert.Equal(3, next.Get());
+
+            BaseProp.Propagate();
+            Assert.Equal(11, next.Get());
+            Assert.Equal(new[] { 11 }, seen);
+        }
+
+        [Fact]
         public void CachedStopsChangesItsTestRejectsAndHandlersRunOnlyOnChanges()
         {
             var src = new AVar<int>(1);
             var tens = new List<int>();
             var pairs = new List<(int, int)>();
-            src.Cached((now, before) => now / 10 != before / 10).MapAction(tens.Add);
+            var cached = src.Cached((now, before) => now / 10 != before / 10);
             src.OnChange((before, now) => pairs.Add((before, now)));
             BaseProp.Propagate();
+            cached.MapAction(tens.Add);
             Assert.Empty(tens);
             Assert.Equal(new[] { (0, 1) }, pairs);
 

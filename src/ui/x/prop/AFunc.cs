@@ -12,10 +12,8 @@ namespace ui.x.prop {
 		private AFunc(Func<T> compute, params BaseProp[] parents) {
 			_compute = compute;
 			Value = compute();
-			// The value above came from a parent's old value if that parent still waits for its
-			// update, so this node then computes again after it.
 			foreach (var p in parents)
-				AddParent(p, p.State != NodeState.Valid);
+				AddParent(p, false);
 		}
 
 		protected override void DoUpdate() {

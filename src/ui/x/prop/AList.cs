@@ -11,7 +11,7 @@ namespace ui.x.prop {
 			_items = items;
 			Value = Read();
 			foreach (var p in items)
-				AddParent(p, p.State != NodeState.Valid);
+				AddParent(p, false);
 		}
 
 		private List<T> Read() {

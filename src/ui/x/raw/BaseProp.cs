@@ -38,14 +38,15 @@ namespace ui.x.raw {
 
 		/// <summary>
 		/// Puts this node below parent. With update set, the node recomputes in the next pass. A
-		/// parent with a change still pending is waited for; without update this node then only
-		/// recomputes if the parent passes a change on.
+		/// parent with a change still pending is waited for, and this node takes the parent's state:
+		/// it recomputes after a Modified parent, and after an Unknown one only if that one turns
+		/// out changed.
 		/// </summary>
 		protected void AddParent(BaseProp parent, bool update) {
 			parent._children.Add(this);
 			(_parents ??= new List<BaseProp>()).Add(parent);
 			if (parent.State != NodeState.Valid)
-				Touch(update ? NodeState.Modified : NodeState.Unknown, true);
+				Touch(update ? NodeState.Modified : parent.State, true);
 			else if (update && State == NodeState.Valid) {
 				Touch(NodeState.Modified, false);
 				AddToModified(this);
