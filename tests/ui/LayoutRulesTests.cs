@@ -120,6 +120,9 @@ namespace Game.Tests.ui
             Assert.Equal(0, taps);
             Assert.False(Drawn("s.a"));
             Assert.True(Drawn("s.c"));
+            // b now spans -70..10; a tap on it goes to the button drawn over the scroll area.
+            UiScene.Tap(0, 0);
+            Assert.Equal(1, taps);
             scroll.Destroy();
         }
 

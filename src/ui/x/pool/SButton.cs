@@ -7,7 +7,7 @@ namespace ui.x.pool {
 	/// <summary>
 	/// Component on the engine objects of buttons and scroll areas; links the object to its node.
 	/// Once per frame ReadPointer turns the pointer into a press on the top-most node under it (the
-	/// deepest hit), then drags and a release on that node.
+	/// one drawn last), then drags and a release on that node.
 	/// </summary>
 	public class SButton : MonoBehaviour {
 		private static readonly List<SButton> All = new List<SButton>();
@@ -41,12 +41,13 @@ namespace ui.x.pool {
 
 		private static IPointerTarget Hit(double x, double y) {
 			IPointerTarget best = null;
-			int z = int.MinValue;
+			int drawn = -1;
 			foreach (var b in All) {
-				if (!b.gameObject.activeSelf || b.Node == null) continue;
-				int hit = b.Node.TryRaycast(x, y, z);
-				if (hit != -1) {
-					z = hit;
+				if (!b.gameObject.activeSelf || b.Node == null || b.Node.TryRaycast(x, y, int.MinValue) == -1) continue;
+				// The sibling index is the draw order: depth first, then the order of placing.
+				int order = b.GetComponent<RectTransform>().GetSiblingIndex();
+				if (order > drawn) {
+					drawn = order;
 					best = (IPointerTarget)b.Node;
 				}
 			}
