@@ -17,6 +17,14 @@ public class AppMetrica
         Add(name + " " + json);
     }
 
+    /// <summary>
+    /// The user profile's changed fields, as one JSON object.
+    /// </summary>
+    public void ReportUserProfile(string json)
+    {
+        Add("profile " + json);
+    }
+
     public void ReportError(string message, string stackTrace)
     {
         Add("error " + message);

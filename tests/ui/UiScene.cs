@@ -1,3 +1,7 @@
+using System;
+using System.Threading;
+using GameServerStandIn;
+using state;
 using ui.scene;
 using ui.x.core;
 using ui.x.iface;
@@ -7,20 +11,41 @@ using Xunit;
 namespace Game.Tests.ui
 {
     /// <summary>
-    /// One scene for all interface tests, as the host makes it: the Global object, then frames. The
-    /// screen is the stand-in's default, 1080 by 1920 pixels, so one interface unit is one pixel.
+    /// One scene for all interface and game tests, as a player starts it: the server stand-in on a
+    /// free port of this machine (GAME_SERVER points the client at it), then the Global object,
+    /// then frames until the start-up has loaded the player's state. The screen is the stand-in's
+    /// default, 1080 by 1920 pixels, so one interface unit is one pixel.
     /// </summary>
     public class UiScene
     {
+        public static GameServer Server { get; private set; }
+
         public UiScene()
         {
+            Server = GameServer.Start("http://127.0.0.1:0");
+            Environment.SetEnvironmentVariable("GAME_SERVER", Server.BaseUrl);
             new GameObject("Global").AddComponent<Global>();
+            RunUntil(() => GameState.AuthCompleted);
             Frame();
         }
 
         public static void Frame()
         {
             PlayerLoop.Frame(1f / 60);
+        }
+
+        /// <summary>
+        /// Frames until the condition holds, while the server answers in the background.
+        /// </summary>
+        public static void RunUntil(Func<bool> condition, int seconds = 20)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < end, "timed out");
+                Frame();
+                Thread.Sleep(2);
+            }
         }
 
         public static RectTransform Rt(IObj node)

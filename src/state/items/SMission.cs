@@ -1,9 +1,6 @@
 using JetBrains.Annotations;
 using library.item.libraryItem;
-using library.item.libraryItem.mMissionRewards;
-using library.item.libraryItem.stageLevels;
 using library.requirements;
-using schema;
 using state.assetkey;
 using state.checker;
 using state.raid;
@@ -13,7 +10,6 @@ using system.localization;
 using ui.x.prop;
 using utils.lang;
 using utils.SimpleJSON;
-using static state.reject.RejectUtils;
 
 namespace state.items
 {

@@ -1,7 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using library.item.libraryItem;
-using library.item.libraryItem.mQuestRewards;
 using library.requirements;
 using state.assetkey;
 using state.reject;

@@ -9,7 +9,6 @@ using state.wheretoget;
 using system;
 using system.localization;
 using system.stat;
-using system.stat.pri.stat;
 using ui.x.prop;
 using utils.SimpleJSON;
 

@@ -74,7 +74,7 @@ namespace state.mail {
 
         public override IObj Draw() {
             return Area.Light()[
-                X.ImgFixed("ui.marker.exclaim", anchor: Anchor.RightTop, offsetR: 10),
+                X.ImgFixed("ui.marker.exclaim", anchor: Anchor.RightTop, x: 10),
                 X.VDiv(U.Parent, U.Content, spacing: 8)[
                     X.HDiv(U.Parent, spacing: 8)[
                         ByUser ? null : CrestUtils.Tiny(_clanCrest),

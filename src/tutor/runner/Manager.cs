@@ -7,7 +7,6 @@ using state;
 using system.stat;
 using system.storage;
 using tutor.tag;
-using ui.layout.windows.overlay;
 using ui.managers;
 using ui.scene;
 using Action = System.Action;

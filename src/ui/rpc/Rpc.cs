@@ -76,13 +76,13 @@ namespace ui.rpc
             }
         }
 
-        public static void SpinnerQuery(string method, [CanBeNull] JSONNode @params, [CanBeNull] Action<JSONNode> handler)
+        public static void SpinnerQuery(string method, [CanBeNull] JSONNode @params, [CanBeNull] Action<JSONNode> handler = null)
         {
             // Handlers receive only the data field of the response; a null handler is ignored.
             CallRpc(method, @params, n => handler?.Invoke(n["data"]));
         }
 
-        public static void BgQuery(string method, [CanBeNull] JSONNode @params, Action<JSONNode> handler)
+        public static void BgQuery(string method, [CanBeNull] JSONNode @params, [CanBeNull] Action<JSONNode> handler = null)
         {
             // Background calls show no spinner and discard transport errors, and server errorKey
             // responses are not checked here.
@@ -100,7 +100,7 @@ namespace ui.rpc
             CallRpc("allianceDailyHelpFarm", null, resp =>
             {
                 // Expects data to be an array of objects with typeId and amount.
-                MWindow.ClanHelpReward(resp.AsArray.Children
+                MWindow.ClanHelpReward(resp["data"].AsArray.Children
                     .Select(c => new Pair<int, int>(c["typeId"].AsInt, c["amount"].AsInt)).ToList());
             });
         }

@@ -8,6 +8,10 @@ namespace utils.lang
         public A First;
         public B Second;
 
+        public Pair()
+        {
+        }
+
         public Pair(A first, B second)
         {
             First = first;

@@ -2,8 +2,8 @@ using utils.SimpleJSON;
 using system.localization;
 using ui.x;
 using ui.x.iface;
-using static ui.x.support.LayoutUnit;
-using static ui.x.WidgetFactory;
+using static ui.x.support.U;
+using static ui.x.X;
 using static ui.layout.windows.clans.CrestUtils;
 
 namespace state.chat.message {
@@ -36,14 +36,14 @@ namespace state.chat.message {
             return VDiv(Parent, Content, 56f, 0.0f, 0.0f, 0.0f, 4f)[
                 HDiv(Parent, null, 0f, 0f, 0f, 0f, 4f)[
                     Crest == -1 ? null : Tiny(Crest),
-                    Crown ? WidgetFactory.Img("clan.icon.leader") : null,
-                    Txt.AccentLeftEllipsis(LocalizedText.Fixed(Username)),
+                    Crown ? X.Img("clan.icon.leader") : null,
+                    Txt.AccentLeftEllipsis(L.Fixed(Username)),
                     Txt.Accent(FormatTimestamp())
                 ],
                 ((IObj)ImgSliced("ui.area.bubble_r", Parent, Content, 24f))[
                     HDiv(Parent, null, 0f, 12f)[
-                        Txt.NormalMultiline(LocalizedText.Fixed(Message), Parent, Default),
-                        Status == 2 ? null : WidgetFactory.Img(Status == 0 ? "ui.chat.msg.wait" : "ui.chat.msg.error")
+                        Txt.NormalMultiline(L.Fixed(Message), Parent, Default),
+                        Status == 2 ? null : X.Img(Status == 0 ? "ui.chat.msg.wait" : "ui.chat.msg.error")
                     ]
                 ]
             ];

@@ -1,4 +1,5 @@
 using System;
+using tutor.tag;
 using ui.q.types;
 using ui.x.iface;
 using ui.x.pool;
@@ -7,9 +8,10 @@ using UnityEngine.Events;
 
 namespace ui.x.raw {
 	/// <summary>
-	/// Button: an image whose tap (press and release over it) runs the handler, or the interceptor
-	/// when one is set. Inside a scroll area a press that moves further than DragStart becomes a
-	/// scroll of that area and taps nothing. With press set the button shrinks while held.
+	/// Button: an image whose tap (press and release over it) runs the interceptor, when one is
+	/// set, then the handler. A tagged button is found by its tag (TagStorage) while it is shown.
+	/// Inside a scroll area a press that moves further than DragStart becomes a scroll of that area
+	/// and taps nothing. With press set the button shrinks while held.
 	/// </summary>
 	public class XBtn : XImg, IBtn, IPointerTarget {
 		private const double DragStart = 10, PressScale = 0.9;
@@ -37,10 +39,14 @@ namespace ui.x.raw {
 		protected override void OnConfigure(XWrap wrap) {
 			base.OnConfigure(wrap);
 			wrap.Btn.Node = this;
+			if (Tag != null)
+				TagStorage.Create(this, Tag);
 		}
 
 		protected override void OnDestroy() {
 			Wrap.Btn.Node = null;
+			if (Tag != null && TagStorage.HasTag(Tag) && TagStorage.Find(Tag) == this)
+				TagStorage.Destroy(Tag);
 		}
 
 		public void SetTag(string tag) {
@@ -80,10 +86,8 @@ namespace ui.x.raw {
 			}
 			if (TryRaycast(x, y, int.MinValue) == -1)
 				return;
-			if (_interceptor != null)
-				_interceptor();
-			else
-				_handler?.Invoke();
+			_interceptor?.Invoke();
+			_handler?.Invoke();
 		}
 	}
 }

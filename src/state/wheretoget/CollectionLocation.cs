@@ -1,0 +1,31 @@
+using state.assetkey;
+using state.items;
+using system.localization;
+using ui.managers;
+
+namespace state.wheretoget
+{
+    /// <summary>
+    /// A collection level; the button goes to the village, where collections are raised.
+    /// </summary>
+    public class CollectionLocation : ItemLocation
+    {
+        private readonly SCollection _collection;
+        private readonly int _level;
+
+        public CollectionLocation(SCollection collection, int level)
+        {
+            _collection = collection;
+            _level = level;
+        }
+
+        public override ui.x.iface.IObj Content()
+        {
+            return Row(_collection.AssetKey(AssetSize.Tiny), _collection.Name(), L.Btn.Getres.Collection, () =>
+            {
+                MWindow.PopAll();
+                MMain.Village();
+            });
+        }
+    }
+}

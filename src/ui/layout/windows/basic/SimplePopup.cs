@@ -1,0 +1,33 @@
+using system.localization;
+using ui.x.iface;
+using ui.x.support;
+
+namespace ui.layout.windows.basic
+{
+    /// <summary>
+    /// A framed popup of the given size, title and content, closed by its button or a tap beside it.
+    /// </summary>
+    public class SimplePopup : SimplePopupBase
+    {
+        private readonly U _width;
+        private readonly U _height;
+        private readonly L _title;
+        private readonly IObj _content;
+
+        public SimplePopup(U width, U height, L title, IObj content) : base(true, false)
+        {
+            _width = width;
+            _height = height;
+            _title = title;
+            _content = content;
+        }
+
+        protected override IObj ContentPane() => _content;
+
+        protected override L Title() => _title;
+
+        protected override U Width() => _width;
+
+        protected override U Height() => _height;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ui.managers.spam
+{
+    public static class SpamManager
+    {
+        public static void MetaTrigger()
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the social network's sharing (a plain stand-in, not rebuilt): a share is written to
+// the console and kept in memory; nothing is posted.
+using System;
+using System.Collections.Generic;
+
+namespace system.fb
+{
+    public static class Share
+    {
+        /// <summary>
+        /// Every share so far, as "kind source".
+        /// </summary>
+        public static readonly List<string> Shared = new List<string>();
+
+        public static readonly Posts Posting = new Posts();
+
+        public static void CommonShare(string source)
+        {
+            Post("common", source);
+        }
+
+        private static void Post(string kind, string source)
+        {
+            Shared.Add(kind + " " + source);
+            Console.WriteLine("[share] " + kind + " " + source);
+        }
+
+        public class Posts
+        {
+            public void TeamLevel(string source) => Post("teamLevel", source);
+            public void QuestComplete(string source) => Post("questComplete", source);
+            public void HeroLevel(string source) => Post("heroLevel", source);
+            public void MissionWin(string source) => Post("missionWin", source);
+        }
+    }
+}
