@@ -1,5 +1,5 @@
 // Part of the stand-in of the game server (not a rebuild): Kestrel with the HTTP endpoints and the
-// push WebSocket of /work/spec/protocol.md.
+// push WebSocket of the protocol in README.md.
 
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Part of the stand-in of the game server (not a rebuild): the RPC methods of /work/spec/protocol.md,
+// Part of the stand-in of the game server (not a rebuild): the RPC methods of the protocol in README.md,
 // each computed from its params, the library and the kept user state.
 
 using System.Collections.Generic;

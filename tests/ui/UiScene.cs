@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using GameServerStandIn;
 using state;
+using TMPro;
+using ui;
 using ui.scene;
 using ui.x.core;
 using ui.x.iface;
@@ -26,7 +29,6 @@ namespace Game.Tests.ui
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.BaseUrl);
             new GameObject("Global").AddComponent<Global>();
             RunUntil(() => GameState.AuthCompleted);
-            Frame();
         }
 
         public static void Frame()
@@ -35,7 +37,8 @@ namespace Game.Tests.ui
         }
 
         /// <summary>
-        /// Frames until the condition holds, while the server answers in the background.
+        /// Frames until the condition holds, while the server answers in the background, then one
+        /// more, so that what follows from it shows.
         /// </summary>
         public static void RunUntil(Func<bool> condition, int seconds = 20)
         {
@@ -46,11 +49,43 @@ namespace Game.Tests.ui
                 Frame();
                 Thread.Sleep(2);
             }
+            Frame();
         }
 
         public static RectTransform Rt(IObj node)
         {
             return ((XObj)node).GetGo().GetComponent<RectTransform>();
+        }
+
+        /// <summary>The texts on the screen now.</summary>
+        public static List<string> Texts()
+        {
+            var root = UiRoot.GetRootRt();
+            var texts = new List<string>();
+            for (int i = 0; i < root.childCount; i++)
+            {
+                var rt = root.GetChild(i);
+                var text = rt.GetComponent<TextMeshProUGUI>();
+                if (rt.gameObject.activeSelf && text != null)
+                    texts.Add(text.text);
+            }
+            return texts;
+        }
+
+        /// <summary>A tap on the text shown last with these words, e.g. a button's label.</summary>
+        public static void TapText(string words)
+        {
+            var root = UiRoot.GetRootRt();
+            for (int i = root.childCount - 1; i >= 0; i--)
+            {
+                var rt = root.GetChild(i);
+                if (rt.gameObject.activeSelf && rt.GetComponent<TextMeshProUGUI>()?.text == words)
+                {
+                    Tap(rt.localPosition.x, -rt.localPosition.y);
+                    return;
+                }
+            }
+            Assert.Fail("no text " + words + " in " + string.Join(" | ", Texts()));
         }
 
         /// <summary>A tap at a point in interface units from the screen centre, y down.</summary>

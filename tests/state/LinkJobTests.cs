@@ -1,0 +1,76 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Game.Tests.ui;
+using state;
+using state.items;
+using state.mail;
+using state.utils;
+using system.ws;
+using ui.managers;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.state
+{
+    /// <summary>
+    /// The jobs of the client state and the server link, through the started game against the
+    /// server stand-in.
+    /// </summary>
+    [Collection("ui")]
+    public class LinkJobTests
+    {
+        [Fact]
+        public void StartLoadsAssetsGameDataAndThePlayersState()
+        {
+            Assert.True(File.Exists(Application.persistentDataPath + "/assets/library.json"));
+            Assert.True(File.Exists(Application.persistentDataPath + "/assets/locale/en.json"));
+            Assert.True(GameState.LibInit);
+            Assert.Equal(UiScene.Server.Amount(3), Pm.Gold.NumValue.Get());
+            Assert.Equal(2, Pm.Level.NumValue.Get());
+            var hero = GameState.OfTypeId<SHero>(200);
+            Assert.Equal(1, hero.Level.NumValue.Get());
+            Assert.Equal(300, hero.Slots[0].Item.Get().TypeId);
+            Assert.Equal("Captain", GameState.Name.Get());
+            Assert.Contains(Gs.Mail.Letters.Get(), l => l is RaidBossKilled);
+            Assert.Contains(AppMetrica.Instance.Reports, r => r.StartsWith("profile "));
+        }
+
+        [Fact]
+        public void AReplyChangesStateAndAnErrorKeyShowsItsNotice()
+        {
+            var business = Gs.Business.GetForStage(100);
+            UiScene.RunUntil(() => business.CanFarm.Get() || MWindow.Count > 0);
+            Assert.True(business.CanFarm.Get());
+            var gold = Pm.Gold.NumValue.Get();
+
+            business.Farm();
+            UiScene.RunUntil(() => Pm.Gold.NumValue.Get() != gold);
+            Assert.Equal(gold + 50, Pm.Gold.NumValue.Get());
+            Assert.False(business.CanFarm.Get());
+
+            business.Farm();
+            UiScene.RunUntil(() => MWindow.Count == 1);
+            Assert.Contains("The business is not ready yet.", UiScene.Texts());
+            UiScene.TapText("T_BTN_OK");
+            Assert.Equal(0, MWindow.Count);
+            Assert.Equal(gold + 50, Pm.Gold.NumValue.Get());
+        }
+
+        [Fact]
+        public void APushedLetterReachesTheMailAndTheLinkComesBackAfterAClose()
+        {
+            UiScene.RunUntil(() => UiScene.Server.Connections == 1 && WebSocketWrapper.Instance.Connected.Get());
+            UiScene.Server.Push("mailBox.msg", JsonNode.Parse(
+                "{\"data\": {\"id\": \"push-1\", \"type\": \"raidBoss.expired\", \"ts\": 100, \"data\": {\"bossId\": 700}}}"));
+            UiScene.RunUntil(() => Gs.Mail.Letters.Get().Any(l => l.Id == "push-1"));
+
+            UiScene.Server.CloseSockets();
+            UiScene.RunUntil(() => !WebSocketWrapper.Instance.Connected.Get());
+            UiScene.RunUntil(() => UiScene.Server.Connections == 1 && WebSocketWrapper.Instance.Connected.Get());
+            UiScene.Server.Push("mailBox.msg", JsonNode.Parse(
+                "{\"data\": {\"id\": \"push-2\", \"type\": \"raidBoss.expired\", \"ts\": 200, \"data\": {\"bossId\": 700}}}"));
+            UiScene.RunUntil(() => Gs.Mail.Letters.Get().Any(l => l.Id == "push-2"));
+        }
+    }
+}
