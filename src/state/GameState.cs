@@ -78,6 +78,7 @@ namespace state
 			state.daily.DailyBonusState.DailyBonusReward = root.DailyBonusReward;
 			state.daily.DailyQuestState.DailyQuests = root.DailyQuest;
 			GameState.LootboxState.InitLib( root.LootBox );
+			system.Billing.Instance.Init( root.Billing );
 			GameState.DailyQuestState.InitLib( root.Settings.DailyQuestRefreshCost );
 			GameState.MarkerManager.Init();
 			tutor.runner.Scenarios.Register( root.Tutorial );

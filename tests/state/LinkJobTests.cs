@@ -39,22 +39,21 @@ namespace Game.Tests.state
         [Fact]
         public void AReplyChangesStateAndAnErrorKeyShowsItsNotice()
         {
-            var business = Gs.Business.GetForStage(100);
-            UiScene.RunUntil(() => business.CanFarm.Get() || MWindow.Count > 0);
-            Assert.True(business.CanFarm.Get());
-            var gold = Pm.Gold.NumValue.Get();
+            var lot = Gs.Shop.Items[1];
+            UiScene.RunUntil(() => lot.Amount.Get() == 1);
+            var rubies = Pm.Ruby.NumValue.Get();
 
-            business.Farm();
-            UiScene.RunUntil(() => Pm.Gold.NumValue.Get() != gold);
-            Assert.Equal(gold + 50, Pm.Gold.NumValue.Get());
-            Assert.False(business.CanFarm.Get());
+            lot.Buy();
+            UiScene.RunUntil(() => lot.Amount.Get() == 0);
+            Assert.Equal(rubies - 10, Pm.Ruby.NumValue.Get());
+            Assert.Equal(UiScene.Server.Amount(33), Pm.Food.NumValue.Get());
 
-            business.Farm();
+            lot.Buy();
             UiScene.RunUntil(() => MWindow.Count == 1);
-            Assert.Contains("The business is not ready yet.", UiScene.Texts());
+            Assert.Contains("This offer is not available.", UiScene.Texts());
             UiScene.TapText("T_BTN_OK");
             Assert.Equal(0, MWindow.Count);
-            Assert.Equal(gold + 50, Pm.Gold.NumValue.Get());
+            Assert.Equal(rubies - 10, Pm.Ruby.NumValue.Get());
         }
 
         [Fact]

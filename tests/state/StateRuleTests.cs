@@ -11,6 +11,7 @@ using tutor.runner;
 using tutor.tag;
 using ui;
 using ui.q.types;
+using ui.managers;
 using ui.scene;
 using ui.x;
 using utils.SimpleJSON;
@@ -85,6 +86,9 @@ namespace Game.Tests.state
             Assert.True(GameState.DailyBonusState.CanFarm.Get());
             Assert.Equal("Bob", GameState.Name.Get());
             Assert.False(GameState.Notifications.Get());
+            // The skill's new level opens its window.
+            Assert.Equal(1, MWindow.Count);
+            MWindow.PopAll();
 
             Resync();
             Assert.Empty(coat.UsedForHeroes);
@@ -158,8 +162,8 @@ namespace Game.Tests.state
         public void ATutorialLiftsEachTaggedButtonOverItsShadeAndEndsWhenATargetIsMissing()
         {
             int taps = 0, other = 0;
-            var target = TagStorage.Tag(X.BtnFixed("ui.test.btn", () => taps++, 100, 60, Anchor.Middle, 300, 0), "tutor_target");
-            var below = X.BtnFixed("ui.test.btn", () => other++, 100, 60, Anchor.Middle, -300, 0);
+            var target = TagStorage.Tag(X.BtnFixed("ui.test.btn", () => taps++, 100, 60, Anchor.Middle, 300, 0, zIndex: 15000), "tutor_target");
+            var below = X.BtnFixed("ui.test.btn", () => other++, 100, 60, Anchor.Middle, -300, 0, zIndex: 15000);
             UiRoot.Add(target);
             UiRoot.Add(below);
             UiScene.Frame();

@@ -23,7 +23,7 @@ namespace Game.Tests.ui
             var txt = Txt.Accent(label);
             var btn = X.Btn("ui.test.btn", () => taps++, 80, 30);
             var column = X.VDiv(300, null, 10, 10, 10, 10, 5, Anchor.MiddleTop)[img, txt, btn];
-            UiRoot.Add(column);
+            UiScene.Add(column);
 
             UiScene.Frame();
 

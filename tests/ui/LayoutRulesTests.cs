@@ -17,7 +17,7 @@ namespace Game.Tests.ui
     {
         private static IObj Show(IObj tree)
         {
-            UiRoot.Add(tree);
+            UiScene.Add(tree);
             UiScene.Frame();
             return tree;
         }

@@ -100,14 +100,14 @@ namespace Game.Tests.ui
         public void RepeatRemakesTheChildrenWhenTheListChanges()
         {
             var items = new AVar<List<int>>(new List<int> { 1, 2 });
-            var list = X.VDiv()[items.Repeat(i => X.Img("r" + i, 10, 10))];
-            UiRoot.Add(list);
+            var list = X.VDiv()[items.Repeat(i => X.Img("rep." + i, 10, 10))];
+            UiScene.Add(list);
             UiScene.Frame();
-            Assert.Equal(new[] { "r1", "r2" }, Drawn("r"));
+            Assert.Equal(new[] { "rep.1", "rep.2" }, Drawn("rep."));
 
             items.Set(new List<int> { 3 });
             UiScene.Frame();
-            Assert.Equal(new[] { "r3" }, Drawn("r"));
+            Assert.Equal(new[] { "rep.3" }, Drawn("rep."));
             list.Destroy();
         }
 

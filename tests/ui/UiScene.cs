@@ -5,9 +5,12 @@ using GameServerStandIn;
 using state;
 using TMPro;
 using ui;
+using ui.q.types;
 using ui.scene;
+using ui.x;
 using ui.x.core;
 using ui.x.iface;
+using ui.x.support;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +53,15 @@ namespace Game.Tests.ui
                 Thread.Sleep(2);
             }
             Frame();
+        }
+
+        /// <summary>
+        /// Puts a test's own nodes on the screen, above the game's screens and windows.
+        /// </summary>
+        public static T Add<T>(T node) where T : IObj
+        {
+            UiRoot.Add(X.DivFixed(U.Parent, U.Parent, Anchor.Middle, zIndex: 40000)[node]);
+            return node;
         }
 
         public static RectTransform Rt(IObj node)

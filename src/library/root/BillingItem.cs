@@ -6,7 +6,8 @@ namespace library.root
 {
     /// <summary>
     /// A ruby pack sold for real money: its label, bonus percent and art, and the rubies it gives
-    /// (MultipliedAmount instead of RewardAmount while Multiplied).
+    /// (MultipliedAmount instead of RewardAmount while Multiplied); the store's id of it, and the
+    /// price the stand-in store asks.
     /// </summary>
     public class BillingItem
     {
@@ -16,6 +17,9 @@ namespace library.root
         public readonly bool Multiplied;
         public readonly int RewardAmount;
         public readonly int MultipliedAmount;
+        public readonly string StoreId;
+        public readonly decimal Price;
+        public readonly string Currency;
         public BillingItem(JSONNode config) {
             Enum.TryParse(config["enumMarker"].Value, true, out EnumMarker);
             Bonus = config["bonus"].AsInt;
@@ -23,6 +27,9 @@ namespace library.root
             Multiplied = config["multiplied"].AsBool;
             RewardAmount = config["rewardAmount"].AsInt;
             MultipliedAmount = config["multipliedAmount"].AsInt;
+            StoreId = config["storeId"].Value;
+            Price = (decimal) config["price"].AsDouble;
+            Currency = config["currency"].Value;
         }
     }
 }

@@ -9,6 +9,7 @@ using state.wheretoget;
 using system;
 using system.localization;
 using system.stat;
+using ui.managers;
 using ui.x.prop;
 using utils.SimpleJSON;
 
@@ -44,6 +45,11 @@ namespace state.items
                     DStat.Misc.GetFieldFromResourceId(TypeId),
                     newValue);
                 StatEvents.Complete.TeamLevel(newValue);
+            }
+
+            if (TypeId == 609 && oldValue > 0 && newValue > oldValue)
+            {
+                MWindow.NewShip();
             }
 
             if (TypeId == 2)

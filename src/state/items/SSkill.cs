@@ -1,6 +1,7 @@
 using System.Linq;
 using library.item.libraryItem;
 using state.skill;
+using ui.managers;
 using ui.x.prop;
 using utils.lang;
 using utils.SimpleJSON;
@@ -34,7 +35,12 @@ namespace state.items
 
         public override void UpdateFromJson(JSONNode node)
         {
+            var old = NumValue.Get();
             NumValue.Set(node["level"].AsInt);
+            if (old > 0 && NumValue.Get() > old)
+            {
+                MWindow.SkillUp(this);
+            }
         }
 
         /// <summary>

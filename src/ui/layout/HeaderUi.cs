@@ -8,7 +8,6 @@ using ui.layout.resource;
 using ui.managers;
 using ui.q.types;
 using ui.x;
-using ui.x.file;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;

@@ -2,6 +2,7 @@ using System.Linq;
 using library.promo;
 using library.types;
 using state;
+using state.assetkey;
 using state.items;
 using state.promo;
 using state.utils;
@@ -14,7 +15,6 @@ using ui.x;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
-using utils.color;
 using utils.lang;
 
 namespace ui.layout
@@ -43,7 +43,7 @@ namespace ui.layout
                     var btn = TagStorage.Tag(
                                   X.BtnFixed
                                       (
-                                          s.AssetKey(),
+                                          s.AssetKey(AssetSize.Normal),
                                           () =>
                                           {
                                               // Locked stages stay clickable and open the restore
@@ -61,14 +61,14 @@ namespace ui.layout
                                           [
                                           Txt.MapText(s.Name())
                                           ],
-                                      X.ImgFixed("ui.marker.exclaim", s.Marker, anchorParent: Anchor.RightTop),
+                                      X.ImgFixed("ui.marker.exclaim", s.Marker, anchor: Anchor.RightTop),
                                       X.ImgFixed("mission.marker.stagelock", s.Chain)
                                   ];
 
                     // Completion is checked once at build time, so the check mark is not updated
                     // until the map is rebuilt.
                     if (s.IsCompleted())
-                        btn.Add(X.ImgFixed("mission.marker.check", anchorParent: Anchor.RightBottom));
+                        btn.Add(X.ImgFixed("mission.marker.check", anchor: Anchor.RightBottom));
 
                     container.Add(btn);
                 }
@@ -91,7 +91,7 @@ namespace ui.layout
                                 null, null, null,
                                 promo.Position.X,
                                 promo.Position.Y,
-                                Layer: Layer.MenuHigh
+                                zIndex: Layer.MenuHigh
                             )
                            [
                                 X.Img(promo.MapIconAssetKey, null, null, 0, -1),
@@ -132,10 +132,10 @@ namespace ui.layout
                             Txt.MapText(L.Wnd.Title.Arena)
                             ],
                        X.ImgFixed("ui.marker.exclaim",
-                                        GameState.ArenaState.RewardMarker, anchorParent: Anchor.RightTop),
+                                        GameState.ArenaState.RewardMarker, anchor: Anchor.RightTop),
                         X.BtnFixed("ui.marker.info",
-                                        () => MWindow.Tooltip(L.Wnd.Arena.Info), anchorParent: Anchor.LeftTop,
-                                        parentDiffX: -6, parentDiffY: -6)
+                                        () => MWindow.Tooltip(L.Wnd.Arena.Info), anchor: Anchor.LeftTop,
+                                        x: -6, y: -6)
                      ]
                 );
 
@@ -183,7 +183,7 @@ namespace ui.layout
                      X.Div()
                        [
                         missions.Select(m =>
-                             TagStorage.Tag(X.BtnFixed(m.AssetKey(), () => MWindow.MissionPreview(m),
+                             TagStorage.Tag(X.BtnFixed(m.AssetKey(AssetSize.Normal), () => MWindow.MissionPreview(m),
                                   null, null, null, m.LibItem.X, m.LibItem.Y), "mission_icon_" + m.TypeId)
                              [
 
@@ -191,7 +191,7 @@ namespace ui.layout
                           [
                              Txt.MapText(m.Name())
                           ],
-                       X.ImgFixed("mission.marker.check", (m.NumValue.Get() == 1).Bool(), anchorParent: Anchor.RightBottom)
+                       X.ImgFixed("mission.marker.check", (m.NumValue.Get() == 1).Bool(), anchor: Anchor.RightBottom)
                       ]
                     ).ToArray()
                     ],
@@ -204,7 +204,7 @@ namespace ui.layout
                             IImg icon;
                             var node = X.DivFixed(null, null, null, m.LibItem.X, m.LibItem.Y)
                              [
-                                icon = X.ImgFixed(m.AssetKey())
+                                icon = X.ImgFixed(m.AssetKey(AssetSize.Normal))
                                ,
                                  X.DivFixed(200, 40, Anchor.Middle, 0, -60)
                                  [
@@ -221,8 +221,8 @@ namespace ui.layout
                        [
                         slots.Select(s => X.DivFixed(null, null, null, s.LibItem.X, s.LibItem.Y)
                              [
-                                X.Btn(s.AssetKey(), s.SecondsToRefill.Map(v => v < 0), () => MWindow.SlotPreview(s, false)),
-                                X.Btn(s.AssetKey(), s.SecondsToRefill.Map(v => v >= 0), () => MWindow.SlotPreview(s, false), opacity: 0.5),
+                                X.Btn(s.AssetKey(AssetSize.Normal), s.SecondsToRefill.Map(v => v < 0), () => MWindow.SlotPreview(s, false)),
+                                X.Btn(s.AssetKey(AssetSize.Normal), s.SecondsToRefill.Map(v => v >= 0), () => MWindow.SlotPreview(s, false), opacity: 0.5),
                                 X.ImgSliced("mission.slot.timer", s.SecondsToRefill.Map(v => v >= 0), 148, null, 30, 0, 0, 4, null, 2)
                                 [
                                     Txt.AhoyAccent(s.SecondsToRefill
@@ -243,7 +243,7 @@ namespace ui.layout
                             [
                                 Txt.MapText(L.Wnd.Title.Business(business.Id))
                             ],
-                        X.ImgFixed("ui.marker.exclaim", business.Marker, anchorParent: Anchor.RightTop)
+                        X.ImgFixed("ui.marker.exclaim", business.Marker, anchor: Anchor.RightTop)
                        ] : X.BtnFixed("mission.map.business", () => ShowUnlockAfter(business.LibItem.UnlockMissionId), null, null, null, business.LibItem.X, business.LibItem.Y)
                         [
                         X.DivFixed(200, 40, Anchor.Middle, 0, -60)
@@ -269,7 +269,7 @@ namespace ui.layout
                  ],
                  X.ImgSliced("mission.map.frame", U.Parent, U.Parent),
                 X.BtnFixed("ui.nav.map", MMain.StageMap, null, null, null, stage.LibItem.BackBtnCoords.X,
-                           stage.LibItem.BackBtnCoords.Y, Layer: Layer.MenuHigh)
+                           stage.LibItem.BackBtnCoords.Y, zIndex: Layer.MenuHigh)
             ];
         }
 

@@ -5,7 +5,6 @@ using system.localization;
 using ui.x;
 using ui.x.support;
 using ui.x.iface;
-using ui.x.bone;
 using ui.x.prop;
 using tutor.tag;
 using static ui.x.X;
@@ -27,22 +26,22 @@ namespace ui.layout
 		[
 			ImgSlicedFixed("ui.marginal.footer.back", U.Parent, null, 0, 0, 0, 0, Anchor.MiddleBottom)
 			[
-				HDiv(U.Parent, U.Parent, 0, 0, 0, 0, gap: 22)
+				HDiv(U.Parent, U.Parent, 0, 0, 0, 0, spacing: 22)
 				[
 					Btn("ui.nav.team", MWindow.Team).Tag("team")[
 						ImgFixed("ui.marker.exclaim", GameState.MarkerManager.HeroMarker, anchor: Anchor.RightTop),
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Team)]
 					],
 					Btn("ui.nav.quests", MWindow.DailyQuests).Tag("quests")[
 						ImgFixed("ui.marker.new", GameState.MarkerManager.QuestsNewMarker, anchor: Anchor.RightTop, zIndex: 2),
 						ImgFixed("ui.marker.exclaim", GameState.MarkerManager.QuestsReadyMarker, anchor: Anchor.RightTop, zIndex: 3),
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Quests)]
 					],
 					Btn("ui.nav.shop", MWindow.Shop)[
 						ImgFixed("ui.marker.exclaim", GameState.MarkerManager.ShopMarker, anchor: Anchor.RightTop),
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Shop)]
 					],
 					Btn("ui.nav.clan", () =>
@@ -53,7 +52,7 @@ namespace ui.layout
 						MWindow.Clan();
 					})[
 						ImgFixed("ui.marker.exclaim", Gs.ClanHelp.Marker, anchor: Anchor.RightTop),
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Clans)]
 					],
 					kind == NavigationKind.InVillage
@@ -66,7 +65,7 @@ namespace ui.layout
 						MWindow.PopAll();
 						MFooter.Navigation(NavigationKind.InMap);
 					}).Tag("map")[
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Map)]
 					]
 					:
@@ -78,17 +77,17 @@ namespace ui.layout
 						MWindow.PopAll();
 						MFooter.Navigation(NavigationKind.InVillage);
 					}).Tag("village")[
-						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, offsetY: -8)
+						ImgFixed("ui.area.button", anchor: Anchor.MiddleBottom, y: -8)
 							[Txt.SmallerLight(L.Nav.Village)]
 					]
 				],
-				BtnFixed("ui.settings.gear.small", MWindow.Config, anchor: Anchor.RightTop, offsetX: 12, offsetY: -20, zIndex: 1),
-				BtnFixed("ui.chat.icon", MWindow.Chat, anchor: Anchor.LeftTop, offsetX: 12, offsetY: -84, zIndex: 120)
-					[ImgFixed("ui.chat.marker", GameState.ChatState.Marker, anchor: Anchor.RightTop, offsetX: -4, offsetY: -4)],
-				BtnFixed("ui.chat.mail", () => MWindow.Mail(), anchor: Anchor.LeftTop, offsetX: 12, offsetY: -168, zIndex: 120)
-					[ImgFixed("ui.chat.marker", Gs.Mail.Marker, anchor: Anchor.RightTop, offsetX: -4, offsetY: -4)],
-				BtnFixed("ui.chat.journal", MWindow.Ratings, anchor: Anchor.LeftTop, offsetX: 12, offsetY: -252, zIndex: 120)
-					[ImgFixed("ui.chat.marker", GameState.MarkerManager.MenuJournalMarker, anchor: Anchor.RightTop, offsetX: -4, offsetY: -4)]
+				BtnFixed("ui.settings.gear.small", MWindow.Config, anchor: Anchor.RightTop, x: 12, y: -20, zIndex: 1),
+				BtnFixed("ui.chat.icon", MWindow.Chat, anchor: Anchor.LeftTop, x: 12, y: -84, zIndex: 120)
+					[ImgFixed("ui.chat.marker", GameState.ChatState.Marker, anchor: Anchor.RightTop, x: -4, y: -4)],
+				BtnFixed("ui.chat.mail", () => MWindow.Mail(), anchor: Anchor.LeftTop, x: 12, y: -168, zIndex: 120)
+					[ImgFixed("ui.chat.marker", Gs.Mail.Marker, anchor: Anchor.RightTop, x: -4, y: -4)],
+				BtnFixed("ui.chat.journal", MWindow.Ratings, anchor: Anchor.LeftTop, x: 12, y: -252, zIndex: 120)
+					[ImgFixed("ui.chat.marker", GameState.MarkerManager.MenuJournalMarker, anchor: Anchor.RightTop, x: -4, y: -4)]
 			]
 		];
 	}

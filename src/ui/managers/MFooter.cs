@@ -1,4 +1,5 @@
 using ui.layout;
+using ui.x.iface;
 
 namespace ui.managers
 {
@@ -7,8 +8,18 @@ namespace ui.managers
     /// </summary>
     public static class MFooter
     {
+        private static IObj _footer;
+
         public static void Navigation(NavigationKind kind)
         {
+            Show(NavigationUi.NavPanel(kind));
+        }
+
+        private static void Show(IObj footer)
+        {
+            _footer?.Destroy();
+            _footer = footer;
+            UiRoot.Add(footer);
         }
     }
 }

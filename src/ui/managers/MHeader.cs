@@ -1,3 +1,4 @@
+using ui.layout;
 using ui.x.iface;
 
 namespace ui.managers
@@ -11,18 +12,20 @@ namespace ui.managers
 
         public static void Default()
         {
+            Coregame(HeaderUi.Default());
         }
 
         public static void Raid()
         {
+            Coregame(HeaderUi.Raid());
+        }
+
+        public static void Arena()
+        {
+            Coregame(HeaderUi.Arena());
         }
 
         public static void Coregame(IObj header)
-        {
-            Show(header);
-        }
-
-        private static void Show(IObj header)
         {
             _header?.Destroy();
             _header = header;

@@ -1,3 +1,4 @@
+using ui.layout;
 using ui.x.iface;
 
 namespace ui.managers
@@ -9,21 +10,37 @@ namespace ui.managers
     public static class MMain
     {
         private static IObj _screen;
+        private static int _lastRegion;
 
         public static void StageMap()
         {
+            Show(MapUi.Stage());
         }
 
         public static void RegionMap(int stageId)
         {
+            _lastRegion = stageId;
+            Show(MapUi.Region(stageId));
         }
 
+        /// <summary>
+        /// Back to the region shown last, or to the world map when none was.
+        /// </summary>
         public static void LastRegion()
         {
+            if (_lastRegion == 0)
+            {
+                StageMap();
+            }
+            else
+            {
+                RegionMap(_lastRegion);
+            }
         }
 
         public static void Village()
         {
+            Show(VillageUi.Village());
         }
 
         public static void Coregame(IObj pane)

@@ -12,8 +12,8 @@ namespace ui.managers
     /// </summary>
     public static class MOverlay
     {
-        public const int ShadeZ = 8000;
-        private const int SpinnerZ = 9000;
+        public const int ShadeZ = 20000;
+        private const int SpinnerZ = 30000;
 
         private static int _spinners;
         private static IObj _spinner;

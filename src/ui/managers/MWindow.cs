@@ -1,12 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using api.R;
 using coregame.pvp;
 using state.items;
 using state.promo;
 using state.raid;
 using state.reject;
 using system.localization;
+using ui.layout.windows;
+using ui.layout.windows.ahoy;
 using ui.layout.windows.basic;
+using ui.layout.windows.lawka;
+using ui.layout.windows.lootbox;
+using ui.layout.windows.raid;
+using ui.layout.windows.reward;
 using ui.q.lego.@alias;
 using ui.x;
 using ui.x.iface;
@@ -66,12 +74,12 @@ namespace ui.managers
         /// </summary>
         public static void RpcError(string error)
         {
-            Notify(L.Wnd.Title.Error, L.Error.Msg.Network);
+            Notify(L.Wnd.Title.Rpcerror, L.Error.Msg.Network);
         }
 
         public static void NoRubies()
         {
-            Push(new SimplePopup(520, U.Content, L.Wnd.Title.Error, X.VDiv(U.Parent, null, 12, 12, 12, 12, 20)[
+            Push(new SimplePopup(520, U.Content, L.Wnd.Title.Norubies, X.VDiv(U.Parent, null, 12, 12, 12, 12, 20)[
                 Txt.NormalMultilineCenter(L.Notify.No.Rubies, U.Parent, U.Default),
                 Btn.AlwaysGreen(L.Btn.Getrubies, () =>
                 {
@@ -86,22 +94,45 @@ namespace ui.managers
             throw new NotImplementedException(window + ": not in the build yet");
         }
 
-        public static void Tooltip(L text, double y = 0) => NotYet("Tooltip");
-        public static void WhereToGet(RejectEntry reject) => NotYet("WhereToGet");
-        public static void RestoreMap(SStage stage) => NotYet("RestoreMapWindow");
-        public static void Shop() => NotYet("ShopWnd");
-        public static void RubyLawka() => NotYet("RubyLawkaWindow");
-        public static void LootboxPreview(List<int> rewards, int id) => NotYet("LootboxPreview");
-        public static void Business(BusinessItem business) => NotYet("BusinessWindow");
-        public static void Raid(RaidItem item) => NotYet("RaidWindow");
-        public static void RaidSelectTeam(RaidItem item) => NotYet("RaidTeam");
-        public static void AhoyRaidVictory(int totalHp, int myDamage, string bossIcon = null, bool showDamage = false) => NotYet("AhoyRaidVictory");
-        public static void AhoyRaidDefeat(int fullHp, int remainingHp, int myDamage, string bossIcon, RaidItem item) => NotYet("AhoyRaidDefeat");
-        public static void AhoyRaidRewards(JSONNode raidInfo) => NotYet("AhoyRaidRewards");
-        public static void AhoyVictory(List<Pair<int, int>> rewards, List<Pair<int, int>> bonus, int missionId, int attemptId) => NotYet("AhoyVictory");
-        public static void PlayerLevelUp() => NotYet("AhoyPlayerLevel");
-        public static void Rewards(JSONNode data) => NotYet("AhoyReward");
-        public static void ClanHelpReward(List<Pair<int, int>> rewards) => NotYet("ClanHelpRewardWindow");
+        /// <summary>
+        /// A text for the thing at the given screen height; a tap closes it.
+        /// </summary>
+        public static void Tooltip(L text, double y = 0)
+        {
+            Push(new SimplePopup(480, U.Content, L.Wnd.Title.Info, X.VDiv(U.Parent, null, 12, 12, 12, 12)[
+                Txt.NormalMultilineCenter(text, U.Parent, U.Default)
+            ]));
+        }
+
+        /// <summary>
+        /// Where to get what is short; nothing is shown when nothing is.
+        /// </summary>
+        public static void WhereToGet(RejectEntry reject)
+        {
+            if (reject != null)
+            {
+                Push(InfoWindowUtils.WhereToGet(reject));
+            }
+        }
+
+        public static void RestoreMap(SStage stage) => Push(new RestoreMapWindow(stage));
+        public static void Shop() => Push(new ShopWnd());
+        public static void RubyLawka() => Push(new RubyLawkaWindow());
+        public static void SomethingPurchased(int typeId, int amount) => Push(new SomethingPurchasedWindow(typeId, amount));
+        public static void LootboxPreview(List<int> rewards, int id) => Push(new LootboxPreview(rewards, id));
+        public static void Business(BusinessItem business) => Push(new BusinessWindow(business));
+        public static void Raid(RaidItem item) => Push(new RaidWindow(item));
+        public static void RaidSelectTeam(RaidItem item) => Push(new RaidTeam(item));
+        public static void AhoyRaidVictory(int totalHp, int myDamage, string bossIcon = null, bool showDamage = false) => Push(new AhoyRaidVictory(totalHp, myDamage, bossIcon, showDamage));
+        public static void AhoyRaidDefeat(int fullHp, int remainingHp, int myDamage, string bossIcon, RaidItem item) => Push(new AhoyRaidDefeat(fullHp, remainingHp, myDamage, bossIcon, item));
+        public static void AhoyRaidRewards(JSONNode raidInfo) => Push(new AhoyRaidRewards(raidInfo));
+        public static void AhoyVictory(List<Pair<int, int>> rewards, List<Pair<int, int>> bonus, int missionId, int attemptId) => Push(new AhoyVictory(rewards, bonus, missionId, attemptId));
+        public static void PlayerLevelUp() => Push(new AhoyPlayerLevel());
+        public static void NewShip() => Push(new AhoyNewShip());
+        public static void SkillUp(SSkill skill) => Push(new AhoySkillUp(skill));
+        public static void Rewards(JSONNode data) => Push(new AhoyReward(data["rewards"].AsArray.Children.Select(r => new RewardItem(r)).ToList()));
+        public static void ArenaReward(bool onLogin) => Push(new ArenaRewardWindow(onLogin));
+        public static void ClanHelpReward(List<Pair<int, int>> rewards) => Push(new ClanHelpRewardWindow(rewards));
         public static void MissionPreview(SMission mission) => NotYet("MissionPreview");
         public static void CompletePvp(List<Fighter> fighters, int forTeam, int winTeam, int deltaPlace, List<Pair<int, int>> rewards) => NotYet("CompletePvp");
         public static void Team() => NotYet("Team");

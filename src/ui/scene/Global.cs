@@ -11,6 +11,7 @@ using system.ws;
 using ui.layout;
 using ui.layout.windows;
 using ui.managers;
+using ui.managers.spam;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
@@ -57,7 +58,7 @@ namespace ui.scene {
 		/// </summary>
 		private IEnumerator Boot() {
 			L.InitLocal();
-			IObj loader = X.DivFixed(U.Parent, U.Parent, Anchor.Middle, zIndex: 7000)[Txt.Accent(_step)];
+			IObj loader = X.DivFixed(U.Parent, U.Parent, Anchor.Middle, zIndex: 25000)[Txt.Accent(_step)];
 			UiRoot.Add(loader);
 			_error = null;
 			WebSocketWrapper.InitInstance();
@@ -115,6 +116,7 @@ namespace ui.scene {
 			MMain.StageMap();
 			MHeader.Default();
 			MFooter.Navigation(NavigationKind.InMap);
+			SpamManager.MetaTrigger();
 		}
 
 		private YieldInstruction Get(string path, Action<string> onOk) {

@@ -150,6 +150,11 @@ namespace ui.x {
 			return new XBtn(show, FixedBox(w, h, padL, padR, padT, padB, anchor, alignment, x, y, sx, sy, 0, opacity, zIndex, null), ImageMode.Sliced, key, handler, false);
 		}
 
+		/// <summary>Adds the children and gives the parent back, like the indexer.</summary>
+		public static IObj With(this IObj parent, params IObj[] children) {
+			return parent[children];
+		}
+
 		/// <summary>Vertical scroll area; anchor aligns content that fits.</summary>
 		public static IScroll ScrollBox(U w, U h, Anchor anchor) {
 			return new XScroll(new Box(w, h, alignment: anchor));

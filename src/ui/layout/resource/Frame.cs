@@ -8,7 +8,6 @@ using ui.managers;
 using ui.q.lego.windows;
 using ui.q.types;
 using ui.x;
-using ui.x.bone;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;

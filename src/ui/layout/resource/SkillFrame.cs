@@ -1,7 +1,6 @@
 using state;
 using ui.x;
 using ui.x.support;
-using ui.x.bone;
 using ui.x.prop;
 using UnityEngine.Events;
 using state.assetkey;

@@ -34,7 +34,7 @@ namespace ui.layout.windows.ahoy
 							]
 						],
 						WinBlock.Spacer(24),
-						X.Img("ui.wnd.reward.tape", background: 10)[
+						X.Img("ui.wnd.reward.tape", zIndex: 10)[
 							Txt.AhoyYellow(L.Wnd.Collection.Bonuses.Current)
 						],
             WinBlock.Spacer(12),

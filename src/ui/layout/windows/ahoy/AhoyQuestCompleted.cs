@@ -11,8 +11,6 @@ using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using utils.lang;
-using utils.lang.cor;
-using x.qutils.String;
 using Item = state.items.Item;
 using L = system.localization.L;
 
@@ -61,7 +59,7 @@ namespace ui.layout.windows.ahoy
 							{
 								First = state.GameState.OfTypeId(r.TypeId),
 								Second = state.GameState.OfTypeId(r.TypeId).Name(),
-								Third = r.Max
+								Third = (L) r.Max
 							}
 					)
 					.ToList();

@@ -42,13 +42,13 @@ namespace ui.layout.windows.ahoy
                 X.Div(520, null)
                 .Add(
                     X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)
-                        .Add(
+                        .With(
                             X.VDiv(U.Parent, null, 14, 14, 0, 12, 12)
                             .Add(
                                 X.Img("ui.wnd.reward.tape")
-                                  .Add(Txt.AhoyYellow(L.Wnd.Raid.Health)),
+                                  .With(Txt.AhoyYellow(L.Wnd.Raid.Health)),
                                 Area.Dark()
-                                    .Add(
+                                    .With(
                                         X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)
                                         .Add(
                                             ui.layout.resource.Frame.Small(_bossIcon),
@@ -61,10 +61,10 @@ namespace ui.layout.windows.ahoy
                                     )
                                     
                                 , X.Img("ui.wnd.reward.tape")
-                                      .Add(Txt.AhoyYellow(L.Wnd.Raid.Damage))
+                                      .With(Txt.AhoyYellow(L.Wnd.Raid.Damage))
                                     ,
                                 Area.Dark()
-                                    .Add(
+                                    .With(
                                         X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)
                                             .Add(
                                                 ui.layout.resource.Frame.Small(_bossIcon),
@@ -77,10 +77,10 @@ namespace ui.layout.windows.ahoy
                                     )
                                     
                                 , X.Img("ui.wnd.reward.tape")
-                                    .Add(Txt.AhoyYellow(L.Wnd.Raid.Return))
+                                    .With(Txt.AhoyYellow(L.Wnd.Raid.Return))
                                     ,
                                 Area.Dark()
-                                    .Add(
+                                    .With(
                                         X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)
                                             .Add(
                                                 Btn.GreenWithCost(
@@ -125,7 +125,7 @@ namespace ui.layout.windows.ahoy
 
                                 ,
                                 X.HDiv(null, null, 0, 0, 0, 0, 12)
-                                    .Add(
+                                    .With(
                                         Btn.AlwaysGreen(
                                             L.Btn.Map,
                                             () =>
@@ -156,10 +156,10 @@ namespace ui.layout.windows.ahoy
                             -1
                         ),
                         X.DivFixed(null, null, null, 0, 10)
-                            .Add(Txt.AhoyDefeat(L.Wnd.Title.Ahoy.Defeat))
+                            .With(Txt.AhoyDefeat(L.Wnd.Title.Ahoy.Defeat))
                     ),
                     X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 0, 0, 0, 0, 0, 4)
-                    .Add( 
+                    .With( 
                         X.AniFixed(   
                             "ani.anchor", 
                             AniConfig.LoopAndWait, 

@@ -36,7 +36,7 @@ namespace ui.layout.windows.ahoy
 			// s after the previous one, so the fourth reward begins at 0.6 s.
 			var area =
 				X.ImgSliced("ui.area.dark")
-					.Add(
+					.With(
 						X.GridDiv(464, U.Content, 5, 64, 92, 20, 0, 12, 12, 24, 12, Anchor.LeftTop)
 						.Add(
 							_raidInfo["rewards"].AsArray.Children.Select(
@@ -50,7 +50,7 @@ namespace ui.layout.windows.ahoy
 										X.VDiv()
 											.Add(
 												ui.layout.resource.Frame.SmallWithTooltip(GameState.OfTypeId(reward))
-												.Add(
+												.With(
 													X.AniFixed(
 														"ani.ahoy_frame",
 														new AniConfig(
@@ -74,17 +74,17 @@ namespace ui.layout.windows.ahoy
 
 			return
 				X.Div(520, null)
-					.Add(
+					.With(
 						X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)
-							.Add(
+							.With(
 								X.VDiv(U.Parent, null, 12, 12, 0, 12, 12)
 									.Add(
 										X.Img("ui.wnd.reward.tape")
-											.Add(Txt.AhoyYellow(L.Wnd.Raid.Participants)),
+											.With(Txt.AhoyYellow(L.Wnd.Raid.Participants)),
 										X.ImgSliced("ui.area.dark", U.Parent, U.Content, 0, 0, 12, 12)
-											.Add(
+											.With(
 												X.ScrollBox(U.Parent, 336, Anchor.MiddleTop)
-													.Add(
+													.With(
 														X.VDiv(U.Parent, U.Content, 0, 0, 0, 0, 8)
 															.Add(
 																_raidInfo["top"].AsArray
@@ -105,9 +105,9 @@ namespace ui.layout.windows.ahoy
 																					X.HDiv(U.Parent)
 																						.Add(
 																							X.Div(36)
-																								.Add(Txt.AhoyNormal(i + 1)),
+																								.With(Txt.AhoyNormal(i + 1)),
 																							X.Div(36)
-																								.Add(
+																								.With(
 																									emblem == -1
 																										? null
 																										: layout.windows.clans
@@ -123,7 +123,7 @@ namespace ui.layout.windows.ahoy
 																					X.HDiv(U.Parent, null, 36)
 																						.Add(
 																							X.Div(36)
-																								.Add(X.Img("ui.rating.damage")),
+																								.With(X.Img("ui.rating.damage")),
 																							WinBlock.Spacer(8),
 																							X.ProgressGreen(292, c["damage"].AsInt * 1.0d / _raidInfo["fullHp"].AsInt),
 																							WinBlock.Spacer(8),
@@ -137,7 +137,7 @@ namespace ui.layout.windows.ahoy
 													)
 											),
 										X.Img("ui.wnd.reward.tape")
-											.Add(
+											.With(
 												X.HDiv(null, null, 0, 0, 0, 0, 8)
 													.Add(
 														X.Img("ui.rating.damage"),
@@ -179,10 +179,10 @@ namespace ui.layout.windows.ahoy
                               -1
                           ),
                           X.DivFixed(null, null, null, 0, 10)
-                              .Add(Txt.AhoyVictory(L.Wnd.Title.Ahoy.Victory))
+                              .With(Txt.AhoyVictory(L.Wnd.Title.Ahoy.Victory))
                       ),
                       X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 0, 0, 0, 0, 0, 4)
-                      .Add( 
+                      .With( 
                           X.AniFixed(   
                           "ani.anchor", 
                           AniConfig.LoopAndWait, 

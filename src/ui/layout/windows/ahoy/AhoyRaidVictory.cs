@@ -16,12 +16,8 @@ using tutor.runner;
 using system.sound;
 using ui.managers;
 using state.utils;
-using telronor.http;
 using ui.q.lego.@alias;
-using ui.q.lego.elems;
 using ui.q.lego.windows;
-using ui.x.prop.simple;
-using ui.x.prop.@struct;
 using Http = system.net.Http;
 
 namespace ui.layout.windows.ahoy

@@ -21,12 +21,8 @@ using system.sound;
 using ui.managers;
 using ui.layout.resource;
 using state.utils;
-using telronor.http;
 using ui.q.lego.@alias;
-using ui.q.lego.elems;
 using ui.q.lego.windows;
-using ui.x.prop.simple;
-using ui.x.prop.@struct;
 using Debug = UnityEngine.Debug;
 using Http = system.net.Http;
 

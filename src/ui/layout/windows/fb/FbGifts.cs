@@ -20,23 +20,23 @@ public FbGifts() : base(true, false) {}
 /// Always builds ten identical slots, not bound to any gift data; each is a small frame holding a
 /// 60x60 sliced shade, and the row scrolls sideways inside the area.
 /// </summary>
-protected override IObj ContentPane() => WidgetFactory.VDiv(LayoutUnit.Parent, pad: 12)
+protected override IObj ContentPane() => X.VDiv(U.Parent, padL: 12, padR: 12, padT: 12, padB: 12)
 [
-Txt.Accent(LocalizedText.Wnd.Fb.Gifts),
+Txt.Accent(L.Wnd.Fb.Gifts),
 Frame.Shop(2),
 Area.Light()[
-	((IObj)WidgetFactory.ScrollBox(LayoutUnit.Parent, LayoutUnit.Content, Anchor.LeftMiddle))
+	((IObj)X.ScrollBox(U.Parent, U.Content, Anchor.LeftMiddle))
 	[
-	WidgetFactory.HDiv(gap: 12)[Enumerable.Range(0, 10).Select(i => ((IObj)WidgetFactory.Img("ui.frame.small2"))[WidgetFactory.ImgSliced("ui.shade.black50", 60, 60)]).ToArray()]
+	X.HDiv(spacing: 12)[Enumerable.Range(0, 10).Select(i => ((IObj)X.Img("ui.frame.small2"))[X.ImgSliced("ui.shade.black50", 60, 60)]).ToArray()]
 	]
 ],
-Btn.AlwaysGreen(LocalizedText.Btn.Fb.Sendback, MWindow.Pop, width:352)
+Btn.AlwaysGreen(L.Btn.Fb.Sendback, MWindow.Pop, width:352)
 ];
 
-protected override LocalizedText Title() => LocalizedText.Wnd.Title.Fb.Gifts;
-protected override LayoutUnit Width() => 552;
+protected override L Title() => L.Wnd.Title.Fb.Gifts;
+protected override U Width() => 552;
 /// <summary>
 /// Height follows the content.
 /// </summary>
-protected override LayoutUnit Height() => LayoutUnit.Content;
+protected override U Height() => U.Content;
 }}

@@ -1,17 +1,13 @@
 using library.item.libraryItem.resultReward;
 using ui.layout;
-using ui.layout.basic.timers;
-using ui.layout.lego;
 using ui.layout.resource;
 using ui.layout.windows.basic;
 using ui.managers;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.q.types;
-using ui.q.windows.popups;
 using ui.x;
 using ui.x.support;
-using ui.x.support.style.btn;
 using UnityEngine;
 
 namespace ui.layout.windows.lawka {

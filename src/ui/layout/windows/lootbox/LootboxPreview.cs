@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ui.layout.basic.timers;
 using ui.layout.resource;
 using ui.layout.windows.basic;
 using ui.managers;
@@ -9,7 +8,6 @@ using ui.q.lego.windows;
 using ui.q.types;
 using ui.x;
 using ui.x.support;
-using ui.x.support.style.btn;
 using UnityEngine;
 
 namespace ui.layout.windows.lootbox {

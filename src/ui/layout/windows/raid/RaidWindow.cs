@@ -138,10 +138,10 @@ namespace ui.layout.windows.raid
 				WinBlock.Spacer(12),
 				((IObj)X.ScrollBox(U.Parent, U.Parent, Anchor.MiddleTop))[new IObj[] {
 					X.VDiv(U.Parent, null, 0, 0, 0, 0, 0, null, 1, 1, 1, null)[
-						_item.LibItem.RewardsByPlace.Select<raidBossRewardsByPlace.RaidRewardByPlace, IObj>(RewardRow).ToArray()]}]}];
+						_item.LibItem.RewardsByPlace.Select<library.root.raidBossRewardsByPlace.RaidRewardByPlace, IObj>(RewardRow).ToArray()]}]}];
 		}
 
-		private IObj RewardRow(raidBossRewardsByPlace.RaidRewardByPlace entry, int ix)
+		private IObj RewardRow(library.root.raidBossRewardsByPlace.RaidRewardByPlace entry, int ix)
 		{
 			// min picks the medal for the first three brackets. The text label depends on max: min
 			// 5 with max 5 shows "5", min 11 with max 20 shows "11-20", and min 100 with max 1000
