@@ -51,7 +51,7 @@ namespace Game.Tests.state
             lot.Buy();
             UiScene.RunUntil(() => MWindow.Count == 1);
             Assert.Contains("This offer is not available.", UiScene.Texts());
-            UiScene.TapText("T_BTN_OK");
+            UiScene.Tap("T_BTN_OK");
             Assert.Equal(0, MWindow.Count);
             Assert.Equal(rubies - 10, Pm.Ruby.NumValue.Get());
         }

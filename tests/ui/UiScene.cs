@@ -84,20 +84,23 @@ namespace Game.Tests.ui
             return texts;
         }
 
-        /// <summary>A tap on the text shown last with these words, e.g. a button's label.</summary>
-        public static void TapText(string words)
+        /// <summary>
+        /// A tap on what shows these words, or the image of this art key: the one drawn first of
+        /// them, or the one at index. A button's label or icon stands inside the button.
+        /// </summary>
+        public static void Tap(string wordsOrKey, int index = 0)
         {
             var root = UiRoot.GetRootRt();
-            for (int i = root.childCount - 1; i >= 0; i--)
+            for (int i = 0; i < root.childCount; i++)
             {
                 var rt = root.GetChild(i);
-                if (rt.gameObject.activeSelf && rt.GetComponent<TextMeshProUGUI>()?.text == words)
+                if (rt.gameObject.activeSelf && (rt.GetComponent<TextMeshProUGUI>()?.text == wordsOrKey || rt.gameObject.name == wordsOrKey) && index-- == 0)
                 {
                     Tap(rt.localPosition.x, -rt.localPosition.y);
                     return;
                 }
             }
-            Assert.Fail("no text " + words + " in " + string.Join(" | ", Texts()));
+            Assert.Fail("nothing shows " + wordsOrKey + " in " + string.Join(" | ", Texts()));
         }
 
         /// <summary>A tap at a point in interface units from the screen centre, y down.</summary>
