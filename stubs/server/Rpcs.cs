@@ -15,7 +15,7 @@ namespace GameServerStandIn
     /// </summary>
     public delegate JsonNode Rpc(JsonObject p, UserState u);
 
-    public static class Rpcs
+    public static partial class Rpcs
     {
         public const string BadRequest = "T_ERROR_BAD_REQUEST";
         public const string NotFound = "T_ERROR_NOT_FOUND";
@@ -32,8 +32,26 @@ namespace GameServerStandIn
         /// <summary>The library gives no tournament length; the stand-in runs a week.</summary>
         public const long TournamentSeconds = 7 * 86400;
 
-        /// <summary>Method name -> handler. Add a method by adding a line.</summary>
-        public static readonly Dictionary<string, Rpc> Methods = new Dictionary<string, Rpc>
+        /// <summary>
+        /// Method name -> handler. Add a method by adding a line, or a group of them in a file of its
+        /// own that fills one of the partial Add methods below.
+        /// </summary>
+        public static readonly Dictionary<string, Rpc> Methods = Build();
+
+        static partial void AddBattle(Dictionary<string, Rpc> methods);
+        static partial void AddTeam(Dictionary<string, Rpc> methods);
+        static partial void AddSocial(Dictionary<string, Rpc> methods);
+
+        static Dictionary<string, Rpc> Build()
+        {
+            var methods = Base();
+            AddBattle(methods);
+            AddTeam(methods);
+            AddSocial(methods);
+            return methods;
+        }
+
+        static Dictionary<string, Rpc> Base() => new Dictionary<string, Rpc>
         {
             ["userState"] = (p, u) => u.Snapshot(),
             ["businessGet"] = (p, u) => u.ObjData("business"),

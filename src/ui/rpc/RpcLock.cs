@@ -97,6 +97,22 @@ namespace ui.rpc
             });
         }
 
+        /// <summary>
+        /// Asks the server for a mission's battle and starts it on the battle screen.
+        /// </summary>
+        public static void StartMission(int slotId, int missionId)
+        {
+            throw new NotImplementedException("battle screen: not in the build yet");
+        }
+
+        /// <summary>
+        /// Asks the server for an arena fight and plays it on the battle screen.
+        /// </summary>
+        public static void ArenaFight()
+        {
+            throw new NotImplementedException("battle screen: not in the build yet");
+        }
+
         private static List<Pair<int, int>> Rewards(JSONNode list)
         {
             return list.AsArray.Children.Select(r => new Pair<int, int>(r["typeId"].AsInt, r["amount"].AsInt)).ToList();
