@@ -154,11 +154,11 @@ namespace GameServerStandIn
 
         // ---- HTTP ----
 
-        /// <summary>Every file under data/ but the user's seed, with '/' separators.</summary>
+        /// <summary>Every file under data/ but the user's seed and the battles, with '/' separators.</summary>
         List<string> AssetFiles() =>
             Directory.GetFiles(_dataDir, "*", SearchOption.AllDirectories)
                 .Select(f => Path.GetRelativePath(_dataDir, f).Replace('\\', '/'))
-                .Where(f => f != "user.json")
+                .Where(f => f != "user.json" && !f.StartsWith("battle/"))
                 .OrderBy(f => f, StringComparer.Ordinal)
                 .ToList();
 
@@ -202,7 +202,18 @@ namespace GameServerStandIn
             {
                 return Results.BadRequest();
             }
+            lock (_lock)
+                _lastParams[method] = p.DeepClone().AsObject();
             return Results.Text(Call(handler, p), "application/json");
+        }
+
+        readonly Dictionary<string, JsonObject> _lastParams = new Dictionary<string, JsonObject>();
+
+        /// <summary>The params of the last call of the method (null before the first), for tests.</summary>
+        public JsonObject LastParams(string method)
+        {
+            lock (_lock)
+                return _lastParams.TryGetValue(method, out var p) ? p.DeepClone().AsObject() : null;
         }
 
         /// <summary>Runs one handler under the lock and builds the reply envelope.</summary>

@@ -46,6 +46,7 @@ namespace Game.Tests.ui
         public void ALockedStageIsRestoredWithItsFragments()
         {
             var stage = GameState.OfTypeId<SStage>(100);
+            var fragments = GameState.OfTypeId(120).NumValue.Get();
             Assert.False(stage.IsUnlocked());
             MMain.StageMap();
             UiScene.Frame();
@@ -54,9 +55,9 @@ namespace Game.Tests.ui
             UiScene.Tap("T_BTN_STAGE_RESTORE");
             Settle();
             Assert.True(stage.IsUnlocked());
-            Assert.Equal(0, GameState.OfTypeId(120).NumValue.Get());
+            Assert.Equal(fragments - 5, GameState.OfTypeId(120).NumValue.Get());
             Assert.Equal(0, MWindow.Count);
-            Assert.Contains("T_ITEM_102_NAME", UiScene.Texts());
+            Assert.Equal(1, UiScene.Drawn("mission.map.back.100"));
         }
 
         [Fact]

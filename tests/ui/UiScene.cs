@@ -69,6 +69,17 @@ namespace Game.Tests.ui
             return ((XObj)node).GetGo().GetComponent<RectTransform>();
         }
 
+        /// <summary>How many shown objects have this art key.</summary>
+        public static int Drawn(string key)
+        {
+            var root = UiRoot.GetRootRt();
+            var n = 0;
+            for (int i = 0; i < root.childCount; i++)
+                if (root.GetChild(i).gameObject.activeSelf && root.GetChild(i).gameObject.name == key)
+                    n++;
+            return n;
+        }
+
         /// <summary>The texts on the screen now.</summary>
         public static List<string> Texts()
         {

@@ -90,20 +90,14 @@ namespace Game.Tests.ui
             UiScene.Frame();
             UiScene.Frame();
             Assert.False(Gs.Mail.Marker.Get());
-            var shown = Drawn("ui.chat.marker");
+            var shown = UiScene.Drawn("ui.chat.marker");
             Gs.Mail.AddLetter(JSON.Parse(@"{""id"": ""m2"", ""type"": ""raidBoss.killed"", ""ts"": 2, ""data"": {""bossId"": 700, ""bossRoomId"": 10, ""status"": ""rewardAvailable""}}"));
             UiScene.Frame();
             UiScene.Frame();
             Assert.True(Gs.Mail.Marker.Get());
-            Assert.Equal(shown + 1, Drawn("ui.chat.marker"));
+            Assert.Equal(shown + 1, UiScene.Drawn("ui.chat.marker"));
             Gs.Mail.Invalidate();
             UiScene.RunUntil(() => Gs.Mail.Letters.Get().All(l => l.Id != "m2"));
-        }
-
-        private static int Drawn(string key)
-        {
-            var root = global::ui.UiRoot.GetRootRt();
-            return Enumerable.Range(0, root.childCount).Select(root.GetChild).Count(rt => rt.gameObject.activeSelf && rt.gameObject.name == key);
         }
 
         [Fact]

@@ -184,7 +184,8 @@ namespace coregame.engine
                     {
                         _ctx.StatMgr.SetString("status", "victory");
                     }
-                    _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
+                    _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
+                _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
                     _ctx.Renderer.Log(_ctx.StatMgr.GetJson());
 
                     return;
@@ -324,6 +325,7 @@ namespace coregame.engine
                 _ctx.StatMgr.SetString("status", "defeat");
                 _ctx.Renderer.Log(_ctx.StatMgr.GetJson());
 
+                _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
                 _ctx.Then(_ctx.Renderer.CompleteMission(false, GetPlayerMoves()));
             }
             else if (_ctx.MissionMgr.Status == CompleteStatus.CompletedAll)
@@ -331,6 +333,7 @@ namespace coregame.engine
                 _ctx.StatMgr.SetString("status", "victory");
                 _ctx.Renderer.Log(_ctx.StatMgr.GetJson());
 
+                _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
                 _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
             }
             else if (_ctx.MissionMgr.Status == CompleteStatus.CompletedMain)

@@ -9,7 +9,6 @@ using coregame.engine.support;
 using coregame.engine.tile;
 using coregame.engine.clinq;
 using coregame.renderer.header;
-using system.data;
 using utils.SimpleJSON;
 using utils.lang;
 using coregame.engine.ext;
@@ -118,7 +117,7 @@ namespace coregame.pvp
 
         public void SetRenderer(IRenderer renderer)
         {
-            _ctx.SetRenderer(renderer);
+            _ctx.SetRenderer(renderer, true);
             Q.SetRenderer(renderer);
 
             renderer.InitContext(_ctx);

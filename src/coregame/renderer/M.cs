@@ -2,9 +2,7 @@ using System;
 using coregame.engine.support;
 using coregame.engine.tile;
 using coregame.renderer.maneuver;
-using system.data;
 using ui.x.iface;
-using static ui.q.extensions.Q;
 
 namespace coregame.renderer
 {

@@ -11,7 +11,6 @@ using coregame.engine.mission;
 using coregame.engine.skill;
 using coregame.engine.support;
 using coregame.engine.tile;
-using coregame.engine.tile.route;
 using coregame.pvp;
 using coregame.renderer.header;
 using coregame.renderer.maneuver;
@@ -19,14 +18,8 @@ using coregame.renderer.maneuver.raw;
 using coregame.renderer.maneuver.storage;
 using coregame.renderer.state;
 using library.tutorialItem;
-using library.settings.raid.raids;
-using library.tags;
-using mission;
-using pvp;
 using state;
-using state.item;
 using state.items;
-using system.analytics;
 using system.localization;
 using system.sound;
 using state.raid;
@@ -39,7 +32,6 @@ using ui.q.types;
 using ui.rpc;
 using ui.scene;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using ui.x;
 using ui.x.iface;
@@ -47,6 +39,7 @@ using ui.x.prop;
 using ui.x.support;
 using utils.lang;
 using Debug = UnityEngine.Debug;
+using C = coregame.renderer.ViewBuilder;
 
 namespace coregame.renderer {
     public class UiRenderer : IRenderer {
@@ -247,7 +240,7 @@ namespace coregame.renderer {
                 anchor:Anchor.LeftBottom,
                 x:98, y:176
             )[
-                X.HDiv(gap:6)[
+                X.HDiv(spacing:6)[
                     Txt.AhoyAccent(_speed.Map(v => L.Fixed($"{v * 0.01:0.0#}x"))),
                     X.Img("coregame.auto.arrow")
                 ]
@@ -355,7 +348,7 @@ namespace coregame.renderer {
         }
         
         public Chainable HeroMove(Character hero, Tile destination) {
-            return Ext.WhenAll(M.Empty(),
+            return M.Empty().WhenAll(
                 M.MoveToTile(_mapObjects[hero.Id].GetRoot(), destination.X, destination.Y, 0.22),
                 M.MoveCenter(_fieldController, destination.X * Conf.TileSize, destination.Y * Conf.TileSize, 0.22)
             );

@@ -1,16 +1,12 @@
 using coregame.engine;
 using coregame.engine.support;
-using ui.q.extensions;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
 using ui.x.support;
-using ui.q.extensions;
-using ui.x.anim;
 using ui.x.prop;
 using system.sound;
 using system.localization;
-using ui.resource;
 using ui.x.support;
 
 namespace coregame.renderer
@@ -31,12 +27,12 @@ namespace coregame.renderer
         
         public static IImg ImgTiled(string assetKey, double x, double y, int zIndex)
         {
-            return X.ImgFixed(assetKey, x: x * Conf.TileSize, y: y * Conf.TileSize, zindex: zIndex);
+            return X.ImgFixed(assetKey, x: x * Conf.TileSize, y: y * Conf.TileSize, zIndex: zIndex);
         }
 
         public static IObj ImgAnchored(string assetKey, Anchor anchor, int zIndex)
         {
-            return X.ImgFixed(assetKey, anchor: anchor, zindex: zIndex);
+            return X.ImgFixed(assetKey, anchor: anchor, zIndex: zIndex);
         }
         
         public static IObj AttrText(Prop<L> text, int zIndex)
@@ -63,12 +59,12 @@ namespace coregame.renderer
         /// </summary>
         public static IObj AniInfinite(string assetKey, double fps, double x, double y, int z = 1400)
         {
-            return X.AniFixed(assetKey, new AniConfig(fps, AniMode.Infinite), x: x * Conf.TileSize, y: y * Conf.TileSize, zindex: z);
+            return X.AniFixed(assetKey, new AniConfig(fps, AniMode.Infinite), x: x * Conf.TileSize, y: y * Conf.TileSize, zIndex: z);
         }
 
         public static IObj AniLoopAndWait(string assetKey, double fps, double x, double y, int z = 1400)
         {
-            return X.AniFixed(assetKey, new AniConfig(fps, AniMode.SingleLoopWait), x: x * Conf.TileSize, y: y * Conf.TileSize, zindex: z);
+            return X.AniFixed(assetKey, new AniConfig(fps, AniMode.SingleLoopWait), x: x * Conf.TileSize, y: y * Conf.TileSize, zIndex: z);
         }
     }
 }

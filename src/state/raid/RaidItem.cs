@@ -50,9 +50,9 @@ namespace state.raid
             // matter.
             Top.Set(config["top"].AsArray.Children.Select(e => new RaidTopEntry(e)).OrderBy(e => e.Place).ToList());
 
-            // Any update while the raid window is open closes all windows and shows the victory
-            // screen.
-            if (_windowOpen)
+            // An update that finds the boss dead while the raid window is open closes all windows
+            // and shows the victory screen.
+            if (_windowOpen && HpLeft.Get() == 0)
             {
                 MWindow.PopAll();
                 MWindow.AhoyRaidVictory(0, 0);
@@ -134,9 +134,7 @@ namespace state.raid
                         throw new InvalidOperationException("Unknown room id");
                     }
 
-                    // Called without selectTeam, so a first open that needed a fetch never opens
-                    // team selection.
-                    OpenRaid();
+                    OpenRaid(selectTeam);
                 });
             }
             else

@@ -22,9 +22,9 @@ namespace system.storage {
         public static readonly AVar<List<int>> Team = new AVar<List<int>>(new List<int>());
 
         /// <summary>
-        /// Hero type ids of the last raid team; null until one is picked.
+        /// Hero type ids of the last raid team; [-1] until one is picked, which means the main team.
         /// </summary>
-        public static List<int> RaidTeam { get; set; }
+        public static List<int> RaidTeam { get; set; } = new List<int> {-1};
 
         /// <summary>
         /// Split id to the group last sent to analytics.

@@ -24,7 +24,7 @@ namespace ui.layout
 
             // Empty seats get a blank skill frame and no hero lookup.
             if (heroId == -1)
-                return SkillFrame.Normal();
+                return SkillFrame.Normal(null, null);
 
             var hero = GameState.OfTypeId<SHero>(heroId);
 
@@ -47,7 +47,7 @@ namespace ui.layout
                    [
                     X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, null, 0, 0, 0, 0, Anchor.MiddleBottom)
                       [
-                       X.HDiv(U.Parent, U.Parent, parentDiffY: 22)[system.storage.LocalStorage.Team.Map(_ =>
+                       X.HDiv(U.Parent, U.Parent, spacing: 22)[system.storage.LocalStorage.Team.Map(_ =>
                             {
                                  // Copied into a new list so padding does not change the stored
                                  // team.

@@ -1,4 +1,6 @@
+using coregame.engine;
 using ui.layout;
+using ui.layout.core;
 using ui.x.iface;
 
 namespace ui.managers
@@ -13,6 +15,16 @@ namespace ui.managers
         public static void Navigation(NavigationKind kind)
         {
             Show(NavigationUi.NavPanel(kind));
+        }
+
+        public static void CoregameFooter(CoreFooter footer, ICoreEngine engine)
+        {
+            Show(footer.GetPane(engine));
+        }
+
+        public static void PvpFooter(PvpFooter footer)
+        {
+            Show(footer.GetPane());
         }
 
         private static void Show(IObj footer)

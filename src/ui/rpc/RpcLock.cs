@@ -5,6 +5,7 @@ using api.R;
 using state.mail;
 using tutor.runner;
 using ui.layout;
+using ui.layout.core;
 using ui.managers;
 using utils.lang;
 using utils.SimpleJSON;
@@ -102,7 +103,11 @@ namespace ui.rpc
         /// </summary>
         public static void StartMission(int slotId, int missionId)
         {
-            throw new NotImplementedException("battle screen: not in the build yet");
+            Call("missionStart", new JSONObject {{"slotId", slotId}, {"missionId", missionId}}, data =>
+            {
+                MWindow.PopAll();
+                new CoreSandbox(data["attemptId"].AsInt, slotId, missionId, data);
+            });
         }
 
         /// <summary>
@@ -110,7 +115,7 @@ namespace ui.rpc
         /// </summary>
         public static void ArenaFight()
         {
-            throw new NotImplementedException("battle screen: not in the build yet");
+            Call("arenaFight", null, data => new PvpSandbox(data["config"], data["winTeam"].AsInt, data["deltaPlace"].AsInt, Rewards(data["rewards"])));
         }
 
         private static List<Pair<int, int>> Rewards(JSONNode list)

@@ -5,7 +5,6 @@ using coregame.renderer.maneuver;
 using system.localization;
 using ui.layout.resource;
 using ui.managers;
-using ui.q.extensions;
 using ui.q.lego.windows;
 using ui.q.types;
 using ui.x;

@@ -3,7 +3,6 @@ using System.Linq;
 using system.localization;
 using ui.layout.resource;
 using ui.managers;
-using ui.q.extensions;
 using ui.q.lego.windows;
 using ui.q.types;
 using ui.x;

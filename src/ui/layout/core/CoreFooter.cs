@@ -14,11 +14,7 @@ using ui.q.types;
 using ui.scene;
 using system.localization;
 using system.sound;
-using ui.frame;
 using ui.layout.resource;
-using ui.marginal;
-using ui.marker;
-using ui.sect;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
@@ -67,7 +63,7 @@ namespace ui.layout.core {
     public void HideSpeedUp() => _speedUp.Set(false);
 
     IObj SkillNode(Skill skill) {
-      if (skill == null) return SkillFrame.Normal();
+      if (skill == null) return SkillFrame.Normal(null, null);
       var updater = new SkillUpdater(skill);
       _skillUpdaters.Add(updater);
       return X.Btn("ui.frame.ability", () => {
@@ -80,27 +76,27 @@ namespace ui.layout.core {
           UiRenderer.Auto.Set(false);
         } else _useHandler(skill);
       })
-      .Add(
-        X.Img(skill.GetAssetKey(), depth: -1)
-          .Add(updater.Filler = X.ImgFilledRadial("ui.shade.black50"))
-          .Add(X.ImgSliced("coregame.ability.glow", updater.glowShow))
-          .Add(X.Img(updater.aniAssetKey, updater.aniShow))
+      .With(
+        X.Img(skill.GetAssetKey(), zIndex: -1)
+          .With(updater.Filler = X.ImgFilledRadial("ui.shade.black50"))
+          .With(X.ImgSliced("coregame.ability.glow", updater.glowShow))
+          .With(X.Img(updater.aniAssetKey, updater.aniShow))
       )
-      .Add(X.ImgFixed("coregame.ability.bar", updater.canSpeedUp, anchor: Anchor.MiddleBottom, y: -18)
-        .Add(X.ImgFixed("coregame.ability.speedup", x: 2))
+      .With(X.ImgFixed("coregame.ability.bar", updater.canSpeedUp, anchor: Anchor.MiddleBottom, y: -18)
+        .With(X.ImgFixed("coregame.ability.speedup", x: 2))
       );
     }
     
     public IObj GetPane(ICoreEngine engine) => X.Div()
-      .Add(
+      .With(
         X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, anchor: Anchor.MiddleBottom)
           .Add(
             X.HDiv(spacing: 22)
-              .Add(_skills.Select(SkillNode)),
-            X.BtnSliced("ui.shade.white00", _speedUp, () => _speedUp.Set(false), U.Parent, U.Parent, depth: 1599)
-              .Add(
+              .Add(_skills.Select(SkillNode).ToArray()),
+            X.BtnSliced("ui.shade.white00", _speedUp, () => _speedUp.Set(false), U.Parent, U.Parent, zIndex: 1599)
+              .With(
                 X.ImgSlicedFixed("ui.frame.popup", U.Content, U.Content, anchor: Anchor.MiddleBottom, y: 172) 
-                  .Add(
+                  .With(
                     X.VDiv(null, null, 12, 12, 12, 12, 12)
                       .Add(
                         X.BtnSliced("ui.btn.blue", _hasVideo, () => SpeedUpForVideo(engine), width: 204.0)
@@ -111,10 +107,10 @@ namespace ui.layout.core {
                                 X.Img("ui.video")
                               ),
                             X.ImgFixed("ui.marker.videocount", anchor: Anchor.RightTop, x: -8, y: -8)
-                              .Add(Txt.SmallerLight(Video.AvailableCoregame.CastToT()))
+                              .With(Txt.SmallerLight(Video.AvailableCoregame.CastToT()))
                           ),
                         X.BtnSliced("splash.btn.green", () => SpeedUpForRubies(engine), width: 204.0)
-                          .Add (
+                          .With(
                             X.HDiv(U.Parent, null, spacing: 8)
                               .Add(
                                 Txt.BtnGreen(L.Btn.Speedup0),

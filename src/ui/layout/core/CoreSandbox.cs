@@ -17,7 +17,7 @@ namespace ui.layout.core {
     }
 
     public CoreSandbox(int attemptId, int slotId, int missionId, JSONNode config) {
-      var engine = new CoreEngine(config);
+      var engine = new CoreEngine(config, false);
       if (engine.Stage == 11) Audio.Jungle();
       else Audio.Seagull();
 
@@ -26,7 +26,7 @@ namespace ui.layout.core {
       var skills = engine.Skills;
       var stick = new Stick();
 
-      var renderer = new UiRenderer(attemptId, slotId, missionId, engine.Stage, 0, stick, GameMode.Mission);
+      var renderer = new UiRenderer(attemptId, slotId, missionId, engine.Stage, 0, stick, coregame.engine.support.GameMode.Field);
       // Keeps the screen awake during the battle.
       Screen.sleepTimeout = SleepTimeout.NeverSleep;
 

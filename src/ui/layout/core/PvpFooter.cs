@@ -21,22 +21,22 @@ namespace ui.layout.core {
     }
 
     IObj SkillNode(Skill skill) {
-      if (skill == null) return ui.layout.resource.SkillFrame.Normal();
+      if (skill == null) return ui.layout.resource.SkillFrame.Normal(null, null);
       var updater = new SkillUpdater(skill);
       _skillUpdaters.Add(updater);
-      return X.Img("ui.frame.ability", depth: 2)
-        .Add(
-          X.Img(skill.GetAssetKey(), depth: -1)
-            .Add(updater.filler = X.ImgFilledRadial("ui.shade.black50"))
+      return X.Img("ui.frame.ability", zIndex: 2)
+        .With(
+          X.Img(skill.GetAssetKey(), zIndex: -1)
+            .With(updater.filler = X.ImgFilledRadial("ui.shade.black50"))
         );
     }
 
     public IObj GetPane() => X.Div()
-      .Add(
+      .With(
         X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, anchor: Anchor.MiddleBottom)
-          .Add(
+          .With(
             X.HDiv(spacing: 22)
-              .Add(_skills.Select(SkillNode))
+              .Add(_skills.Select(SkillNode).ToArray())
           )
       );
 

@@ -1,0 +1,10 @@
+namespace coregame.renderer.maneuver
+{
+    /// <summary>
+    /// A step that finishes when told from outside.
+    /// </summary>
+    public interface ICompletable
+    {
+        void Complete();
+    }
+}
