@@ -9,6 +9,7 @@ using library.settings.goldBuyCost;
 using library.settings.nameValidate;
 using library.settings.pvpArena;
 using library.settings.raidBossConfig;
+using library.settings.raidTokenBuyCost;
 using utils.SimpleJSON;
 
 namespace library.settings
@@ -28,6 +29,7 @@ namespace library.settings
         public readonly NameValidate NameValidate;
         public readonly PvpArena PvpArena;
         public readonly RaidBossConfig RaidBossConfig;
+        public readonly RaidTokenBuyCost RaidTokenBuyCost;
         public readonly List<CostItem> DailyQuestRefreshCost;
         /// <summary>
         /// One row per item level, looked up by its Level, not by position.
@@ -43,6 +45,7 @@ namespace library.settings
             NameValidate = new NameValidate(config["nameValidate"]);
             PvpArena = new PvpArena(config["pvpArena"]);
             RaidBossConfig = new RaidBossConfig(config["raidBossConfig"]);
+            RaidTokenBuyCost = new RaidTokenBuyCost(config["raidTokenBuyCost"]);
             DailyQuestRefreshCost = new List<CostItem>();
             JSONArray dailyQuestRefreshCostArray = config["dailyQuestRefreshCost"].AsArray;
             foreach (JSONNode dailyQuestRefreshCostItem in dailyQuestRefreshCostArray)

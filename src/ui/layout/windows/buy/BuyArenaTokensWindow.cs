@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Linq;
+using library.root;
+using state;
+using state.items;
+using state.utils;
+using system.localization;
+using utils.lang;
+
+namespace ui.layout.windows.buy
+{
+    public class BuyArenaTokensWindow : BuyLotsWindow
+    {
+        protected override Item Resource() => Pm.ArenaToken;
+
+        protected override List<Pair<int, List<CostItem>>> Lots() =>
+            GameState.LibSettings.ArenaTokenBuyCost.Lots.Select(l => new Pair<int, List<CostItem>>(l.TokenAmount, l.Cost)).ToList();
+
+        protected override string Method() => "buyArenaTokens";
+
+        protected override L BtnTitle() => L.Btn.Arenatoken.Buy;
+
+        protected override L Title() => L.Wnd.Title.Arenatoken;
+    }
+}
