@@ -11,8 +11,6 @@ namespace GameServerStandIn
 {
     public static partial class Rpcs
     {
-        const int RaidToken = 1699;
-
         /// <summary>attemptId -> what the battle was started for.</summary>
         static readonly Dictionary<int, JsonObject> Attempts = new Dictionary<int, JsonObject>();
         static int _lastAttempt;

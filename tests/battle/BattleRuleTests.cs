@@ -89,6 +89,7 @@ namespace Game.Tests.battle
             UiScene.Frame();
             Assert.Equal(0, storage.Count);
             Assert.Equal(bars - 1, UiScene.Drawn("ui.bar.green"));
+            field.Destroy();
         }
 
         private class Engine : ICoreEngine
@@ -108,7 +109,7 @@ namespace Game.Tests.battle
             var footer = new CoreFooter(new List<Skill> {charged, charging}, used.Add, 20);
             var rubies = global::state.utils.Pm.Ruby.NumValue.Get();
             GameState.UpdateState(JSON.Parse("{\"items\": [{\"typeId\": 2, \"amount\": 30}]}"));
-            UiScene.Add(footer.GetPane(engine));
+            var pane = UiScene.Add(footer.GetPane(engine));
             UiScene.Frame();
             UiScene.Frame();
 
@@ -124,6 +125,7 @@ namespace Game.Tests.battle
             Assert.Equal(1, MWindow.Count);
             MWindow.PopAll();
             footer.Stop();
+            pane.Destroy();
             GameState.UpdateState(JSON.Parse("{\"items\": [{\"typeId\": 2, \"amount\": " + rubies + "}]}"));
         }
 
