@@ -44,6 +44,7 @@ namespace GameServerStandIn
         GameServer(string baseUrl)
         {
             _user = new UserState(_dataDir);
+            Rpcs.Pusher = Push;
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseUrls(baseUrl);
@@ -115,16 +116,21 @@ namespace GameServerStandIn
 
         /// <summary>
         /// Sends {"m": method, "d": d} to every authenticated socket. A mailBox.msg letter (d.data)
-        /// is also put in the kept mail box, so that later calls find it.
+        /// is also put in the kept mail box, so that later calls find it; so is the letter of a clan
+        /// request (ally.requestFromUser / ally.requestFromAlliance), as an invitation.
         /// </summary>
         public void Push(string method, JsonNode d)
         {
-            if (method == "mailBox.msg" && d?["data"] is JsonObject letter)
+            bool request = method.StartsWith("ally.requestFrom");
+            if ((method == "mailBox.msg" || request) && d?["data"] is JsonObject letter)
                 lock (_lock)
                 {
                     var list = _user.ObjData("mailBox")["list"].AsArray();
+                    var kept = letter.DeepClone();
+                    if (request)
+                        kept["type"] = "invitation";
                     if (!list.Any(l => Rpcs.Str(l["id"]) == Rpcs.Str(letter["id"])))
-                        list.Add(letter.DeepClone());
+                        list.Add(kept);
                 }
             string frame = Frame(method, d);
             Socket[] targets;

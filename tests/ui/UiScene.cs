@@ -103,6 +103,23 @@ namespace Game.Tests.ui
             Assert.Fail("nothing shows " + wordsOrKey + " in " + string.Join(" | ", Texts()));
         }
 
+        /// <summary>Types into the first text field shown, as a player would.</summary>
+        public static void Type(string text)
+        {
+            var root = UiRoot.GetRootRt();
+            for (int i = 0; i < root.childCount; i++)
+            {
+                var field = root.GetChild(i).GetComponent<TMP_InputField>();
+                if (root.GetChild(i).gameObject.activeSelf && field != null)
+                {
+                    field.text = text;
+                    Frame();
+                    return;
+                }
+            }
+            Assert.Fail("no text field shows");
+        }
+
         /// <summary>A tap at a point in interface units from the screen centre, y down.</summary>
         public static void Tap(double x, double y)
         {

@@ -12,6 +12,12 @@ namespace system.storage {
         public static readonly AVar<string> Language = new AVar<string>("en");
 
         /// <summary>
+        /// Whether music and sounds play.
+        /// </summary>
+        public static readonly AVar<bool> Music = new AVar<bool>(true);
+        public static readonly AVar<bool> Sound = new AVar<bool>(true);
+
+        /// <summary>
         /// The device's user, as the server knows it; a number in text.
         /// </summary>
         public static string UserId = "1";

@@ -146,16 +146,16 @@ namespace ui.managers
         public static void CraftOk(SHeroItem item, int amount, int broken) => NotYet("CraftOk");
         public static void CraftFail(int broken) => NotYet("CraftFail");
         public static void CraftWarn(List<int> heroes, SHeroItem item, bool ruby) => NotYet("CraftWarn");
-        public static void Mail() => NotYet("Mail");
-        public static void UserInfo(JSONNode user, state.mail.ClanRequest request) => NotYet("UserInfo");
-        public static void Clan() => NotYet("Clan");
-        public static void Chat() => NotYet("Chat");
-        public static void Ratings() => NotYet("Ratings");
-        public static void Config() => NotYet("Config");
-        public static void Arena() => NotYet("Arena");
-        public static void HeroArmorPromo(PromoState promo) => NotYet("HeroArmorPromo");
-        public static void HeroLightningPromo(PromoState promo) => NotYet("HeroLightningPromo");
-        public static void HeroWithEquipment(PromoState promo) => NotYet("HeroWithEquipment");
-        public static void ExpCoinsPromo(PromoState promo) => NotYet("ExpCoinsPromo");
+        public static void Mail() => Push(new MailWindow());
+        public static void UserInfo(JSONNode user, state.mail.ClanRequest request) => Push(new ui.layout.windows.clans.UserInfoWindow(user, request));
+        public static void Clan() => Push(new ui.layout.windows.clans.ClanWindow());
+        public static void Chat() => Push(new ChatWindow());
+        public static void Ratings() => Push(new ui.layout.windows.journal.RatingsWindow());
+        public static void Config() => Push(new ConfigWindow());
+        public static void Arena() => Push(new ArenaWindow());
+        public static void HeroArmorPromo(PromoState promo) => Push(new PromoWindow(promo));
+        public static void HeroLightningPromo(PromoState promo) => Push(new PromoWindow(promo));
+        public static void HeroWithEquipment(PromoState promo) => Push(new PromoWindow(promo));
+        public static void ExpCoinsPromo(PromoState promo) => Push(new PromoWindow(promo));
     }
 }

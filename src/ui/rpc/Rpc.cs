@@ -3,6 +3,7 @@ using System.Linq;
 using api;
 using JetBrains.Annotations;
 using state;
+using state.chat.message;
 using state.mail;
 using system.localization;
 using ui.managers;
@@ -134,6 +135,25 @@ namespace ui.rpc
             {
                 Gs.Mail.DropRequest(request.Id);
             });
+        }
+
+        /// <summary>
+        /// Sends a chat message without the spinner; the server echoes it as a push. onFailed runs
+        /// when it does not get there: a transport error or an error reply.
+        /// </summary>
+        public static void ChatSend(string channel, PlainOutboxMessage message, Action onFailed)
+        {
+            Phoenix.AddAuthQuery(new JSONObject {{"channel", channel}, {"id", message.Id}, {"msg", message.Message}}, "chatSend",
+                node => node,
+                reply =>
+                {
+                    if (reply["errorKey"] != null)
+                    {
+                        onFailed();
+                    }
+                },
+                error => onFailed(),
+                0);
         }
 
         public static void GetTopUser(string type, int period, Action<JSONNode> handler)

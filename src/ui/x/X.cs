@@ -155,6 +155,11 @@ namespace ui.x {
 			return parent[children];
 		}
 
+		/// <summary>A text field bound to text: typing sets it, setting it shows in the field.</summary>
+		public static IObj Input(AVar<string> text, U w, U h) {
+			return new XInput(new Box(w, h), text);
+		}
+
 		/// <summary>Vertical scroll area; anchor aligns content that fits.</summary>
 		public static IScroll ScrollBox(U w, U h, Anchor anchor) {
 			return new XScroll(new Box(w, h, alignment: anchor));

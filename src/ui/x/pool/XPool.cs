@@ -9,15 +9,15 @@ namespace ui.x.pool {
 	public class XPool {
 		private static XPool _instance;
 		/// <summary>
-		/// One stack per object type, indexed by the type id returned from GetComponentType; five
+		/// One stack per object type, indexed by the type id returned from GetComponentType; six
 		/// types in all.
 		/// </summary>
-		private readonly Stack<XWrap>[] _pool = new Stack<XWrap>[5];
+		private readonly Stack<XWrap>[] _pool = new Stack<XWrap>[6];
 		private readonly ZTree _zTree = new ZTree();
-		private readonly int[] _totalObjects = new int[5];
+		private readonly int[] _totalObjects = new int[6];
 
 		private XPool() {
-			for (int i = 0; i < 5; i++) _pool[i] = new Stack<XWrap>();
+			for (int i = 0; i < 6; i++) _pool[i] = new Stack<XWrap>();
 		}
 
 		/// <summary>
@@ -57,25 +57,28 @@ namespace ui.x.pool {
 			Image image = null;
 			SButton btn = null;
 			TMPro.TextMeshProUGUI txt = null;
+			TMPro.TMP_InputField input = null;
 			if (type == 0 || type == 3 || type == 2)
 				image = newGo.AddComponent<Image>();
 			if (type == 3 || type == 2)
 				btn = newGo.AddComponent<SButton>();
 			if (type == 1)
 				txt = newGo.AddComponent<TMPro.TextMeshProUGUI>();
-			// Image, button and text are null for types that do not use them.
-			return new XWrap(type, newGo, rt, image, btn, txt, z, type == 4 ? null : _zTree, this);
+			if (type == XType.Input)
+				input = newGo.AddComponent<TMPro.TMP_InputField>();
+			// Image, button, text and input are null for types that do not use them.
+			return new XWrap(type, newGo, rt, image, btn, txt, input, z, type == 4 ? null : _zTree, this);
 		}
 
 		public static void PrintStat() {
 			string msg = string.Empty;
-			for (int i = 0; i < 5; ++i) {
+			for (int i = 0; i < 6; ++i) {
 				msg += _typeNames[i] + ":" + (Pool._totalObjects[i] - Pool._pool[i].Count) + "/" + Pool._totalObjects[i] + "  ";
 			}
 			Debug.Log(msg);
 		}
 
-		private static string[] _typeNames = {"Img", "Txt", "Scroll", "Btn", "Root"};
+		private static string[] _typeNames = {"Img", "Txt", "Scroll", "Btn", "Root", "Input"};
 	}
 
 	public class XWrap {
@@ -85,6 +88,7 @@ namespace ui.x.pool {
 		public readonly Image Image;
 		public readonly SButton Btn;
 		public readonly TMPro.TextMeshProUGUI TmPro;
+		public readonly TMPro.TMP_InputField Input;
 
 		private readonly int _id;
 		private readonly ZTree _zTree;
@@ -92,13 +96,14 @@ namespace ui.x.pool {
 		private bool _active;
 		private int _z;
 
-		public XWrap(int type, GameObject go, RectTransform transform, Image image, SButton btn, TMPro.TextMeshProUGUI text, int z, ZTree zTree, XPool pool) {
+		public XWrap(int type, GameObject go, RectTransform transform, Image image, SButton btn, TMPro.TextMeshProUGUI text, TMPro.TMP_InputField input, int z, ZTree zTree, XPool pool) {
 			Type = type;
 			Go = go;
 			Transform = transform;
 			Image = image;
 			Btn = btn;
 			TmPro = text;
+			Input = input;
 
 			_active = true;
 			_z = z;
