@@ -4,6 +4,7 @@
 //   screen            the texts and images shown now, with their centres in screen pixels
 //   tap X Y           a tap at X, Y (screen pixels from the top left)
 //   drag X1 Y1 X2 Y2  press at X1, Y1, move to X2, Y2 over a quarter second, release
+//   type WORDS        types the words into the text field shown (the chat's)
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -54,8 +55,13 @@ for (; !stop && n != frames; n++) {
 				if (rt.gameObject.activeSelf && (text != null || rt.GetComponent<UnityEngine.UI.Image>()?.sprite != null))
 					Console.WriteLine((int)(Screen.width / 2 + rt.localPosition.x) + " " + (int)(Screen.height / 2 - rt.localPosition.y) + "  " + (text != null ? "\"" + text.text + "\"" : rt.gameObject.name));
 			}
+		} else if (w[0] == "type" && w.Length > 1) {
+			var root = UiRoot.GetRootRt();
+			for (int i = 0; i < root.childCount; i++)
+				if (root.GetChild(i).gameObject.activeSelf && root.GetChild(i).GetComponent<TMP_InputField>() is { } field)
+					field.text = line.Substring(line.IndexOf("type") + 5);
 		} else
-			Console.WriteLine("screen | tap X Y | drag X1 Y1 X2 Y2 | quit");
+			Console.WriteLine("screen | tap X Y | drag X1 Y1 X2 Y2 | type WORDS | quit");
 	}
 	if (pointer.Count > 0) {
 		var (x, y, down) = pointer.Dequeue();

@@ -81,7 +81,10 @@ namespace Game.Tests.battle
         public void AnArenaFightIsReplayedToItsResult()
         {
             var tokens = Pm.ArenaToken.NumValue.Get();
-            global::ui.rpc.RpcLock.ArenaFight();
+            global::ui.rpc.RpcLock.ArenaGet(MWindow.Arena);
+            UiScene.RunUntil(() => MWindow.Count == 1);
+            UiScene.Tap("T_BTN_TOBATTLE");
+            UiScene.RunUntil(() => MWindow.Count == 0);
             // The intro names both sides, then the fight plays by itself to its result.
             UiScene.RunUntil(() => UiScene.Texts().Contains("Anne"));
             UiScene.RunUntil(() => MWindow.Count == 1, 60);

@@ -91,11 +91,6 @@ namespace ui.managers
             ]));
         }
 
-        private static void NotYet(string window)
-        {
-            throw new NotImplementedException(window + ": not in the build yet");
-        }
-
         /// <summary>
         /// A text for the thing at the given screen height; a tap closes it.
         /// </summary>
@@ -148,16 +143,16 @@ namespace ui.managers
         public static void CraftOk(SHeroItem item, int amount, int broken) => Push(new ui.layout.windows.forge.CraftOkWindow(item, amount, broken));
         public static void CraftFail(int broken) => Push(new ui.layout.windows.forge.CraftFailWindow(broken));
         public static void CraftWarn(List<int> heroes, SHeroItem item, bool ruby) => Push(new ui.layout.windows.forge.CraftWarnWindow(heroes, item, ruby));
-        public static void Mail() => NotYet("Mail");
-        public static void UserInfo(JSONNode user, state.mail.ClanRequest request) => NotYet("UserInfo");
-        public static void Clan() => NotYet("Clan");
-        public static void Chat() => NotYet("Chat");
-        public static void Ratings() => NotYet("Ratings");
-        public static void Config() => NotYet("Config");
-        public static void Arena() => NotYet("Arena");
-        public static void HeroArmorPromo(PromoState promo) => NotYet("HeroArmorPromo");
-        public static void HeroLightningPromo(PromoState promo) => NotYet("HeroLightningPromo");
-        public static void HeroWithEquipment(PromoState promo) => NotYet("HeroWithEquipment");
-        public static void ExpCoinsPromo(PromoState promo) => NotYet("ExpCoinsPromo");
+        public static void Mail() => Push(new MailWindow());
+        public static void UserInfo(JSONNode user, state.mail.ClanRequest request) => Push(new ui.layout.windows.clans.UserInfoWindow(user, request));
+        public static void Clan() => Push(new ui.layout.windows.clans.ClanWindow());
+        public static void Chat() => Push(new ChatWindow());
+        public static void Ratings() => Push(new ui.layout.windows.journal.RatingsWindow());
+        public static void Config() => Push(new ConfigWindow());
+        public static void Arena() => Push(new ArenaWindow());
+        public static void HeroArmorPromo(PromoState promo) => Push(new PromoWindow(promo));
+        public static void HeroLightningPromo(PromoState promo) => Push(new PromoWindow(promo));
+        public static void HeroWithEquipment(PromoState promo) => Push(new PromoWindow(promo));
+        public static void ExpCoinsPromo(PromoState promo) => Push(new PromoWindow(promo));
     }
 }
