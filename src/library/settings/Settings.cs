@@ -9,7 +9,6 @@ using library.settings.goldBuyCost;
 using library.settings.nameValidate;
 using library.settings.pvpArena;
 using library.settings.raidBossConfig;
-using library.settings.raidTokenBuyCost;
 using utils.SimpleJSON;
 
 namespace library.settings
@@ -29,7 +28,10 @@ namespace library.settings
         public readonly NameValidate NameValidate;
         public readonly PvpArena PvpArena;
         public readonly RaidBossConfig RaidBossConfig;
-        public readonly RaidTokenBuyCost RaidTokenBuyCost;
+        /// <summary>
+        /// The raid token lots, of the arena token lots' shape.
+        /// </summary>
+        public readonly ArenaTokenBuyCost RaidTokenBuyCost;
         public readonly List<CostItem> DailyQuestRefreshCost;
         /// <summary>
         /// One row per item level, looked up by its Level, not by position.
@@ -45,7 +47,7 @@ namespace library.settings
             NameValidate = new NameValidate(config["nameValidate"]);
             PvpArena = new PvpArena(config["pvpArena"]);
             RaidBossConfig = new RaidBossConfig(config["raidBossConfig"]);
-            RaidTokenBuyCost = new RaidTokenBuyCost(config["raidTokenBuyCost"]);
+            RaidTokenBuyCost = new ArenaTokenBuyCost(config["raidTokenBuyCost"]);
             DailyQuestRefreshCost = new List<CostItem>();
             JSONArray dailyQuestRefreshCostArray = config["dailyQuestRefreshCost"].AsArray;
             foreach (JSONNode dailyQuestRefreshCostItem in dailyQuestRefreshCostArray)
