@@ -71,8 +71,7 @@ namespace GameServerStandIn
             var attempt = Attempt(p, "mission");
             Moves(p);
             int missionId = UserState.Int(attempt["missionId"]);
-            var rewards = new JsonArray(u.LibItem(missionId)["rewards"]?.AsArray()
-                .Select(r => (JsonNode) new JsonObject {["typeId"] = r["typeId"].DeepClone(), ["amount"] = r["max"].DeepClone()}).ToArray() ?? new JsonNode[0]);
+            var rewards = AtMost(u.LibItem(missionId)["rewards"]);
             u.Add(rewards);
             u.Item(missionId)["completed"] = 1;
             u.Touch(missionId);

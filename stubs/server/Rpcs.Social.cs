@@ -191,10 +191,9 @@ namespace GameServerStandIn
                 throw new RpcError(LotNotAvailable);
             var lib = u.LibFind("promoEvent", "typeId", typeId) ?? throw new RpcError(NotFound);
             u.Pay(lib["cost"]?.AsArray());
-            u.Add(lib["lots"]?.AsArray());
             evt["expireTimestamp"] = u.Now - 1;
             u.Touch("promoEvents");
-            return new JsonObject { ["rewards"] = lib["lots"]?.DeepClone() ?? new JsonArray() };
+            return Rewarded(u, lib["lots"]);
         }
     }
 }

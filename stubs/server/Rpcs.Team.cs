@@ -155,12 +155,6 @@ namespace GameServerStandIn
 
         // ---- quests ----
 
-        static JsonNode Rewarded(UserState u, JsonNode reward)
-        {
-            u.Add(reward?.AsArray());
-            return new JsonObject { ["rewards"] = reward?.DeepClone() ?? new JsonArray() };
-        }
-
         /// <summary>A daily quest with its reward ready: reward and points added, state 4 (completed).</summary>
         static JsonNode DailyQuestFarm(JsonObject p, UserState u)
         {
@@ -209,9 +203,7 @@ namespace GameServerStandIn
                 throw new RpcError(NoReward);
             quest["state"] = 4;
             u.Touch(typeId);
-            var rewards = lib["rewards"]?.AsArray().Select(r =>
-                (JsonNode)new JsonObject { ["typeId"] = r["typeId"].DeepClone(), ["amount"] = r["max"].DeepClone() });
-            return Rewarded(u, new JsonArray(rewards?.ToArray() ?? new JsonNode[0]));
+            return Rewarded(u, AtMost(lib["rewards"]));
         }
 
         // ---- buying, loot boxes, ruby packs ----

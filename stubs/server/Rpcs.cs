@@ -326,6 +326,18 @@ namespace GameServerStandIn
 
         // ---- helpers ----
 
+        /// <summary>Adds the rewards and answers them as data {"rewards"}.</summary>
+        static JsonNode Rewarded(UserState u, JsonNode reward)
+        {
+            u.Add(reward?.AsArray());
+            return new JsonObject { ["rewards"] = reward?.DeepClone() ?? new JsonArray() };
+        }
+
+        /// <summary>A library list of ranged rewards ({typeId, min, max}) at their most.</summary>
+        static JsonArray AtMost(JsonNode ranged) =>
+            new JsonArray(ranged?.AsArray().Select(r => (JsonNode)new JsonObject { ["typeId"] = r["typeId"].DeepClone(), ["amount"] = r["max"].DeepClone() })
+                .ToArray() ?? new JsonNode[0]);
+
         static JsonArray Cost(int typeId, int amount) =>
             new JsonArray(new JsonObject { ["typeId"] = typeId, ["amount"] = amount });
 
