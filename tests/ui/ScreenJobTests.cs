@@ -18,11 +18,6 @@ namespace Game.Tests.ui
             MWindow.PopAll();
         }
 
-        private static void Settle()
-        {
-            UiScene.RunUntil(() => !MOverlay.IsSpinning);
-        }
-
         [Fact]
         public void TheFirstScreenShowsTheMapTheResourcesAndTheNavigation()
         {
@@ -53,7 +48,7 @@ namespace Game.Tests.ui
             UiScene.Tap("stage.bay.normal");
             Assert.Equal(1, MWindow.Count);
             UiScene.Tap("T_BTN_STAGE_RESTORE");
-            Settle();
+            UiScene.Settle();
             Assert.True(stage.IsUnlocked());
             Assert.Equal(fragments - 5, GameState.OfTypeId(120).NumValue.Get());
             Assert.Equal(0, MWindow.Count);
@@ -68,9 +63,9 @@ namespace Game.Tests.ui
             MFooter.Navigation(global::ui.layout.NavigationKind.InMap);
             UiScene.Frame();
             UiScene.Tap("T_NAV_SHOP");
-            Settle();
+            UiScene.Settle();
             UiScene.Tap("800");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(gold - 800, Pm.Gold.NumValue.Get());
             Assert.Equal(saber + 1, GameState.OfTypeId<SHeroItem>(300).NumValue.Get());
             Assert.Contains("T_BTN_SHOP_SOLD", UiScene.Texts());
@@ -86,7 +81,7 @@ namespace Game.Tests.ui
             UiScene.Tap("mission.map.business");
             Assert.Equal(1, MWindow.Count);
             UiScene.Tap("T_BTN_BUSINESS_COLLECT");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(gold + 50, Pm.Gold.NumValue.Get());
             Assert.False(Gs.Business.GetForStage(100).CanFarm.Get());
             MWindow.PopAll();
@@ -98,10 +93,10 @@ namespace Game.Tests.ui
             MMain.RegionMap(100);
             UiScene.Frame();
             UiScene.Tap("mission.map.raid");
-            Settle();
+            UiScene.Settle();
             Assert.Contains("T_TAB_RAID_RATING", UiScene.Texts());
             UiScene.Tap("T_TAB_RAID_RATING");
-            Settle();
+            UiScene.Settle();
             var texts = UiScene.Texts();
             Assert.Contains("Blackbeard", texts);
             Assert.Contains("1100", texts);
@@ -118,7 +113,7 @@ namespace Game.Tests.ui
             UiScene.Frame();
             UiScene.Tap("ui.btn.plus", 2);
             UiScene.Tap("5 USD");
-            Settle();
+            UiScene.Settle();
             Assert.Contains("T_NOTIFY_BILLING_UNSUCCESSFUL", UiScene.Texts());
             Assert.Equal(rubies, Pm.Ruby.NumValue.Get());
             MWindow.PopAll();

@@ -29,11 +29,6 @@ namespace Game.Tests.ui
             UiScene.Frame();
         }
 
-        private static void Settle()
-        {
-            UiScene.RunUntil(() => !MOverlay.IsSpinning);
-        }
-
         [Fact]
         public void AClanRequestIsAcceptedFromTheMail()
         {
@@ -46,11 +41,11 @@ namespace Game.Tests.ui
             UiScene.Tap("ui.chat.mail");
             Assert.Contains("Anne", UiScene.Texts());
             UiScene.Tap("T_BTN_CLAN_REQUEST_ACCEPT");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(2, MWindow.Count);
             Assert.Contains("150", UiScene.Texts());
             UiScene.Tap("T_BTN_CLAN_ACTION_ACCEPT");
-            Settle();
+            UiScene.Settle();
             UiScene.RunUntil(() => GameState.ClanState.Members.Get().Any(m => m.Name == "Anne"));
             Assert.DoesNotContain(Gs.Mail.Letters.Get(), l => l.Id == "req-1");
             Assert.Equal(1, MWindow.Count);
@@ -68,10 +63,10 @@ namespace Game.Tests.ui
             Assert.Contains("Blackbeard", UiScene.Texts());
 
             UiScene.Tap("T_BTN_CLAN_HELP_SEND");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(sent + 1, Gs.ClanHelp.Sent.Get());
             UiScene.Tap("T_BTN_CLAN_HELP_GET");
-            Settle();
+            UiScene.Settle();
             Assert.False(Gs.ClanHelp.CanFarm.Get());
             Assert.Equal(UiScene.Server.Amount(33), Pm.Food.NumValue.Get());
             Assert.Contains("T_WND_CLAN_REWARD", UiScene.Texts());
@@ -97,15 +92,15 @@ namespace Game.Tests.ui
         public void TheRatingsShowThisWeeksTop()
         {
             UiScene.Tap("ui.chat.journal");
-            Settle();
+            UiScene.Settle();
             Assert.Contains("Blackbeard", UiScene.Texts());
             Assert.Contains("320", UiScene.Texts());
             UiScene.Tap("T_WND_RATING_LASTWEEK");
-            Settle();
+            UiScene.Settle();
             Assert.Contains("Anne", UiScene.Texts());
             Assert.DoesNotContain("320", UiScene.Texts());
             UiScene.Tap("T_WND_RATING_BY_CLAN");
-            Settle();
+            UiScene.Settle();
             Assert.Contains("Kraken Riders", UiScene.Texts());
             MWindow.PopAll();
         }
@@ -139,14 +134,14 @@ namespace Game.Tests.ui
             UiScene.Server.SetAmount(Pm.ArenaCoin.TypeId, 60);
             var saber = GameState.OfTypeId<SHeroItem>(301).NumValue.Get();
             RpcLock.ArenaGet(MWindow.Arena);
-            Settle();
+            UiScene.Settle();
             Assert.Equal(1, MWindow.Count);
             Assert.Contains("T_WND_ARENA_YOURPLACE", UiScene.Texts());
             Assert.Contains(GameState.ArenaState.Place.Get().ToString(), UiScene.Texts());
 
             UiScene.Tap("T_TAB_ARENA_LAWKA");
             UiScene.Tap("res.arenacoin.tiny");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(saber + 1, GameState.OfTypeId<SHeroItem>(301).NumValue.Get());
             Assert.Equal(10, Pm.ArenaCoin.NumValue.Get());
             Assert.Contains("T_BTN_ARENA_SOLD", UiScene.Texts());
@@ -171,7 +166,7 @@ namespace Game.Tests.ui
             Assert.Contains("T_WND_TITLE_PROMO_1", UiScene.Texts());
 
             UiScene.Tap("T_WND_AHOY_DO_BUY");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(rubies - 20, Pm.Ruby.NumValue.Get());
             Assert.Equal(coat + 1, GameState.OfTypeId<SHeroItem>(302).NumValue.Get());
             Assert.Contains("T_WND_TITLE_CONGRATULATION", UiScene.Texts());

@@ -24,11 +24,6 @@ namespace Game.Tests.ui
             MWindow.PopAll();
         }
 
-        private static void Settle()
-        {
-            UiScene.RunUntil(() => !MOverlay.IsSpinning);
-        }
-
         [Fact]
         public void AHeroIsPutIntoTheTeamAndTakenOut()
         {
@@ -59,13 +54,13 @@ namespace Game.Tests.ui
             UiScene.Tap("T_NAV_TEAM");
             UiScene.Tap("hero.gunner.normal");
             UiScene.Tap("T_BTN_EQUIP_ON");
-            Settle();
+            UiScene.Settle();
             var item = gunner.Slots[1].Item.Get();
             Assert.Equal(1, item.LibItem.Slot);
             Assert.Contains(201, item.UsedForHeroes);
             Assert.Equal(spare[item] - 1, item.NumValue.Get());
             UiScene.Tap("T_BTN_EQUIP_OFF");
-            Settle();
+            UiScene.Settle();
             Assert.Null(gunner.Slots[1].Item.Get());
             Assert.DoesNotContain(201, item.UsedForHeroes);
             Assert.Equal(spare[item], item.NumValue.Get());
@@ -85,7 +80,7 @@ namespace Game.Tests.ui
             UiScene.Tap("T_BTN_EQUIP_FORGE");
             Assert.Contains("2/2", UiScene.Texts());
             UiScene.Tap("T_BTN_EQUIP_CRAFT", 1);
-            Settle();
+            UiScene.Settle();
             Assert.Equal(copies - 2, coat.NumValue.Get());
             Assert.Equal(made + 1, coat2.NumValue.Get());
             Assert.Equal(rubies - price, Pm.Ruby.NumValue.Get());
@@ -104,7 +99,7 @@ namespace Game.Tests.ui
             UiScene.Frame();
             UiScene.Tap("T_NAV_QUESTS");
             UiScene.Tap("T_BTN_QUEST_TAKE");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(points + quest.Points, daily.Points.Get());
             Assert.Equal(SQuest.COMPLETED, daily.Quests.Get().First(q => q.Id == quest.Id).State);
             Assert.Contains("T_WND_TITLE_CONGRATULATION", UiScene.Texts());
@@ -128,7 +123,7 @@ namespace Game.Tests.ui
             UiScene.Frame();
             UiScene.Tap("ui.btn.plus", 0);
             UiScene.Tap("T_BTN_FOOD_BUY");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(rubies - lot.Cost[0].Amount, Pm.Ruby.NumValue.Get());
             Assert.InRange(Pm.Food.NumValue.Get() - food, lot.FoodAmount, lot.FoodAmount + 1);
             Assert.Contains("T_WNS_LAWKA_PURCHASED", UiScene.Texts());
@@ -152,10 +147,10 @@ namespace Game.Tests.ui
             MFooter.Navigation(NavigationKind.InMap);
             UiScene.Frame();
             UiScene.Tap("T_NAV_SHOP");
-            Settle();
+            UiScene.Settle();
             UiScene.Tap("T_TAB_SHOP_LOOTBOXES");
             UiScene.Tap("T_BTN_FREE");
-            Settle();
+            UiScene.Settle();
             Assert.Equal(amount - 1, box.Amount.Get());
             Assert.Equal(amount == 1, box.ShowTimer.Get());
             Assert.Contains("T_WND_TITLE_CONGRATULATION", UiScene.Texts());
@@ -172,7 +167,7 @@ namespace Game.Tests.ui
             UiScene.Frame();
             UiScene.Tap("ui.btn.plus", 2);
             UiScene.Tap("5 USD");
-            Settle();
+            UiScene.Settle();
             UnityEngine.Purchasing.Store.SetPaid(false);
             Assert.Equal(rubies + (pack.Multiplied ? pack.MultipliedAmount : pack.RewardAmount), Pm.Ruby.NumValue.Get());
             Assert.Contains("T_WNS_LAWKA_PURCHASED", UiScene.Texts());

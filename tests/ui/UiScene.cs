@@ -6,6 +6,7 @@ using state;
 using TMPro;
 using ui;
 using ui.q.types;
+using ui.managers;
 using ui.scene;
 using ui.x;
 using ui.x.core;
@@ -53,6 +54,12 @@ namespace Game.Tests.ui
                 Thread.Sleep(2);
             }
             Frame();
+        }
+
+        /// <summary>Frames until the spinner of a call to the server is gone.</summary>
+        public static void Settle()
+        {
+            RunUntil(() => !MOverlay.IsSpinning);
         }
 
         /// <summary>
