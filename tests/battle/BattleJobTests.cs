@@ -45,6 +45,8 @@ namespace Game.Tests.battle
             UiScene.Tap("T_BTN_TOBATTLE");
             UiScene.RunUntil(() => MWindow.Count == 0 && !MOverlay.IsSpinning);
             Assert.Contains("1.0x", UiScene.Texts());
+            // The skill footer sits at the bottom of the screen, as the navigation's does.
+            Assert.True(UiScene.Where("ui.marginal.footer.back").y < -800);
             // Held to the right, the joystick walks the hero to the crab and into it.
             Drag(200, 0, () => MWindow.Count == 1);
             Assert.Equal("[\"R\",\"R\"]", UiScene.Server.LastParams("completeMission")["moves"].ToJsonString());
@@ -87,6 +89,7 @@ namespace Game.Tests.battle
             UiScene.RunUntil(() => MWindow.Count == 0);
             // The intro names both sides, then the fight plays by itself to its result.
             UiScene.RunUntil(() => UiScene.Texts().Contains("Anne"));
+            Assert.True(UiScene.Where("ui.marginal.footer.back").y < -800);
             UiScene.RunUntil(() => MWindow.Count == 1, 60);
             Assert.Equal(tokens - 1, Pm.ArenaToken.NumValue.Get());
             Assert.Contains("T_WND_ARENA_SUCCESS", UiScene.Texts());

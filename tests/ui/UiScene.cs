@@ -20,8 +20,10 @@ namespace Game.Tests.ui
     /// <summary>
     /// One scene for all interface and game tests, as a player starts it: the server stand-in on a
     /// free port of this machine (GAME_SERVER points the client at it), then the Global object,
-    /// then frames until the start-up has loaded the player's state. The screen is the stand-in's
-    /// default, 1080 by 1920 pixels, so one interface unit is one pixel.
+    /// then frames until the start-up has loaded the player's state. The first start fails (the
+    /// server refuses the player's state once, after the push link is up) and Restart starts again,
+    /// so every test runs after a start again. The screen is the stand-in's default, 1080 by 1920
+    /// pixels, so one interface unit is one pixel.
     /// </summary>
     public class UiScene
     {
@@ -31,7 +33,12 @@ namespace Game.Tests.ui
         {
             Server = GameServer.Start("http://127.0.0.1:0");
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.BaseUrl);
+            var userState = Rpcs.Methods["userState"];
+            Rpcs.Methods["userState"] = (p, u) => throw new RpcError("T_ERROR_NOT_FOUND");
             new GameObject("Global").AddComponent<Global>();
+            RunUntil(() => Server.Connections == 1 && Texts().Contains("Restart"));
+            Rpcs.Methods["userState"] = userState;
+            Tap("Restart");
             RunUntil(() => GameState.AuthCompleted);
         }
 
@@ -85,6 +92,17 @@ namespace Game.Tests.ui
                 if (root.GetChild(i).gameObject.activeSelf && root.GetChild(i).gameObject.name == key)
                     n++;
             return n;
+        }
+
+        /// <summary>Where the first shown object of this art key is, from the screen centre, y up.</summary>
+        public static Vector3 Where(string key)
+        {
+            var root = UiRoot.GetRootRt();
+            for (int i = 0; i < root.childCount; i++)
+                if (root.GetChild(i).gameObject.activeSelf && root.GetChild(i).gameObject.name == key)
+                    return root.GetChild(i).localPosition;
+            Assert.Fail("nothing shows " + key);
+            return default;
         }
 
         /// <summary>The texts on the screen now.</summary>

@@ -2,8 +2,11 @@ using System.Linq;
 using state;
 using state.reject;
 using system.localization;
+using ui.layout.resource;
 using ui.layout.windows;
 using ui.managers;
+using ui.q.types;
+using ui.x;
 using utils.SimpleJSON;
 using Xunit;
 
@@ -32,8 +35,11 @@ namespace Game.Tests.ui
             Assert.Equal(1, MWindow.Count);
             Assert.Contains("First", UiScene.Texts());
             Assert.DoesNotContain("Second", UiScene.Texts());
-            // A tap beside a popup closes it.
-            UiScene.Tap(0, 800);
+            // A tap on the window's text or frame leaves it open; a tap beside it closes it.
+            UiScene.Tap("First");
+            UiScene.Tap("ui.frame.popup");
+            Assert.Equal(1, MWindow.Count);
+            UiScene.Tap(-450, 0);
             Assert.Equal(0, MWindow.Count);
 
             var restarts = 0;
@@ -43,7 +49,7 @@ namespace Game.Tests.ui
             MWindow.Pop();
             UiScene.Frame();
             // The error window is locked: a tap beside it does nothing, its button restarts.
-            UiScene.Tap(0, 800);
+            UiScene.Tap(-450, 0);
             Assert.Equal(1, MWindow.Count);
             UiScene.Tap("Restart");
             Assert.Equal(1, restarts);
@@ -118,6 +124,20 @@ namespace Game.Tests.ui
 
             MWindow.WhereToGet(null);
             Assert.Equal(0, MWindow.Count);
+        }
+
+        [Fact]
+        public void AnItemsTooltipOpensAtItsFrame()
+        {
+            var frame = UiScene.Add(X.DivFixed(0, 0, Anchor.Middle, 0, 600)[Frame.SmallWithTooltip(GameState.OfTypeId(3))]);
+            UiScene.Frame();
+            UiScene.Tap(0, 600);
+            UiScene.Frame();
+            Assert.Equal(1, MWindow.Count);
+            // Centred at the frame's lower edge: 66 below its centre.
+            Assert.Equal(-666, UiScene.Where("ui.frame.popup").y, 1);
+            frame.Destroy();
+            MWindow.PopAll();
         }
     }
 }

@@ -32,7 +32,7 @@ namespace tutor.runner
             var target = TagStorage.Find(_action.Tag);
             var z = target.Z;
             target.Z = MOverlay.ShadeZ + 10;
-            IObj hand = X.ImgFixed("ui.tutor.hand", x: target.ScreenX, y: target.ScreenY + 40, zIndex: MOverlay.ShadeZ + 50);
+            IObj hand = X.ImgFixed("ui.tutor.hand", x: target.ScreenX, y: -target.ScreenY + 40, zIndex: MOverlay.ShadeZ + 50);
             UiRoot.Add(hand);
             target.Intercept(() =>
             {

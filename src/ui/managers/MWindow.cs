@@ -92,13 +92,14 @@ namespace ui.managers
         }
 
         /// <summary>
-        /// A text for the thing at the given screen height; a tap closes it.
+        /// A text for the thing at the given screen height (upward from the middle, as ScreenY), centred
+        /// there; a tap closes it.
         /// </summary>
         public static void Tooltip(L text, double y = 0)
         {
             Push(new SimplePopup(480, U.Content, L.Wnd.Title.Info, X.VDiv(U.Parent, null, 12, 12, 12, 12)[
                 Txt.NormalMultilineCenter(text, U.Parent, U.Default)
-            ]));
+            ], -y));
         }
 
         /// <summary>

@@ -40,6 +40,7 @@ namespace ui.scene {
 
 		private void Start() {
 			UiRoot.Init();
+			L.InitLocal();
 			StartCoroutine(Boot());
 		}
 
@@ -51,17 +52,19 @@ namespace ui.scene {
 		}
 
 		/// <summary>
-		/// Starts the game: the bundled language, the push link, the assets from the server, the
-		/// downloaded language, the game data, the player's state, then the world map. The loader
-		/// names each step; a step that fails shows an error whose button starts again. The game
-		/// data is read once, so a start again after that step goes on from the player's state.
+		/// Starts the game (after the bundled language): the push link, the assets from the server,
+		/// the downloaded language, the game data, the player's state, then the world map. The
+		/// loader names each step; a step that fails shows an error whose button starts again. The
+		/// link, the game data and the downloaded language are made once, so a start again after
+		/// them goes on from the player's state.
 		/// </summary>
 		private IEnumerator Boot() {
-			L.InitLocal();
 			IObj loader = X.DivFixed(U.Parent, U.Parent, Anchor.Middle, zIndex: 25000)[Txt.Accent(_step)];
 			UiRoot.Add(loader);
 			_error = null;
-			WebSocketWrapper.InitInstance();
+			// One push link: a start again keeps the link made before.
+			if (WebSocketWrapper.Instance == null)
+				WebSocketWrapper.InitInstance();
 
 			if (!GameState.LibInit) {
 				_step.Set(L.Loader.Indexer);

@@ -10,7 +10,7 @@ namespace coregame.engine.action
 {
     /// <summary>
     /// A skill shot: a fixed damage to each target that no armor, dodge or crit changes. The shots
-    /// play together, after the optional sound.
+    /// play together, after the optional sound, and the returned chain goes on once all have ended.
     /// </summary>
     public static class PowerAttack
     {
@@ -18,12 +18,13 @@ namespace coregame.engine.action
             Context ctx, SoundEffect sound = null)
         {
             var chain = sound == null ? ctx.Renderer.Empty() : ctx.Renderer.ShowEffect(sound);
+            var shots = new List<Chainable>();
             foreach (var target in targets)
             {
                 if (target is Fighter fighter)
                 {
                     var shown = damage > fighter.Health ? fighter.Health : damage;
-                    chain.Fork(ctx.Renderer.Attack(attacker.Location, target.Location, new Damage(shown), type)
+                    shots.Add(ctx.Renderer.Attack(attacker.Location, target.Location, new Damage(shown), type)
                         .Then(fighter.IncreaseHp(-damage, attacker as Fighter, ctx)));
                     continue;
                 }
@@ -31,7 +32,7 @@ namespace coregame.engine.action
                 var character = (Character) target;
                 // The number shown is what the target actually loses.
                 var value = damage > character.Health ? character.Health : damage;
-                chain.Fork(ctx.Renderer.Attack(attacker.Location, target.Location, new Damage(value), type)
+                shots.Add(ctx.Renderer.Attack(attacker.Location, target.Location, new Damage(value), type)
                     .Then(character.IncreaseHp(-damage, ctx)));
 
                 if (attacker == ctx.Hero)
@@ -51,7 +52,7 @@ namespace coregame.engine.action
                 }
             }
 
-            return chain;
+            return chain.WhenAll(shots.ToArray());
         }
     }
 }

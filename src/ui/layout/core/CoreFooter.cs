@@ -87,7 +87,7 @@ namespace ui.layout.core {
       );
     }
     
-    public IObj GetPane(ICoreEngine engine) => X.Div()
+    public IObj GetPane(ICoreEngine engine) => X.Div(U.Parent, U.Parent)
       .With(
         X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, anchor: Anchor.MiddleBottom)
           .Add(

@@ -31,7 +31,7 @@ namespace ui.layout.core {
         );
     }
 
-    public IObj GetPane() => X.Div()
+    public IObj GetPane() => X.Div(U.Parent, U.Parent)
       .With(
         X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, anchor: Anchor.MiddleBottom)
           .With(

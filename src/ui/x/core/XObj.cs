@@ -361,6 +361,7 @@ namespace ui.x.core {
 
 		private static void FetchAndConfigureUnityObject(XObj x) {
 			x.Wrap = XPool.Get(x.GetComponentType(), x._realZ);
+			x.Wrap.Btn.Node = x;
 			x.OnConfigure(x.Wrap);
 			x._lastAngle = 0;
 			x._localPosCache = new Vector3(0f, 0f, 0f);
@@ -385,6 +386,8 @@ namespace ui.x.core {
 		public virtual int GetComponentType() {
 			throw new InvalidOperationException("Cannot instanciate XObj directly");
 		}
+
+		public XObj Parent => _parent;
 
 		public GameObject GetGo() {
 			return Wrap.Go;

@@ -5,9 +5,10 @@ using UnityEngine;
 
 namespace ui.x.pool {
 	/// <summary>
-	/// Component on the engine objects of buttons and scroll areas; links the object to its node.
-	/// Once per frame ReadPointer turns the pointer into a press on the top-most node under it (the
-	/// one drawn last), then drags and a release on that node.
+	/// Component on the engine objects of every node but the root; links the object to its node.
+	/// Once per frame ReadPointer turns the pointer into a press on the top-most image or text under
+	/// it (the one drawn last), which goes to the button or scroll area it belongs to (the node
+	/// itself or its nearest such ancestor), or to nothing; then drags and a release on that node.
 	/// </summary>
 	public class SButton : MonoBehaviour {
 		private static readonly List<SButton> All = new List<SButton>();
@@ -40,7 +41,7 @@ namespace ui.x.pool {
 		}
 
 		private static IPointerTarget Hit(double x, double y) {
-			IPointerTarget best = null;
+			XObj top = null;
 			int drawn = -1;
 			foreach (var b in All) {
 				if (!b.gameObject.activeSelf || b.Node == null || b.Node.TryRaycast(x, y, int.MinValue) == -1) continue;
@@ -48,10 +49,13 @@ namespace ui.x.pool {
 				int order = b.GetComponent<RectTransform>().GetSiblingIndex();
 				if (order > drawn) {
 					drawn = order;
-					best = (IPointerTarget)b.Node;
+					top = b.Node;
 				}
 			}
-			return best;
+			for (var node = top; node != null; node = node.Parent)
+				if (node is IPointerTarget target)
+					return target;
+			return null;
 		}
 	}
 

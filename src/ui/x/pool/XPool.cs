@@ -60,7 +60,7 @@ namespace ui.x.pool {
 			TMPro.TMP_InputField input = null;
 			if (type == 0 || type == 3 || type == 2)
 				image = newGo.AddComponent<Image>();
-			if (type == 3 || type == 2)
+			if (type != 4)
 				btn = newGo.AddComponent<SButton>();
 			if (type == 1)
 				txt = newGo.AddComponent<TMPro.TextMeshProUGUI>();

@@ -38,13 +38,11 @@ namespace ui.x.raw {
 
 		protected override void OnConfigure(XWrap wrap) {
 			base.OnConfigure(wrap);
-			wrap.Btn.Node = this;
 			if (Tag != null)
 				TagStorage.Create(this, Tag);
 		}
 
 		protected override void OnDestroy() {
-			Wrap.Btn.Node = null;
 			if (Tag != null && TagStorage.HasTag(Tag) && TagStorage.Find(Tag) == this)
 				TagStorage.Destroy(Tag);
 		}

@@ -40,11 +40,6 @@ namespace ui.x.raw {
 			wrap.Go.name = "Scroll";
 			wrap.Image.sprite = null;
 			wrap.Image.color = new Color(1f, 1f, 1f, 0f);
-			wrap.Btn.Node = this;
-		}
-
-		protected override void OnDestroy() {
-			Wrap.Btn.Node = null;
 		}
 
 		protected override IClippable GetClippable() {

@@ -13,13 +13,15 @@ namespace ui.layout.windows.basic
         private readonly U _height;
         private readonly L _title;
         private readonly IObj _content;
+        private readonly double _y;
 
-        public SimplePopup(U width, U height, L title, IObj content) : base(true, false)
+        public SimplePopup(U width, U height, L title, IObj content, double y = 0) : base(true, false)
         {
             _width = width;
             _height = height;
             _title = title;
             _content = content;
+            _y = y;
         }
 
         protected override IObj ContentPane() => _content;
@@ -29,5 +31,7 @@ namespace ui.layout.windows.basic
         protected override U Width() => _width;
 
         protected override U Height() => _height;
+
+        protected override double Y() => _y;
     }
 }

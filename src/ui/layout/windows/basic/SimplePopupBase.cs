@@ -28,9 +28,14 @@ namespace ui.layout.windows.basic
 
         protected abstract U Height();
 
+        /// <summary>
+        /// Where the frame's centre sits below the screen's middle.
+        /// </summary>
+        protected virtual double Y() => 0;
+
         protected override IObj MakeContent()
         {
-            return X.ImgSliced("ui.frame.popup", Width(), Height(), 16, 16, 16, 24)[
+            return X.ImgSlicedFixed("ui.frame.popup", Width(), Height(), 16, 16, 16, 24, Anchor.Middle, 0, Y())[
                 X.VDiv(U.Parent, U.Content, 0, 0, 0, 0, 12)[
                     Txt.Header(Title()),
                     ContentPane()
