@@ -1,6 +1,7 @@
 // Part of the stand-in of the game server (not a rebuild): the battles. A battle's config comes
 // from data/battle/; the stand-in does not replay a finished battle's moves: it reads them, takes
-// a mission as won, and counts a raid's damage from the number of moves.
+// a mission as won, counts a raid's damage from the number of moves and charges the skill
+// recharges bought with rubies.
 
 using System.Collections.Generic;
 using System.IO;
@@ -50,6 +51,17 @@ namespace GameServerStandIn
 
         static JsonArray Moves(JsonObject p) => p["moves"] as JsonArray ?? throw new RpcError(BadRequest);
 
+        /// <summary>
+        /// The attempt's rechargeCost in rubies for each skill recharge the moves bought with them
+        /// ("+&lt;skillId&gt;xR").
+        /// </summary>
+        static void PayRecharges(JsonObject p, JsonObject attempt, UserState u)
+        {
+            int bought = Moves(p).Count(m => Str(m).StartsWith("+") && Str(m).EndsWith("xR"));
+            if (bought > 0)
+                u.Pay(new JsonArray(new JsonObject {["typeId"] = Rubies, ["amount"] = bought * UserState.Int(attempt["rechargeCost"])}));
+        }
+
         static JsonNode MissionStart(JsonObject p, UserState u)
         {
             int missionId = UserState.Int(p["missionId"]);
@@ -58,7 +70,8 @@ namespace GameServerStandIn
                 throw new RpcError(NotFound);
             var config = BattleConfig("mission.json");
             config["stageId"] = lib["stageId"].DeepClone();
-            config["attemptId"] = NewAttempt(new JsonObject {["kind"] = "mission", ["missionId"] = missionId, ["slotId"] = p["slotId"]?.DeepClone()});
+            config["attemptId"] = NewAttempt(new JsonObject {["kind"] = "mission", ["missionId"] = missionId, ["slotId"] = p["slotId"]?.DeepClone(),
+                ["rechargeCost"] = config["speedUpRechargeCost"].DeepClone()});
             return config;
         }
 
@@ -69,7 +82,7 @@ namespace GameServerStandIn
         static JsonNode CompleteMission(JsonObject p, UserState u)
         {
             var attempt = Attempt(p, "mission");
-            Moves(p);
+            PayRecharges(p, attempt, u);
             int missionId = UserState.Int(attempt["missionId"]);
             var rewards = AtMost(u.LibItem(missionId)["rewards"]);
             u.Add(rewards);
@@ -93,13 +106,15 @@ namespace GameServerStandIn
             config["stageId"] = boss["stageId"].DeepClone();
             config["prototypes"].AsArray().First(pr => (string) pr["type"] == "boss")["health"] = room["leftHitPoints"].DeepClone();
             config["mission"]["entries"][0]["totalHp"] = boss["hitPoints"].DeepClone();
-            config["attemptId"] = NewAttempt(new JsonObject {["kind"] = "raid", ["roomId"] = roomId, ["damagePerMove"] = config["standInDamagePerMove"].DeepClone()});
+            config["attemptId"] = NewAttempt(new JsonObject {["kind"] = "raid", ["roomId"] = roomId, ["damagePerMove"] = config["standInDamagePerMove"].DeepClone(),
+                ["rechargeCost"] = config["speedUpRechargeCost"].DeepClone()});
             return config;
         }
 
         static JsonNode RaidBossAttackEnd(JsonObject p, UserState u)
         {
             var attempt = Attempt(p, "raid");
+            PayRecharges(p, attempt, u);
             var room = u.Seed["raidRooms"].AsArray().First(r => UserState.Int(r["roomId"]) == UserState.Int(attempt["roomId"])).AsObject();
             var boss = RaidBoss(u, room["bossId"]);
             int left = UserState.Int(room["leftHitPoints"]);
@@ -113,6 +128,14 @@ namespace GameServerStandIn
             int place = 1;
             foreach (var e in room["top"].AsArray().OrderByDescending(e => UserState.Int(e["damage"])))
                 e["place"] = place++;
+            var pushed = new JsonObject
+            {
+                ["bossId"] = boss["typeId"].DeepClone(), ["roomId"] = room["roomId"].DeepClone(), ["leftHitPoints"] = left - damage,
+                ["top"] = room["top"].DeepClone()
+            };
+            Pusher("raidBoss.attacked", new JsonObject {["data"] = pushed.DeepClone()});
+            if (left - damage == 0)
+                Pusher("raidBoss.killed", new JsonObject {["data"] = pushed});
             return new JsonObject
             {
                 ["leftHitPoints"] = left - damage, ["fullHp"] = boss["hitPoints"].DeepClone(), ["inflictedDamage"] = damage,

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Game.Tests.ui;
+using GameServerStandIn;
 using state;
 using state.items;
 using state.mail;
@@ -27,7 +28,7 @@ namespace Game.Tests.state
             Assert.True(File.Exists(Application.persistentDataPath + "/assets/locale/en.json"));
             Assert.True(GameState.LibInit);
             Assert.Equal(UiScene.Server.Amount(3), Pm.Gold.NumValue.Get());
-            Assert.Equal(2, Pm.Level.NumValue.Get());
+            Assert.Equal(15, Pm.Level.NumValue.Get());
             var hero = GameState.OfTypeId<SHero>(200);
             Assert.Equal(1, hero.Level.NumValue.Get());
             Assert.Equal(300, hero.Slots[0].Item.Get().TypeId);
@@ -54,6 +55,15 @@ namespace Game.Tests.state
             UiScene.Tap("T_BTN_OK");
             Assert.Equal(0, MWindow.Count);
             Assert.Equal(rubies - 10, Pm.Ruby.NumValue.Get());
+
+            // A call the server does not answer shows the network notice, in the served language.
+            var buy = Rpcs.Methods["globalShopBuy"];
+            Rpcs.Methods.Remove("globalShopBuy");
+            lot.Buy();
+            UiScene.RunUntil(() => MWindow.Count == 1);
+            Rpcs.Methods["globalShopBuy"] = buy;
+            Assert.Contains("No connection to the server.", UiScene.Texts());
+            MWindow.PopAll();
         }
 
         [Fact]

@@ -133,7 +133,10 @@ namespace Game.Tests.ui
         {
             UiScene.Server.SetAmount(Pm.ArenaCoin.TypeId, 60);
             var saber = GameState.OfTypeId<SHeroItem>(301).NumValue.Get();
-            RpcLock.ArenaGet(MWindow.Arena);
+            // Open at the player's level: the map's arena icon fetches the new tournament.
+            MMain.StageMap();
+            UiScene.Frame();
+            UiScene.Tap("ui.pvp.mapicon");
             UiScene.Settle();
             Assert.Equal(1, MWindow.Count);
             Assert.Contains("T_WND_ARENA_YOURPLACE", UiScene.Texts());

@@ -156,9 +156,10 @@ namespace Game.Tests.ui
             Assert.Fail("no text field shows");
         }
 
-        /// <summary>A tap at a point in interface units from the screen centre, y down.</summary>
+        /// <summary>A tap at a point in interface units from the screen centre, y down; a player taps only on the screen.</summary>
         public static void Tap(double x, double y)
         {
+            Assert.True(Math.Abs(x) <= 540 && Math.Abs(y) <= 960, "off the screen: " + x + ", " + y);
             Input.mousePosition = new Vector3((float)(540 + x), (float)(960 - y), 0f);
             Input.SetMouseButton(0, true);
             Frame();

@@ -18,6 +18,9 @@ namespace ui.layout.core {
 
     public static void Stop() {
       Ticker.OnTick -= Listen;
+      // A press held when the battle ends is forgotten, so the next battle does not start with it.
+      _touched = false;
+      CurrentInput = null;
     }
 
     public static PlayerInput CurrentInput { get; private set; }
