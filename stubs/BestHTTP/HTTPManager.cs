@@ -13,7 +13,7 @@ namespace BestHTTP
         private static HTTPUpdateDelegator _delegator;
 
         /// <summary>The proxy the game copies onto each socket; null means none.</summary>
-        public static HTTPProxy Proxy { get; set; }
+        public static HTTPProxy Proxy { get; }
 
         /// <summary>
         /// Runs once per frame, on the main thread: raises every event queued before this call.

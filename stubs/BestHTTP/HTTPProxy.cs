@@ -22,11 +22,5 @@ namespace BestHTTP
     {
         public string UserName { get; }
         public string Password { get; }
-
-        public Credentials(string userName, string password)
-        {
-            UserName = userName;
-            Password = password;
-        }
     }
 }

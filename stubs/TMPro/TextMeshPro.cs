@@ -1,5 +1,5 @@
-// Stand-in for TextMeshPro (TMPro): a text component keeps its text, font, size, colours,
-// alignment and clip rectangle, and measures text with a fixed average glyph width; nothing is drawn.
+// Stand-in for TextMeshPro (TMPro): a text component keeps its text, font, size, colours and
+// alignment, and measures text with a fixed average glyph width; nothing is drawn.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,14 +16,8 @@ namespace TMPro
 
     public struct VertexGradient
     {
-        public Color topLeft, topRight, bottomLeft, bottomRight;
-
         public VertexGradient(Color topLeft, Color topRight, Color bottomLeft, Color bottomRight)
         {
-            this.topLeft = topLeft;
-            this.topRight = topRight;
-            this.bottomLeft = bottomLeft;
-            this.bottomRight = bottomRight;
         }
     }
 
@@ -42,13 +36,8 @@ namespace TMPro
         public bool enableWordWrapping = true;
         public TextOverflowModes overflowMode;
 
-        public Rect clipRect { get; private set; }
-        public bool clipped { get; private set; }
-
         public void SetClipRect(Rect rect, bool validRect)
         {
-            clipRect = rect;
-            clipped = validRect;
         }
 
         /// <summary>

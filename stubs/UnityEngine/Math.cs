@@ -21,41 +21,27 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Depth (z) is not kept: the interface is flat.</summary>
     public struct Vector3
     {
-        public float x, y, z;
+        public float x, y;
 
         public Vector3(float x, float y, float z)
         {
             this.x = x;
             this.y = y;
-            this.z = z;
         }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
     }
 
+    /// <summary>Only a turn about z, the one the interface uses, is kept.</summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float z, w;
 
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
-
-        /// <summary>Only a turn about z is built; the x and y angles are not used by the interface.</summary>
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            var half = z * Math.PI / 360;
-            return new Quaternion(0f, 0f, (float)Math.Sin(half), (float)Math.Cos(half));
-        }
+        public static Quaternion identity => new Quaternion { w = 1f };
     }
 
     public struct Color

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public Quaternion localRotation
         {
-            get { return Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, localEulerAngles.z); }
-            // Only the turn about z, the one the interface uses, is kept.
             set { localEulerAngles = new Vector3(0f, 0f, (float)(2 * Math.Atan2(value.z, value.w) * 180 / Math.PI)); }
         }
 

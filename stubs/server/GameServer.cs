@@ -104,16 +104,6 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>A copy of the kept item (null when the user has none).</summary>
-        public JsonObject Item(int typeId)
-        {
-            lock (_lock)
-            {
-                _user.Begin();
-                return _user.Item(typeId)?.DeepClone().AsObject();
-            }
-        }
-
         /// <summary>
         /// Sends {"m": method, "d": d} to every authenticated socket. A mailBox.msg letter (d.data)
         /// is also put in the kept mail box, so that later calls find it; so is the letter of a clan

@@ -1,17 +1,11 @@
 // Stand-in for the social network's sharing (a plain stand-in, not rebuilt): a share is written to
-// the console and kept in memory; nothing is posted.
+// the console; nothing is posted.
 using System;
-using System.Collections.Generic;
 
 namespace system.fb
 {
     public static class Share
     {
-        /// <summary>
-        /// Every share so far, as "kind source".
-        /// </summary>
-        public static readonly List<string> Shared = new List<string>();
-
         public static readonly Posts Posting = new Posts();
 
         public static void CommonShare(string source)
@@ -21,7 +15,6 @@ namespace system.fb
 
         private static void Post(string kind, string source)
         {
-            Shared.Add(kind + " " + source);
             Console.WriteLine("[share] " + kind + " " + source);
         }
 

@@ -57,7 +57,6 @@ namespace Game.Tests.battle
             done.Complete();
             storage.Tick(5.1);
             Assert.Equal(new[] {"a", "fork", "half", "joined"}, log);
-            Assert.Equal(0, storage.Count);
         }
 
         [Fact]
@@ -87,7 +86,6 @@ namespace Game.Tests.battle
             storage.Tick(1.2);
             storage.Tick(2);
             UiScene.Frame();
-            Assert.Equal(0, storage.Count);
             Assert.Equal(bars - 1, UiScene.Drawn("ui.bar.green"));
             field.Destroy();
         }

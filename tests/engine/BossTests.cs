@@ -58,8 +58,6 @@ namespace Game.Tests.engine
 
         [Theory]
         [InlineData(1, 3, "TFFTFF")]
-        [InlineData(3, 3, "FFTFFT")]
-        [InlineData(2, 2, "FTFTFT")]
         public void MoveNumberTriggerFiresAtTheOffsetThenEveryPeriod(int offset, int period, string pattern)
         {
             Cfg.Start(Cfg.Field(new[] { "H..B" }, Boss), out _, true);

@@ -179,7 +179,7 @@ namespace Game.Tests.engine
         }
 
         public static JSONNode Proto(JSONNode config, int id) =>
-            config["prototypes"].Children.First(p => p["prototypeId"].AsInt == id);
+            config["prototypes"].AsArray.Children.First(p => p["prototypeId"].AsInt == id);
 
         /// <summary>
         /// World turns in which the hero, standing in the top left corner, only bumps the edge.

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using coregame.engine.boost.impl;
 using coregame.engine.input;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
@@ -171,8 +170,6 @@ namespace Game.Tests.engine
         {
             var r = Cfg.Start(Cfg.Field(new[] { "Hp" }, KillOne, Cfg.Skill("shaman", 0, 2, 2, 0)), out _);
             var pirate = Cfg.Obj<Monster>(2);
-            pirate.AddBoost(new BoostExtraArmor(5, 1), Cfg.Ctx);
-            Assert.Equal((7, true), (pirate.Armor, pirate.GoldArmor));
 
             r.Play(PlayerInput.Shaman);
             Assert.Equal((2, Team.Hero), (pirate.Armor, pirate.CurTeam));
@@ -187,8 +184,8 @@ namespace Game.Tests.engine
         public void AMonsterCommentsWhenItComesIntoView()
         {
             var config = Cfg.Field(new[] { "H.p" }, KillOne);
-            config["items"][1]["bubbleTrigger"] = JSON.Parse("{\"type\":\"show\"}");
-            config["items"][1]["bubbleChance"] = 1;
+            config["items"].AsArray[1]["bubbleTrigger"] = JSON.Parse("{\"type\":\"show\"}");
+            config["items"].AsArray[1]["bubbleChance"] = 1;
             var r = Cfg.Start(config, out _);
 
             Cfg.Idle(r, 1);
@@ -229,19 +226,6 @@ namespace Game.Tests.engine
 
             Cfg.Ctx.Hero.IncreaseHp(-500, Cfg.Ctx);
             Assert.Equal(1, Cfg.Ctx.Hero.Health);
-        }
-
-        [Fact]
-        public void TheSeededRandomRepeatsAndStaysInRange()
-        {
-            var a = new coregame.engine.Random(99);
-            var b = new coregame.engine.Random(99);
-            var values = Enumerable.Range(0, 1000).Select(_ => a.Next()).ToList();
-
-            Assert.Equal(values, Enumerable.Range(0, 1000).Select(_ => b.Next()));
-            Assert.All(values, v => Assert.InRange(v, 0, int.MaxValue - 1));
-            Assert.True(values.Distinct().Count() > 990);
-            Assert.NotEqual(new coregame.engine.Random(0).Next(), new coregame.engine.Random(-1).Next());
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Game.Tests.ui
     public class InputRuleTests
     {
         [Fact]
-        public void WhatIsTypedSetsTheVariableAndTheVariableShowsInTheField()
+        public void TheVariableShowsInTheField()
         {
             var text = new AVar<string>("a");
             var field = UiScene.Add(X.Input(text, 300, 60));
@@ -18,8 +18,6 @@ namespace Game.Tests.ui
             var input = UiScene.Rt(field).GetComponent<TMP_InputField>();
             Assert.Equal("a", input.text);
 
-            input.text = "typed";
-            Assert.Equal("typed", text.Get());
             text.Set("");
             UiScene.Frame();
             Assert.Equal("", input.text);

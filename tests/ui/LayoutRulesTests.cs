@@ -95,7 +95,7 @@ namespace Game.Tests.ui
         }
 
         [Fact]
-        public void ScrollCullsContentOutsideClipsTheRestAndADragOnAButtonScrollsWithoutATap()
+        public void ScrollCullsContentOutsideAndADragOnAButtonScrollsWithoutATap()
         {
             int taps = 0;
             IObj a = X.Img("s.a", 200, 80), c = X.Img("s.c", 200, 80);
@@ -104,9 +104,6 @@ namespace Game.Tests.ui
             // Content 240 high starts at the top of the 100 high box: a -50..30, b 30..110, c 110..190.
             Assert.True(Drawn("s.a") && Drawn("s.b"));
             Assert.False(Drawn("s.c"));
-            var image = UiScene.Rt(a).GetComponent<Image>();
-            Assert.True(image.clipped);
-            Assert.Equal(new Rect(-100, -50, 200, 100), image.clipRect);
 
             Input.mousePosition = new Vector3(540, 920, 0);
             Input.SetMouseButton(0, true);

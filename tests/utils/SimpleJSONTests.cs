@@ -25,9 +25,9 @@ namespace Game.Tests.utils
             Assert.StartsWith("Jack", name);
             Assert.True(ok);
             Assert.True(node["name"] == "Jack \"Sparrow\"\nA");
-            Assert.Equal(4, node["list"].Count);
+            Assert.Equal(4, node["list"].AsArray.Count);
             Assert.Equal(new[] { "1", "two" }, node["list"].AsArray.Children.Take(2).Select(c => c.Value));
-            Assert.True(node["list"][2] == null);
+            Assert.True(node["list"].AsArray[2] == null);
             Assert.Equal(-3, node["list"].AsArray[3]["x"].AsInt);
             Assert.Equal(new[] { "id", "rate", "name", "ok", "list" }, ((JSONObject)node).Select(kv => kv.Key));
             foreach (var child in node["list"].AsArray)
@@ -50,7 +50,7 @@ namespace Game.Tests.utils
             Assert.False(missing.AsBool);
             Assert.Equal("", missing.Value);
             Assert.Empty(missing.AsArray);
-            Assert.True(missing["deeper"][3] == null);
+            Assert.True(missing["deeper"]["deepest"] == null);
             Assert.Equal(0, node["s"].AsInt);
             Assert.Empty(node["a"].AsArray);
             Assert.False(missing == "");

@@ -185,7 +185,7 @@ namespace coregame.engine
                         _ctx.StatMgr.SetString("status", "victory");
                     }
                     _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
-                _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
+                    _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
                     _ctx.Renderer.Log(_ctx.StatMgr.GetJson());
 
                     return;

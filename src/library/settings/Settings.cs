@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using library.root;
 using library.settings.alliance;
-using library.settings.allianceInputValidate;
 using library.settings.arenaTokenBuyCost;
-using library.settings.coregame;
 using library.settings.foodBuyCost;
-using library.settings.goldBuyCost;
-using library.settings.nameValidate;
 using library.settings.pvpArena;
 using library.settings.raidBossConfig;
 using utils.SimpleJSON;
@@ -20,12 +16,8 @@ namespace library.settings
     public class Settings
     {
         public readonly AllianceConfig Alliance;
-        public readonly AllianceInputValidate AllianceInputValidate;
         public readonly ArenaTokenBuyCost ArenaTokenBuyCost;
-        public readonly CoreGameSettings Coregame;
         public readonly FoodBuyCost FoodBuyCost;
-        public readonly GoldBuyCost GoldBuyCost;
-        public readonly NameValidate NameValidate;
         public readonly PvpArena PvpArena;
         public readonly RaidBossConfig RaidBossConfig;
         /// <summary>
@@ -39,12 +31,8 @@ namespace library.settings
         public readonly List<settingsHeroItemUpgrade> HeroItemUpgrade;
         public Settings(JSONNode config) {
             Alliance = new AllianceConfig(config["alliance"]);
-            AllianceInputValidate = new AllianceInputValidate(config["allianceInputValidate"]);
             ArenaTokenBuyCost = new ArenaTokenBuyCost(config["arenaTokenBuyCost"]);
-            Coregame = new CoreGameSettings(config["coregame"]);
             FoodBuyCost = new FoodBuyCost(config["foodBuyCost"]);
-            GoldBuyCost = new GoldBuyCost(config["goldBuyCost"]);
-            NameValidate = new NameValidate(config["nameValidate"]);
             PvpArena = new PvpArena(config["pvpArena"]);
             RaidBossConfig = new RaidBossConfig(config["raidBossConfig"]);
             RaidTokenBuyCost = new ArenaTokenBuyCost(config["raidTokenBuyCost"]);

@@ -16,14 +16,12 @@ namespace state.@base
     {
         private static readonly List<BaseState> States = new List<BaseState>();
 
-        public readonly int Id;
         private readonly string _reloadMethod;
         public readonly AVar<int> ExpireTs = new AVar<int>(0);
         public readonly Prop<int> ExpiresIn;
 
         protected BaseState(int id, string reloadMethod)
         {
-            Id = id;
             _reloadMethod = reloadMethod;
             States.Add(this);
             ExpiresIn = AFunc<int>.Of(ExpireTs, Ticker.ServerClock, (e, c) => e - c);

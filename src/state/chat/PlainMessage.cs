@@ -15,7 +15,6 @@ namespace state.chat
     public class PlainMessage
     {
         public readonly string Id;
-        public readonly bool ClanChat;
         public readonly string Username;
         public readonly long Crest;
         public readonly bool Crown;
@@ -25,7 +24,6 @@ namespace state.chat
 
         public PlainMessage(JSONNode config, bool clanChat)
         {
-            ClanChat = clanChat;
             Id = config["id"].Value;
             Username = config["name"].Value;
             Crest = CrestUtils.Parse(config["crest"]);
@@ -40,7 +38,6 @@ namespace state.chat
         /// </summary>
         public PlainMessage(string msg, bool clanChat)
         {
-            ClanChat = clanChat;
             Id = IdGen.Next();
             Username = GameState.Name.Get();
             Crest = -1;

@@ -61,14 +61,12 @@ namespace state.clan
 
     public class ClanMember
     {
-        public readonly int UserId;
         public readonly string Name;
         public readonly int Level;
         public readonly bool Leader;
 
         public ClanMember(JSONNode config)
         {
-            UserId = config["userId"].AsInt;
             Name = config["name"].Value;
             Level = config["level"].AsInt;
             Leader = config["leader"].AsBool;

@@ -16,7 +16,6 @@ namespace state.daily
     {
         public static List<DailyQuest> DailyQuests;
 
-        public List<CostItem> RefreshCost;
         public readonly AVar<int> Points = new AVar<int>(0);
         public readonly AVar<List<DailyQuestEntry>> Quests = new AVar<List<DailyQuestEntry>>(new List<DailyQuestEntry>());
         public readonly AVar<List<DailyChest>> Chests = new AVar<List<DailyChest>>(new List<DailyChest>());
@@ -38,7 +37,6 @@ namespace state.daily
 
         public void InitLib(List<CostItem> refreshCost)
         {
-            RefreshCost = refreshCost;
         }
 
         public void Update(JSONNode config)
@@ -74,13 +72,11 @@ namespace state.daily
     {
         public readonly int Points;
         public readonly bool Opened;
-        public readonly List<RewardItem> Reward;
 
         public DailyChest(JSONNode config)
         {
             Points = config["points"].AsInt;
             Opened = config["opened"].AsBool;
-            Reward = config["reward"].AsArray.Children.Select(r => new RewardItem(r)).ToList();
         }
     }
 }

@@ -8,11 +8,8 @@ namespace state.wheretoget
     /// </summary>
     public class BuyGoldLocation : ItemLocation
     {
-        private readonly int _amount;
-
         public BuyGoldLocation(int amount)
         {
-            _amount = amount;
         }
 
         public override ui.x.iface.IObj Content()

@@ -11,12 +11,10 @@ namespace state.wheretoget
     public class CollectionLocation : ItemLocation
     {
         private readonly SCollection _collection;
-        private readonly int _level;
 
         public CollectionLocation(SCollection collection, int level)
         {
             _collection = collection;
-            _level = level;
         }
 
         public override ui.x.iface.IObj Content()

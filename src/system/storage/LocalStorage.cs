@@ -35,7 +35,7 @@ namespace system.storage {
         /// <summary>
         /// Split id to the group last sent to analytics.
         /// </summary>
-        public static Dictionary<int, int> LastSplits { get; set; } = new Dictionary<int, int>();
+        public static Dictionary<int, int> LastSplits { get; } = new Dictionary<int, int>();
 
         /// <summary>
         /// Scenario ids of the tutorials that ran.

@@ -39,22 +39,8 @@ public abstract class JSONNode {
 		set { }
 	}
 
-	public virtual JSONNode this[int index] {
-		get { return new JSONNull(); }
-		set { }
-	}
-
 	public virtual string Value {
 		get { return ""; }
-		set { }
-	}
-
-	public virtual int Count {
-		get { return 0; }
-	}
-
-	public virtual IEnumerable<JSONNode> Children {
-		get { yield break; }
 	}
 
 	public virtual void Add(string key, JSONNode item) { }
@@ -190,25 +176,8 @@ public class JSONObject : JSONNode, IEnumerable<KeyValuePair<string, JSONNode>> 
 		set { Add(key, value); }
 	}
 
-	public override JSONNode this[int index] {
-		get { return index >= 0 && index < _order.Count ? _dict[_order[index]] : new JSONNull(); }
-		set {
-			if (index >= 0 && index < _order.Count) {
-				_dict[_order[index]] = value ?? new JSONNull();
-			}
-		}
-	}
-
-	public override int Count {
+	public int Count {
 		get { return _order.Count; }
-	}
-
-	public override IEnumerable<JSONNode> Children {
-		get {
-			foreach (string key in _order) {
-				yield return _dict[key];
-			}
-		}
 	}
 
 	/// <summary>
@@ -253,15 +222,8 @@ public class JSONArray : JSONNode, IEnumerable<JSONNode> {
 		get { return JSONNodeType.Array; }
 	}
 
-	public override JSONNode this[int index] {
+	public JSONNode this[int index] {
 		get { return index >= 0 && index < _list.Count ? _list[index] : new JSONNull(); }
-		set {
-			if (index >= 0 && index < _list.Count) {
-				_list[index] = value ?? new JSONNull();
-			} else {
-				Add(value);
-			}
-		}
 	}
 
 	public override JSONNode this[string key] {
@@ -269,11 +231,11 @@ public class JSONArray : JSONNode, IEnumerable<JSONNode> {
 		set { Add(value); }
 	}
 
-	public override int Count {
+	public int Count {
 		get { return _list.Count; }
 	}
 
-	public override IEnumerable<JSONNode> Children {
+	public IEnumerable<JSONNode> Children {
 		get { return _list; }
 	}
 
@@ -302,7 +264,7 @@ public class JSONArray : JSONNode, IEnumerable<JSONNode> {
 }
 
 public class JSONString : JSONNode {
-	private string _data;
+	private readonly string _data;
 
 	public JSONString(string data) {
 		_data = data;
@@ -314,7 +276,6 @@ public class JSONString : JSONNode {
 
 	public override string Value {
 		get { return _data; }
-		set { _data = value; }
 	}
 
 	internal override void WriteTo(StringBuilder sb) {
@@ -323,7 +284,7 @@ public class JSONString : JSONNode {
 }
 
 public class JSONNumber : JSONNode {
-	private double _data;
+	private readonly double _data;
 
 	public JSONNumber(double data) {
 		_data = data;
@@ -335,7 +296,6 @@ public class JSONNumber : JSONNode {
 
 	public override string Value {
 		get { return _data.ToString("R", CultureInfo.InvariantCulture); }
-		set { double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out _data); }
 	}
 
 	public override double AsDouble {

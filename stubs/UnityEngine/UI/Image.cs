@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UnityEngine.UI Image and IClippable: an image keeps its sprite,
-// colour, fill and clip rectangle; nothing is drawn.
+// colour and fill; nothing is drawn, so a clip rectangle changes nothing.
 namespace UnityEngine.UI
 {
     public interface IClippable
@@ -11,7 +11,7 @@ namespace UnityEngine.UI
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
 
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum FillMethod { Horizontal, Radial360 }
 
         public Sprite sprite;
         public Color color = Color.white;
@@ -20,13 +20,8 @@ namespace UnityEngine.UI
         public int fillOrigin;
         public float fillAmount = 1f;
 
-        public Rect clipRect { get; private set; }
-        public bool clipped { get; private set; }
-
         public void SetClipRect(Rect rect, bool validRect)
         {
-            clipRect = rect;
-            clipped = validRect;
         }
     }
 }

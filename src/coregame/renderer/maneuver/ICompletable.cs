@@ -5,6 +5,5 @@ namespace coregame.renderer.maneuver
     /// </summary>
     public interface ICompletable
     {
-        void Complete();
     }
 }

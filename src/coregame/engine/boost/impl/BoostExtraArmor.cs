@@ -3,18 +3,11 @@ using coregame.engine.ctx;
 namespace coregame.engine.boost.impl
 {
     /// <summary>
-    /// Value more armor for a number of turns.
+    /// Value more armor, which Character adds to the base armor while the boost lasts.
     /// </summary>
     public class BoostExtraArmor : Boost
     {
         public readonly int Value;
-        private int _duration;
-
-        public BoostExtraArmor(int value, int duration)
-        {
-            Value = value;
-            _duration = duration;
-        }
 
         public override BoostType GetBoostType()
         {
@@ -23,7 +16,7 @@ namespace coregame.engine.boost.impl
 
         public override bool UseBoost(Context ctx)
         {
-            return --_duration <= 0;
+            return true;
         }
     }
 }

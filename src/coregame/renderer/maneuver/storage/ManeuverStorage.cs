@@ -12,8 +12,6 @@ namespace coregame.renderer.maneuver.storage
         private readonly List<Maneuver> _started = new List<Maneuver>();
         private readonly List<Maneuver> _special = new List<Maneuver>();
 
-        public int Count => _running.Count + _started.Count + _special.Count;
-
         public void Add(Maneuver maneuver)
         {
             _started.Add(maneuver);

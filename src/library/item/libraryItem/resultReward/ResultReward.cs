@@ -1,5 +1,3 @@
-using utils.SimpleJSON;
-
 namespace library.item.libraryItem.resultReward
 {
     /// <summary>
@@ -8,7 +6,5 @@ namespace library.item.libraryItem.resultReward
     /// </summary>
     public class ResultReward
     {
-        public ResultReward(JSONNode config) {
-        }
     }
 }

@@ -9,7 +9,6 @@ namespace ui.q.raw.txt
     /// </summary>
     public class TextStyle
     {
-        public readonly int Id;
         public readonly FontFace Face;
         public readonly int Size;
         public readonly Color32 Color;
@@ -18,7 +17,6 @@ namespace ui.q.raw.txt
 
         public TextStyle(int id, FontFace face, int size, Color32 color, bool gradient = false, Color32 top = default, Color32 bottom = default)
         {
-            Id = id;
             Face = face;
             Size = size;
             Color = color;
