@@ -91,16 +91,20 @@ namespace Game.Tests.battle
             UiScene.Tap("T_BTN_TOBATTLE");
             UiScene.RunUntil(() => MWindow.Count == 0 && !MOverlay.IsSpinning);
             // The empty sniper skill is filled with rubies; then down and right onto the chest,
-            // which leaves only the crab's goal, and the skill shoots the crab.
+            // which leaves only the crab's goal; once the chest's loot has risen and gone (nothing
+            // left for the end to wait on), the skill shoots the crab.
             UiScene.Tap("skill.sniper");
             UiScene.Tap("res.gem.tiny");
             var frames = 0;
             Drag(0, -200, () => ++frames == 60);
             Drag(200, 0, () => UiScene.Drawn("ui.frame.green") == 1);
+            UiScene.RunUntil(() => UiScene.Drawn("res.exp.small") == 1);
+            UiScene.RunUntil(() => UiScene.Drawn("res.exp.small") == 0);
             UiScene.Tap("skill.sniper");
             var crabs = UiScene.Drawn("monster.crab");
             UiScene.RunUntil(() => MWindow.Count == 1);
-            // The shot has played out when the victory opens: the crab's picture is gone.
+            // The shot has played out when the victory opens: the crab's picture on the field is
+            // gone (its goal's, in the header, stays).
             Assert.Equal(crabs - 1, UiScene.Drawn("monster.crab"));
             Assert.Equal("+11xR", SentMoves()[0]);
             Assert.Equal(rubies - 10, UiScene.Server.Amount(2));
