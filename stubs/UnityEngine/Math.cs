@@ -36,12 +36,10 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1f, 1f, 1f);
     }
 
-    /// <summary>Only a turn about z, the one the interface uses, is kept.</summary>
+    /// <summary>A rotation; none is kept, as nothing is drawn.</summary>
     public struct Quaternion
     {
-        public float z, w;
-
-        public static Quaternion identity => new Quaternion { w = 1f };
+        public static Quaternion identity => new Quaternion();
     }
 
     public struct Color

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's RectTransform: parent, ordered children (the sibling index is the
-// draw order), local position, scale and rotation, and size.
+// draw order), local position, scale and size; a rotation is taken and, as nothing is drawn, not kept.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public Quaternion localRotation
         {
-            set { localEulerAngles = new Vector3(0f, 0f, (float)(2 * Math.Atan2(value.z, value.w) * 180 / Math.PI)); }
+            set { }
         }
 
         public int childCount => _children.Count;
