@@ -78,6 +78,9 @@ namespace GameServerStandIn
 
         // ---- for tests ----
 
+        /// <summary>Each /pushd reply waits while this is reset; a test holds the replies back with it.</summary>
+        public readonly ManualResetEventSlim PushdGate = new ManualResetEventSlim(true);
+
         /// <summary>The number of authenticated sockets.</summary>
         public int Connections
         {
@@ -173,6 +176,7 @@ namespace GameServerStandIn
 
         IResult Pushd()
         {
+            PushdGate.Wait();
             var uri = new UriBuilder(BaseUrl) { Path = "/ws" };
             uri.Scheme = uri.Scheme == "https" ? "wss" : "ws";
             return Json(new JsonObject

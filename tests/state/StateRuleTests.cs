@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Loader;
 using api;
 using Game.Tests.ui;
 using library.tutorialItem;
@@ -7,6 +9,8 @@ using state.checker;
 using state.items;
 using state.reject;
 using state.utils;
+using system.storage;
+using tutor;
 using tutor.runner;
 using tutor.tag;
 using ui;
@@ -185,6 +189,29 @@ namespace Game.Tests.state
             Assert.Contains(AppMetrica.Instance.Reports, r => r == "tutorial_force_end {\"scenario\":9001,\"step\":\"b\"}");
             target.Destroy();
             below.Destroy();
+        }
+
+        [Fact]
+        public void AFinishedTutorialAndTheChosenLanguageAreReadAgainFromTheStoresFile()
+        {
+            var tutorials = new List<int>(LocalStorage.LocalTutorial);
+            try
+            {
+                TutorItemManager.MarkCompleted(TutorialItem.FromJSON(JSON.Parse(@"{""type"": ""afterMission"", ""scenarioId"": 9002}")));
+                LocalStorage.Language.Set("ru");
+                UiScene.Frame();
+                // The store's class loaded again, as a new start of the program loads it.
+                var again = new AssemblyLoadContext("again", true).LoadFromAssemblyPath(typeof(LocalStorage).Assembly.Location)
+                    .GetType(typeof(LocalStorage).FullName);
+                Assert.Contains(9002, (List<int>)again.GetProperty("LocalTutorial").GetValue(null));
+                Assert.Equal("ru", ((dynamic)again.GetField("Language").GetValue(null)).Get());
+            }
+            finally
+            {
+                LocalStorage.LocalTutorial = tutorials;
+                LocalStorage.Language.Set("en");
+                UiScene.Frame();
+            }
         }
     }
 }

@@ -166,6 +166,8 @@ namespace Game.Tests.ui
             MHeader.Default();
             UiScene.Frame();
             UiScene.Tap("ui.btn.plus", 2);
+            // The shop's short content follows its title from the frame's top.
+            Assert.True(UiScene.Where("ui.lawka.frame").y > UiScene.Where("ui.frame.popup").y);
             UiScene.Tap("5 USD");
             UiScene.Settle();
             UnityEngine.Purchasing.Store.SetPaid(false);

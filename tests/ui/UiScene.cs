@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using GameServerStandIn;
 using state;
@@ -20,10 +22,10 @@ namespace Game.Tests.ui
     /// <summary>
     /// One scene for all interface and game tests, as a player starts it: the server stand-in on a
     /// free port of this machine (GAME_SERVER points the client at it), then the Global object,
-    /// then frames until the start-up has loaded the player's state. The first start fails (the
-    /// server refuses the player's state once, after the push link is up) and Restart starts again,
-    /// so every test runs after a start again. The screen is the stand-in's default, 1080 by 1920
-    /// pixels, so one interface unit is one pixel.
+    /// then frames until the start-up has loaded the player's state. The server refuses the player's
+    /// state twice, so Restart is tapped once while the push link's settings are held back on their
+    /// way and once after the link is up, and every test runs after a start again. The screen is
+    /// the stand-in's default, 1080 by 1920 pixels, so one interface unit is one pixel.
     /// </summary>
     public class UiScene
     {
@@ -35,11 +37,23 @@ namespace Game.Tests.ui
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.BaseUrl);
             var userState = Rpcs.Methods["userState"];
             Rpcs.Methods["userState"] = (p, u) => throw new RpcError("T_ERROR_NOT_FOUND");
+            Server.PushdGate.Reset();
             new GameObject("Global").AddComponent<Global>();
+            Frame();
+            RunUntil(() => Texts().Contains("Restart"));
+            Tap("Restart");
+            Server.PushdGate.Set();
             RunUntil(() => Server.Connections == 1 && Texts().Contains("Restart"));
             Rpcs.Methods["userState"] = userState;
             Tap("Restart");
             RunUntil(() => GameState.AuthCompleted);
+        }
+
+        /// <summary>Each run starts from a clean store on the device, so no test sees what an earlier run saved.</summary>
+        [ModuleInitializer]
+        internal static void CleanStore()
+        {
+            File.Delete(Application.persistentDataPath + "/storage.json");
         }
 
         public static void Frame()

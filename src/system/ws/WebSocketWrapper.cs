@@ -26,6 +26,7 @@ namespace system.ws
         public AVar<bool> Connected = new AVar<bool>(false);
 
         private static WebSocketWrapper _instance;
+        private static bool _asking;
         private List<string> Hosts;
         private string Sign;
         private string AppId;
@@ -71,14 +72,21 @@ namespace system.ws
         public static void InitInstance()
         {
             // The instance only exists after the pushd request succeeds; on error it stays null,
-            // so Disconnect and StartConnect then do nothing.
+            // so Disconnect and StartConnect then do nothing. A request on its way is not sent again.
+            if (_asking)
+            {
+                return;
+            }
+
+            _asking = true;
             R.Pushd(response =>
             {
+                _asking = false;
                 _instance = new WebSocketWrapper(response.Servers, response.Sign, response.AppId, response.Network);
                 Global.Instance.StartCoroutine(_instance.Connect());
             }, error =>
             {
-                // ignored
+                _asking = false;
             });
         }
 

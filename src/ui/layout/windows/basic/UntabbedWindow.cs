@@ -36,7 +36,7 @@ namespace ui.layout.windows.basic
         public static IObj WindowFrame(int width, int height, L title, IObj content)
         {
             return X.ImgSliced("ui.frame.popup", width, height, 16, 16, 16, 24)[
-                X.VDiv(U.Parent, U.Parent, 0, 0, 0, 0, 12)[
+                X.VDiv(U.Parent, U.Parent, 0, 0, 0, 0, 12, Anchor.MiddleTop)[
                     Txt.Header(title),
                     content
                 ],
