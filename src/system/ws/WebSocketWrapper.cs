@@ -72,8 +72,9 @@ namespace system.ws
         public static void InitInstance()
         {
             // The instance only exists after the pushd request succeeds; on error it stays null,
-            // so Disconnect and StartConnect then do nothing. A request on its way is not sent again.
-            if (_asking)
+            // so Disconnect and StartConnect then do nothing. One link: nothing is asked while a
+            // request is on its way or once the instance exists.
+            if (_asking || _instance != null)
             {
                 return;
             }

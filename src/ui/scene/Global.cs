@@ -62,9 +62,7 @@ namespace ui.scene {
 			IObj loader = X.DivFixed(U.Parent, U.Parent, Anchor.Middle, zIndex: 25000)[Txt.Accent(_step)];
 			UiRoot.Add(loader);
 			_error = null;
-			// One push link: a start again keeps the link made before.
-			if (WebSocketWrapper.Instance == null)
-				WebSocketWrapper.InitInstance();
+			WebSocketWrapper.InitInstance();
 
 			if (!GameState.LibInit) {
 				_step.Set(L.Loader.Indexer);
