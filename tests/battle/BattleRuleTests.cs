@@ -3,9 +3,14 @@ using System.Text.Json.Nodes;
 using coregame;
 using coregame.engine;
 using coregame.engine.ctx;
+using coregame.engine.effect;
 using coregame.engine.input;
+using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
 using coregame.engine.skill;
+using coregame.engine.support;
+using coregame.engine.tile;
+using coregame.renderer;
 using coregame.renderer.maneuver;
 using coregame.renderer.maneuver.raw;
 using coregame.renderer.maneuver.storage;
@@ -23,7 +28,8 @@ namespace Game.Tests.battle
 {
     /// <summary>
     /// The rules the battle screen rests on: chains of steps and their storage, the views of map
-    /// objects, the footer's skills and the recharge purchase checks, the raid window's updates.
+    /// objects, where attacks and the tutorial hand are drawn, the footer's skills and the
+    /// recharge purchase checks, the raid window's updates.
     /// </summary>
     [Collection("ui")]
     public class BattleRuleTests
@@ -88,6 +94,43 @@ namespace Game.Tests.battle
             UiScene.Frame();
             Assert.Equal(bars - 1, UiScene.Drawn("ui.bar.green"));
             field.Destroy();
+        }
+
+        /// <summary>Shows a battle renderer over the tiles of a one-row field and runs its steps side by side.</summary>
+        private static void OnRenderer(System.Action<UiRenderer, System.Func<int, Tile>, System.Action<Chainable>> test)
+        {
+            new CoreEngine(Cfg.Field(new[] {"H.."}, Cfg.KillAll.Replace("COUNT", "1")), false);
+            var renderer = new UiRenderer(0, 0, 0, 100, 0, null, GameMode.Field);
+            var storage = new ManeuverStorage();
+            var pane = UiScene.Add(renderer.Pane);
+            var time = 0.0;
+            test(renderer, x => Cfg.Ctx.GetTileOrNullAt(x, 0), step => {
+                storage.AddSpecial((Maneuver) step);
+                storage.Tick(time += 0.01);
+                UiScene.Frame();
+            });
+            pane.Destroy();
+        }
+
+        [Fact]
+        public void ALightningBoltSitsHalfWayBetweenItsEndsAsASlashDoes()
+        {
+            OnRenderer((renderer, at, play) => {
+                play(renderer.Attack(at(0), at(1), new Damage(5), AttackType.Slash));
+                play(renderer.Attack(at(0), at(1), new Damage(5), AttackType.Lightning));
+                Assert.Equal(UiScene.Where("ani.slash").x, UiScene.Where("ani.lightning").x);
+            });
+        }
+
+        [Fact]
+        public void TheTutorialHandShowsAgainAfterItWasHidden()
+        {
+            OnRenderer((renderer, at, play) => {
+                foreach (var show in new[] {true, false, true}) {
+                    play(renderer.ShowEffect(new TutorHandEffect(show), at(1)));
+                }
+                Assert.Equal(1, UiScene.Drawn("ui.hand"));
+            });
         }
 
         private class Engine : ICoreEngine

@@ -62,6 +62,20 @@ namespace Game.Tests.engine
         }
 
         [Fact]
+        public void AnNpcThatLeavesOnTheTurnItSpeaksIsHiddenOnce()
+        {
+            var config = Cfg.Field(new[] { "H.n" }, Cfg.KillAll.Replace("COUNT", "1"));
+            config["items"].AsArray[1]["deactivation"] = JSON.Parse("{\"type\":\"view\"}");
+            var r = Cfg.Start(config, out _);
+
+            Cfg.Idle(r, 2);
+
+            Assert.Equal(new[] { "Dialog npc.hello" }, r.Calls.Where(c => c.StartsWith("Dialog")));
+            Assert.Equal(1, r.Count("Hide 2"));
+            Assert.False(Map.Q.Filter(MapObjectType.Npc).Exists());
+        }
+
+        [Fact]
         public void RaidBossWakesUsesSkillsReportsProgressAndCompleteEndsIt()
         {
             var skills = "[{'type':'sniper','trigger':{'type':'moveNumber','offset':1,'period':2},'damage':7,'radius':5}," +

@@ -87,6 +87,18 @@ namespace Game.Tests.engine
         }
 
         [Fact]
+        public void ANapalmAreaKeepsOnlyWhatTheOriginSeesPastWalls()
+        {
+            Cfg.Start(Cfg.Field(new[] { "H#d", "...", "d.." }, KillOne), out _);
+            var area = Cfg.Ctx.Me.Qu.NapalmTiles(2);
+
+            var tiles = area.Tiles().Select(t => (t.X, t.Y)).ToList();
+            Assert.DoesNotContain((2, 0), tiles);
+            Assert.Contains((0, 2), tiles);
+            Assert.Equal(new[] { 3 }, area.Filter(MapObjectType.Monster).Select(m => m.Id));
+        }
+
+        [Fact]
         public void CompleteIsAMoveUntilTheMainMissionIsDoneThenEndsTheMissionWon()
         {
             var missions = KillOne.Replace("[201,202,203]", "[203]") + ",{'id':2,'type':'take','isMain':false,'targetTypeId':301,'count':1}";

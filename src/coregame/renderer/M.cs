@@ -54,7 +54,7 @@ namespace coregame.renderer
             {
                 var text = damage.IsCrit ? ui.x.Txt.CoreCritDamage(damage.Value, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy, 1401) : ui.x.Txt.CoreDamage(damage.Value,tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy, 1401);
                 
-                return M.Create(parent, text).Fork(M.Lambda(() => system.sound.Audio.CoreEffect("dodge"))).Fork(M.Fade(text, 0, Duration, Easing.Squared)).Fork(M.Move(text, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - 100 - Dy, Duration).Then(M.Destroy(text)));
+                return M.Create(parent, text).Fork(M.Lambda(() => system.sound.Audio.CoreEffect(damage.IsCrit ? "crit" : "sword"))).Fork(M.Fade(text, 0, Duration, Easing.Squared)).Fork(M.Move(text, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - 100 - Dy, Duration).Then(M.Destroy(text)));
             }
         }
         

@@ -423,7 +423,7 @@ namespace coregame.renderer {
             if (type == AttackType.Lightning) {
                 // The bolt's centre is half-way along the line, so the sprite spans shooter to
                 // target.
-                var lineLen = 2;
+                var lineLen = 2d;
                 var controller1 = C.Ani(type.Animation, lastFrame, 
                     from.X + (to.X - from.X) / lineLen, 
                     from.Y + (to.Y - from.Y) / lineLen,
@@ -492,7 +492,9 @@ namespace coregame.renderer {
                     return M.Create(_root, _hand);
                 }
                 if (!show && _hand != null) {
-                    return M.Destroy(_hand);
+                    var hand = _hand;
+                    _hand = null;
+                    return M.Destroy(hand);
                 }
             }
             if (effect is HandSwipe) {

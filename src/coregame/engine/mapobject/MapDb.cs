@@ -232,10 +232,10 @@ namespace coregame.engine.mapobject
                         continue;
                     }
 
-                    // The ray test uses the box corners, not x1 and y1, so its result is the same
-                    // for every tile in the loop.
+                    // The ray runs from the origin to this tile, so each tile keeps its own line
+                    // of sight.
                     if (sh == MapObjectSearch.S_NAPALM && isPve &&
-                        !XRay.CanRayAttack(x0m, y0m, x0x, y0x, (cx, cy) => _walls[cx + cy * _w]))
+                        !XRay.CanRayAttack(x0, y0, x1, y1, (cx, cy) => _walls[cx + cy * _w]))
                     {
                         continue;
                     }
@@ -647,10 +647,9 @@ namespace coregame.engine.mapobject
                             continue;
                         }
 
-                        // Same box-corner ray check as in QueryTiles: the result does not depend
-                        // on the current tile.
+                        // Same ray check as in QueryTiles, from the origin to the current tile.
                         if (sh == MapObjectSearch.S_NAPALM && isPve &&
-                            !XRay.CanRayAttack(x0m, y0m, x0x, y0x, (cx, cy) => _walls[cx + cy * _w]))
+                            !XRay.CanRayAttack(x0, y0, x1, y1, (cx, cy) => _walls[cx + cy * _w]))
                         {
                             continue;
                         }

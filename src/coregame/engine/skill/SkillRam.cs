@@ -151,7 +151,7 @@ namespace coregame.engine.skill
 
         public override Chainable PvpApply(Context ctx, Fighter owner)
         {
-            var chain = GetEffect(owner.Location, t => t.Qu.PvpEnemy(owner.Team).Any(), ctx);
+            var chain = GetEffect(owner.Location, t => t.Qu.PvpEnemy(owner.Team).Any(), ctx, owner);
             if (chain != null)
             {
                 Amount = 0;

@@ -50,12 +50,11 @@ namespace coregame.renderer.header
                 var entry = _goalsData[id];
 
                 // Values change when the chain runs, not when UpdateParam is called. A goal counts
-                // as complete only when the value equals Total exactly, so a value above Total
-                // shows it as not complete.
+                // as complete once the value reaches Total.
                 return M.Lambda(() =>
                 {
                     entry.Progress.Set(value);
-                    entry.Complete.Set(value == entry.Total);
+                    entry.Complete.Set(value >= entry.Total);
                 }).Fork(M.Scale(entry.Img, 1, 2, 0.6, Easing.Sine));
             }
         }

@@ -42,13 +42,11 @@ namespace coregame.engine.mapobject.impl {
             // Cooldowns tick every turn, whether or not the character is active.
             Mods.DecCooldowns();
             Chainable result = ctx.Renderer.UpdateMapObject(this);
-            // Activation happens at most once. After that, only the deactivation check runs each
-            // turn.
+            // Activation happens at most once and checks deactivation itself. After that, only
+            // the deactivation check runs each turn.
             if (!_active && _activation.IsFired(ctx)) {
                 result.Then(Activate(ctx));
-            }
-
-            if (_active) {
+            } else if (_active) {
                 result.Then(CheckDeactivate(ctx));
             }
 

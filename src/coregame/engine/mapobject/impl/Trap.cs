@@ -37,7 +37,7 @@ namespace coregame.engine.mapobject.impl {
                     _timer = _timeout + 1;
                     result.Then(engine.ext.Action.OpenMap(Location, _radius, false));
                     foreach (Tile t in ctx.PathFinder.GetTilesInRadius(Location, _radius)) {
-                        result.Then(t.SetHighlight(_timer, Id, ctx));
+                        result.Then(t.SetHighlight(_timeout, Id, ctx));
                     }
                 }
             }

@@ -125,7 +125,7 @@ namespace coregame.renderer.maneuver.raw {
                 }, 0.5, 2));
             }
             
-            var bottomName = Txt.PvpName(L.Fixed(_attacker.Name), _attacker.Id == myId, (int)(_attacker.Crest == -1 ? 360 : 240), 1402);
+            var bottomName = Txt.PvpName(L.Fixed(_attacker.Name), _attacker.Id == myId, (int)(_attacker.Crest == -1 ? 360 : 480), 1402);
             iterations.Add(new AniHelper(() => {
                 _root.Add(bottomName);
             }, v => {
