@@ -81,5 +81,29 @@ namespace Game.Tests.state
                 "{\"data\": {\"id\": \"push-2\", \"type\": \"raidBoss.expired\", \"ts\": 200, \"data\": {\"bossId\": 700}}}"));
             UiScene.RunUntil(() => Gs.Mail.Letters.Get().Any(l => l.Id == "push-2"));
         }
+
+        [Fact]
+        public void ADisconnectHoldsUntilStartConnect()
+        {
+            UiScene.RunUntil(() => UiScene.Server.Connections == 1 && WebSocketWrapper.Instance.Connected.Get());
+            WebSocketWrapper.Disconnect();
+            StaysDown();
+            // Again while the next try waits to connect.
+            WebSocketWrapper.StartConnect();
+            UiScene.Frame();
+            WebSocketWrapper.Disconnect();
+            StaysDown();
+            WebSocketWrapper.StartConnect();
+            UiScene.RunUntil(() => UiScene.Server.Connections == 1 && WebSocketWrapper.Instance.Connected.Get());
+        }
+
+        /// <summary>Eight seconds of frames, past the three a try waits, with no link.</summary>
+        private static void StaysDown()
+        {
+            var end = Time.time + 8;
+            UiScene.RunUntil(() => Time.time > end || WebSocketWrapper.Instance.Connected.Get());
+            Assert.False(WebSocketWrapper.Instance.Connected.Get());
+            Assert.Equal(0, UiScene.Server.Connections);
+        }
     }
 }

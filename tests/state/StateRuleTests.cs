@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.Loader;
 using api;
 using Game.Tests.ui;
+using library.item.libraryItem;
 using library.tutorialItem;
 using state;
 using state.checker;
@@ -72,7 +73,8 @@ namespace Game.Tests.state
             Assert.Same(coat, hero.Slots[1].Item.Get());
             Assert.Equal(new[] {201}, coat.UsedForHeroes);
             Assert.Equal(2, coat.TotalAmount);
-            Assert.False(GameState.OfTypeId<SMission>(102).IsAvailable());
+            // A repeatable mission stays open once done.
+            Assert.True(GameState.OfTypeId<SMission>(102).IsAvailable());
             Assert.True(GameState.OfTypeId<SQuest>(500).ShowReadyMarker.Get());
             Assert.True(GameState.OfTypeId<SStage>(100).IsUnlocked());
             var slot = GameState.OfTypeId<SStageSlot>(110);
@@ -97,6 +99,43 @@ namespace Game.Tests.state
             Resync();
             Assert.Empty(coat.UsedForHeroes);
             Assert.Equal(UiScene.Server.Amount(3), Pm.Gold.NumValue.Get());
+        }
+
+        [Fact]
+        public void AMissionThatIsNotRepeatableIsOpenUntilItIsDone()
+        {
+            var once = new SMission(new LibraryItemMission(JSON.Parse(@"{""type"": ""mission"", ""typeId"": 9003, ""stageId"": 100,
+                ""requirements"": {""sub"": [{""type"": ""fixed"", ""typeId"": 101, ""amount"": 1}]}}")));
+            Assert.True(once.IsAvailable());
+            once.UpdateFromJson(JSON.Parse(@"{""completed"": 1}"));
+            Assert.False(once.IsAvailable() || once.IsLocked());
+        }
+
+        [Fact]
+        public void AHeroWithoutTiersGetsItsMightWithNoSkill()
+        {
+            var fake = new SHero(new LibraryItemHero(JSON.Parse(@"{""type"": ""hero"", ""typeId"": 9004, ""heroPirateClass"": ""warrior"",
+                ""attributes"": {""str"": 10, ""sta"": 10, ""agl"": 5}, ""levels"": [{""level"": 1, ""experience"": 0}]}")));
+            fake.InitLibItem();
+            fake.UpdateFromJson(JSON.Parse(@"{""level"": 1, ""slots"": [0, 0, 0, 0]}"));
+            // 1 + 0.16 * 275 health + 0.5 * 1 attack + 100 * 0.043 + 120 * 0.032, rounded up, and no skill.
+            Assert.Equal(54, fake.Migth.Get());
+        }
+
+        [Fact]
+        public void TheCraftWarningNamesOnlyTheHeroesWhoseCopiesAreTaken()
+        {
+            // One spare coat and two worn: a pair takes the spare one and the captain's (the lower id).
+            GameState.UpdateState(JSON.Parse(@"{""items"": [{""typeId"": 302, ""amount"": 1},
+                {""typeId"": 200, ""level"": 1, ""slots"": [300, 302, 0, 0]}, {""typeId"": 201, ""level"": 1, ""slots"": [0, 302, 0, 0]}]}"));
+            GameState.Forge.PickItem(GameState.OfTypeId<SHeroItem>(302));
+            GameState.Forge.CheckHeroes(false);
+            UiScene.Frame();
+            Assert.Contains("T_WND_EQUIP_WILLBETAKEN", UiScene.Texts());
+            Assert.Equal(1, UiScene.Drawn("hero.captain.normal"));
+            Assert.Equal(0, UiScene.Drawn("hero.gunner.normal"));
+            MWindow.PopAll();
+            Resync();
         }
 
         [Fact]

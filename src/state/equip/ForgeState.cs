@@ -217,14 +217,14 @@ namespace state.equip
         private List<int> HeroesToUnequip()
         {
             var allHeroesUsing = new List<int>();
-            // Find all heroes using items to save
+            // Find the heroes whose copies Craft takes: the lowest ids, one per copy beyond the free ones
             foreach (var kv in _selItems)
             {
                 var amount = kv.Key.NumValue.Get();
                 var toSave = kv.Value;
                 if (toSave > amount)
                 {
-                    allHeroesUsing.AddRange(kv.Key.UsedForHeroes);
+                    allHeroesUsing.AddRange(kv.Key.UsedForHeroes.OrderBy(i => i).Take(toSave - amount));
                 }
             }
 

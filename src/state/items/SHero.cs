@@ -227,10 +227,9 @@ namespace state.items
                 }
             }
 
-            // Skills[0] is used without a null check, so a hero whose first skill was never set
-            // throws here.
+            // A hero whose first skill was never set (a fake one, with no tiers) counts it as 0.
             double migth = 1
-                + 0.35 * Skills[0].NumValue.Get()
+                + 0.35 * (Skills[0] == null ? 0 : Skills[0].NumValue.Get())
                 + 0.16 * Bonus(44)
                 + 0.10 * Bonus(46)
                 + 0.50 * Bonus(45)

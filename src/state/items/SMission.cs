@@ -30,17 +30,17 @@ namespace state.items
         }
 
         /// <summary>
-        /// Available and locked both need a repeatable mission whose count is not 1; they differ
-        /// only on requirements.
+        /// Available and locked both need a repeatable mission or one whose count is not 1; they
+        /// differ only on requirements.
         /// </summary>
         public bool IsAvailable()
         {
-            return LibItem.Repeatable == 1 && NumValue.Get() != 1 && ReqChecker.CheckOk(LibItem.Requirements);
+            return (LibItem.Repeatable == 1 || NumValue.Get() != 1) && ReqChecker.CheckOk(LibItem.Requirements);
         }
 
         public bool IsLocked()
         {
-            return LibItem.Repeatable == 1 && NumValue.Get() != 1 && !ReqChecker.CheckOk(LibItem.Requirements);
+            return (LibItem.Repeatable == 1 || NumValue.Get() != 1) && !ReqChecker.CheckOk(LibItem.Requirements);
         }
     }
 }

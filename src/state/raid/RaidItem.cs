@@ -164,10 +164,11 @@ namespace state.raid
 
             // Uses the room id held at send time; the response is handed to a new sandbox along
             // with it.
-            Rpc.SpinnerQuery("raidBossAttack", new JSONObject {{"bossRoomId", _roomId}, {"heroes", arr}}, resp =>
+            var roomId = _roomId;
+            Rpc.SpinnerQuery("raidBossAttack", new JSONObject {{"bossRoomId", roomId}, {"heroes", arr}}, resp =>
             {
                 MWindow.PopAll();
-                new RaidSandbox(resp["attemptId"], _roomId, resp);
+                new RaidSandbox(resp["attemptId"], roomId, resp);
             });
         }
 

@@ -48,13 +48,19 @@ namespace system.ws
             }
         }
 
+        /// <summary>
+        /// The socket is dropped, so its close callback fails the identity check, and the tries
+        /// stop until StartConnect.
+        /// </summary>
         public static void Disconnect()
         {
             if (_instance != null)
             {
+                _instance._disconnected = true;
                 if (_instance._webSocket != null)
                 {
                     _instance._webSocket.Close();
+                    _instance._webSocket = null;
                 }
                 
                 _instance.Connected.Set(false);
@@ -65,6 +71,7 @@ namespace system.ws
         {
 			if (_instance != null)
 			{
+                _instance._disconnected = false;
                 Global.Instance.StartCoroutine(_instance.Connect());
 			}
         }
@@ -96,6 +103,7 @@ namespace system.ws
         private double _connectionStartTime = 0;
         private static int CONNECTION_TRY_LIMIT = 50;
         private bool _failed;
+        private bool _disconnected;
 
         private bool _connectingInProgress;
 
@@ -145,6 +153,11 @@ namespace system.ws
 
             yield return new WaitForSeconds(delay);
 
+            if (_disconnected)
+            {
+                yield break;
+            }
+
             // Closing the old socket before replacing it; its later events fail the identity
             // checks and are dropped.
             if (_webSocket != null)
@@ -172,13 +185,13 @@ namespace system.ws
 
             _webSocket.Open();
 
-            // Wait at most 30 time units from the start, or until auth succeeds or a handler marks
-            // the attempt failed.
+            // Wait at most 30 time units from the start, or until auth succeeds, a handler marks
+            // the attempt failed or Disconnect drops it.
             yield return new WaitUntil(() =>
             {
                 var timeout = UnixTime.Microtime() - _connectionStartTime >= 30;
                         
-                return timeout || Connected.Get() || _failed;
+                return timeout || Connected.Get() || _failed || _disconnected;
             });
             
             // Success resets to 1, not 0, so a later reconnect waits 3 seconds first.
