@@ -231,6 +231,27 @@ namespace Game.Tests.state
         }
 
         [Fact]
+        public void ATutorialGoesOnPastASpinnerStepWhenNoSpinnerShows()
+        {
+            int taps = 0;
+            var target = TagStorage.Tag(X.BtnFixed("ui.test.btn", () => taps++, 100, 60, Anchor.Middle, 300, 0, zIndex: 15000), "tutor_target");
+            UiRoot.Add(target);
+            UiScene.Settle();
+            Runner.Run(TutorialItem.FromJSON(JSON.Parse(@"{""type"": ""afterMission"", ""scenarioId"": 9003, ""repeatable"": true,
+                ""actions"": [{""type"": ""metagame"", ""tag"": ""spinner"", ""sKey"": ""s""},
+                  {""type"": ""metagame"", ""tag"": ""tutor_target"", ""sKey"": ""a""}]}")));
+            for (int i = 0; i < 6; i++)
+                UiScene.Frame();
+            UiScene.Tap(300, 0);
+            Assert.Equal(1, taps);
+            Assert.Contains(AppMetrica.Instance.Reports, r => r == "tutorial {\"scenario\":9003,\"step\":\"a\",\"action\":\"metagame\"}");
+            Assert.DoesNotContain(AppMetrica.Instance.Reports, r => r.StartsWith("tutorial_force_end {\"scenario\":9003"));
+            UiScene.Frame();
+            UiScene.Frame();
+            target.Destroy();
+        }
+
+        [Fact]
         public void AFinishedTutorialAndTheChosenLanguageAreReadAgainFromTheStoresFile()
         {
             var tutorials = new List<int>(LocalStorage.LocalTutorial);

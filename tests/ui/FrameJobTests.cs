@@ -1,10 +1,13 @@
 using System;
+using System.Linq;
 using system.localization;
 using TMPro;
 using ui;
+using ui.experimental;
 using ui.scene;
 using ui.q.types;
 using ui.x;
+using ui.x.pool;
 using ui.x.prop;
 using UnityEngine;
 using Xunit;
@@ -65,6 +68,26 @@ namespace Game.Tests.ui
             Assert.Equal("Tick", txtRt.GetComponent<TextMeshProUGUI>().text);
 
             column.Destroy();
+        }
+
+        [Fact]
+        public void TheCoinEffectStopsMovingOnceStoppedThoughStartedTwice()
+        {
+            var boom = new CoinBoom();
+            boom.Start(1);
+            boom.Start(1);
+            UiScene.Frame();
+            boom.Stop();
+            var root = UiRoot.GetRootRt();
+            var coins = Enumerable.Range(0, root.childCount).Select(root.GetChild)
+                .Where(c => c.gameObject.activeSelf && c.gameObject.name.StartsWith("ani.bullet")).ToList();
+            var ys = coins.Select(c => c.localPosition.y).ToList();
+            for (int i = 0; i < 30; i++)
+                UiScene.Frame();
+            Assert.Equal(ys, coins.Select(c => c.localPosition.y));
+            foreach (var coin in coins)
+                coin.GetComponent<SButton>().Node.Destroy();
+            UiScene.Frame();
         }
     }
 }

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameServerStandIn;
 using state;
 using state.items;
 using state.utils;
+using system.storage;
 using ui.managers;
 using Xunit;
 
@@ -90,6 +94,15 @@ namespace Game.Tests.ui
         [Fact]
         public void TheRaidWindowShowsItsRatingTab()
         {
+            // The server gives Blackbeard's row a crest and the player's row none.
+            var top = Rpcs.Methods["raidBossTop"];
+            Rpcs.Methods["raidBossTop"] = (p, u) =>
+            {
+                var reply = top(p, u);
+                reply["top"][0]["emblem"] = "4";
+                reply["top"][1]["emblem"] = "";
+                return reply;
+            };
             MMain.RegionMap(100);
             UiScene.Frame();
             UiScene.Tap("mission.map.raid");
@@ -97,12 +110,31 @@ namespace Game.Tests.ui
             Assert.Contains("T_TAB_RAID_RATING", UiScene.Texts());
             UiScene.Tap("T_TAB_RAID_RATING");
             UiScene.Settle();
+            Rpcs.Methods["raidBossTop"] = top;
             var texts = UiScene.Texts();
             Assert.Contains("Blackbeard", texts);
             Assert.Contains("1100", texts);
+            Assert.Equal(1, UiScene.Drawn("clan.crest.4"));
+            Assert.Equal(0, UiScene.Drawn("clan.crest.0"));
             MWindow.PopAll();
             UiScene.Frame();
             Assert.DoesNotContain("Blackbeard", UiScene.Texts());
+        }
+
+        [Fact]
+        public void ARaidTeamPickedFromTheMainTeamLeavesTheMainTeam()
+        {
+            var team = LocalStorage.Team.Get().ToList();
+            LocalStorage.RaidTeam = new List<int> { -1 };
+            Gs.Raid[700].OpenRaid();
+            UiScene.RunUntil(() => MWindow.Count == 1 && !MOverlay.IsSpinning);
+            UiScene.Tap("T_BTN_RAID_ATTACK");
+            // A tap on the portrait's upper half, as the next one's level bar, long with text keys, lies over the lower.
+            var at = UiScene.Where("hero.captain.normal");
+            UiScene.Tap(at.x, -at.y - 30);
+            Assert.NotEqual(team.Contains(200), GameState.OfTypeId<SHero>(200).TempTeamMark.Get());
+            Assert.Equal(team, LocalStorage.Team.Get());
+            MWindow.PopAll();
         }
 
         [Fact]

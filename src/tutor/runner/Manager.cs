@@ -73,8 +73,8 @@ namespace tutor.runner
                             var action = _actionQueue.Peek();
 
                             // If a step's target button is not on screen, the whole scenario is
-                            // abandoned and reported as force-ended.
-                            if (action.Tag.Length > 0 && !TagStorage.HasTag(action.Tag))
+                            // abandoned and reported as force-ended; a spinner step just goes on.
+                            if (action.Tag.Length > 0 && action.Tag != "spinner" && !TagStorage.HasTag(action.Tag))
                             {
                                 StatEvents.Global.TutorForceEndEvent(_scenarioId, action.SKey);
                                 _actionQueue.Clear();

@@ -17,10 +17,11 @@ namespace ui.experimental
         }
 
         /// <summary>
-        /// Each Start adds another tick handler and never removes it; Stop does nothing.
+        /// Each Start replaces the tick handler of the one before; Stop removes it.
         /// </summary>
         public void Start(int amount)
         {
+            ui.scene.Ticker.OnTick -= Update;
             ui.scene.Ticker.OnTick += Update;
             _data = new Entry[amount];
             var t = Time.time;
@@ -41,6 +42,7 @@ namespace ui.experimental
 
         public void Stop()
         {
+            ui.scene.Ticker.OnTick -= Update;
         }
 
         public void Update()

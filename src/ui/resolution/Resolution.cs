@@ -68,7 +68,7 @@ namespace ui.resolution
                     return 0.5;
                 }
 
-                if (Resolution.CurrentResolution() == ResolutionList.iHd)
+                if (Resolution.CurrentResolution() == ResolutionList.Hd || Resolution.CurrentResolution() == ResolutionList.iHd)
                 {
                     return 0.75;
                 }
@@ -83,7 +83,7 @@ namespace ui.resolution
                     return 1.5;
                 }
 
-                // Reached only for Hd, 600 to 719 pixels wide, which gets the largest scale.
+                // Reached only for Xxxhd, which the width classes above never give.
                 return 2;
             }
         }

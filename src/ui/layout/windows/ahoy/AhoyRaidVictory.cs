@@ -69,7 +69,7 @@ namespace ui.layout.windows.ahoy
 								]
 							] 
 							: (IObj) null,
-						X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Raid.Damage)],
+						X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Raid.Reward)],
 						Area.Dark(U.Parent, U.Content)
 						[
 							Txt.AhoyAccentMultilineCenter(L.Wnd.Raid.Wait, U.Parent)

@@ -20,7 +20,7 @@ using ui.x.support;
 namespace ui.layout.windows.raid {
 	/// <summary>
 	/// Hero picker for a raid. The team is a list of hero TypeIds capped at five by the add
-	/// buttons, filtered by class, and saved to local storage when the raid starts.
+	/// buttons and portraits, filtered by class, and saved to local storage when the raid starts.
 	/// </summary>
 	public class RaidTeam : UntabbedWindow {
 		readonly RaidItem _item;
@@ -44,10 +44,10 @@ namespace ui.layout.windows.raid {
 			_item = item;
 
 			var t = LocalStorage.RaidTeam;
-			// Any negative id in the saved raid team makes the code fall back to the main team
-			// list.
+			// Any negative id in the saved raid team makes the code fall back to a copy of the
+			// main team list, which the picks here leave as it is.
 			if (t.Any(i => i < 0)) {
-				t = LocalStorage.Team.Get();
+				t = new List<int>(LocalStorage.Team.Get());
 			}
 
 			// Every hero's check mark is reset from the loaded list, so marks left over from a
@@ -72,7 +72,7 @@ namespace ui.layout.windows.raid {
 		}
 
 		IObj HeroFrame(SHero hero) {
-			return X.Btn("ui.frame.metal", () => ToggleHero(hero))[
+			return X.Btn("ui.frame.metal", () => { if (!Full.Get() || hero.TempTeamMark.Get()) ToggleHero(hero); })[
 				X.Img(hero.AssetKey(AssetSize.Normal)),
 				X.ImgFixed("ui.marker.check", hero.TempTeamMark, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 0, 0, 1, 1, 0, 2),
 				X.ImgSlicedFixed("village.level_bar", 128, null, 0, 0, 0, 0, Anchor.MiddleBottom, 0, 4, 1, 1, 2)[

@@ -229,7 +229,7 @@ namespace ui.layout.windows.raid
 					X.HDiv(632, 32, 0, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
 						T.AhoyAccentRight((system.localization.L)row.Place, 46),
 						WinBlock.Spacer(6),
-						X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {CrestUtils.Tiny(0)}],
+						X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {row.Crest == -1 ? null : CrestUtils.Tiny(row.Crest)}],
 						X.Img("ui.rating.lightstar", null, null, 0, 1), WinBlock.Spacer(4), 
 						T.AhoyAccentLeft((system.localization.L)row.Level, 52),
 						T.AhoyAccentLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
@@ -239,7 +239,7 @@ namespace ui.layout.windows.raid
 				X.HDiv(632, 32, 0, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
 					T.NormalRight((system.localization.L)row.Place, 46),
 					WinBlock.Spacer(6),
-					X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {CrestUtils.Tiny(0)}],
+					X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {row.Crest == -1 ? null : CrestUtils.Tiny(row.Crest)}],
 					X.Img("ui.marker.star", null, null, 0, 1), WinBlock.Spacer(4), 
 					T.NormalLeft((system.localization.L)row.Level, 52),
 					T.NormalLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
