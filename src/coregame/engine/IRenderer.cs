@@ -21,8 +21,8 @@ namespace coregame.engine
     {
         Chainable GetInitialChainable(bool pvp);
         void InitContext(Context ctx);
-        Chainable SpawnField(Tile center, List<MissionEntry> goals, int width, int height, int mSpeed);
-        Chainable SpawnRaid(Tile center, MissionEntry boss, int timeout, int width, int height, int mSpeed);
+        Chainable SpawnField(Tile center, List<MissionEntry> goals, int width, int height, int maxSpeed);
+        Chainable SpawnRaid(Tile center, MissionEntry boss, int timeout, int width, int height, int maxSpeed);
         Chainable SpawnPvp(Tile center, List<int> enemyTeam, int width, int height, PlayerInfo attacker, PlayerInfo defender);
         Chainable CompleteMission(bool success, List<string> moves);
         Chainable CompletePvp(List<Fighter> fighters, int forTeam, int winTeam, int deltaPlace, List<Pair<int, int>> rewards);

@@ -167,7 +167,7 @@ namespace coregame.renderer {
         }
 
         private void MakeBorder(int width, int height) {
-            var frame1 = X.ImgSlicedFixed(
+            var frame = X.ImgSlicedFixed(
                 "coregame.fringe.main",
                 (width * Conf.TileSize + 24),
                 (height * Conf.TileSize + 24),
@@ -177,25 +177,25 @@ namespace coregame.renderer {
                 -Conf.TileSize / 2d - 12,
                 1, 1, 1201
             );
-            var arr = _stage.LibItem.FrameColor;
-            frame1.Color = new Color32(
-                (byte)arr[0],
-                (byte)arr[1],
-                (byte)arr[2],
+            var rgb = _stage.LibItem.FrameColor;
+            frame.Color = new Color32(
+                (byte)rgb[0],
+                (byte)rgb[1],
+                (byte)rgb[2],
                 255
             );
 
-            _root.Add(frame1);
+            _root.Add(frame);
         }
 
-        public Chainable SpawnField(Tile center, List<MissionEntry> goals, int width, int height, int mSpeed) {
-            _maxSpeed = mSpeed;
+        public Chainable SpawnField(Tile center, List<MissionEntry> goals, int width, int height, int maxSpeed) {
+            _maxSpeed = maxSpeed;
             _header = new MissionHeader(goals);
             return SpawnBaseField(center, width, height);
         }
 
-        public Chainable SpawnRaid(Tile center, MissionEntry boss, int timeout, int width, int height, int mSpeed) {
-            _maxSpeed = mSpeed;
+        public Chainable SpawnRaid(Tile center, MissionEntry boss, int timeout, int width, int height, int maxSpeed) {
+            _maxSpeed = maxSpeed;
             _header = new RaidHeader(boss);
             _raidTimeout = timeout;
             _header.UpdateParam(1, timeout);
@@ -224,18 +224,18 @@ namespace coregame.renderer {
             var speed = X.BtnFixed(
                 "coregame.auto.frame",
                 () => {
-                    var somespeed = _speed.Get();
+                    var next = _speed.Get();
                     // Pressing at the maximum wraps back to 1x; otherwise steps up by 0.5x,
                     // clamped to the maximum. With a maximum of 175: 100, 150, 175, 100.
-                    if (somespeed == _maxSpeed) {
-                        somespeed = 100;
+                    if (next == _maxSpeed) {
+                        next = 100;
                     } else {
-                        somespeed += 50;
-                        if (somespeed > _maxSpeed) {
-                            somespeed = _maxSpeed;
+                        next += 50;
+                        if (next > _maxSpeed) {
+                            next = _maxSpeed;
                         }
                     }
-                    _speed.Set(somespeed);
+                    _speed.Set(next);
                 },
                 anchor:Anchor.LeftBottom,
                 x:98, y:176
@@ -309,11 +309,11 @@ namespace coregame.renderer {
         }
 
         public Chainable UpdateMapObject(MapObject mapObject) {
-            var controller = _mapObjects.GetOrNull(mapObject.Id);
-            if (controller == null) {
+            var state = _mapObjects.GetOrNull(mapObject.Id);
+            if (state == null) {
                 return M.Empty();
             }
-            return controller.Update();
+            return state.Update();
         }
 
         public Chainable ShowReward(List<int> typeIds, Tile location, bool pvpMode) {
@@ -343,8 +343,8 @@ namespace coregame.renderer {
 
         public Chainable InvalidHeroMove(Character hero, int x, int y) {
             // Unlike hide and update, these lookups throw if the hero was never shown.
-            var controller = _mapObjects[hero.Id].GetRoot();
-            return M.MoveToTile(controller, x, y, 0.22, Easing.InvalidMove);
+            var root = _mapObjects[hero.Id].GetRoot();
+            return M.MoveToTile(root, x, y, 0.22, Easing.InvalidMove);
         }
         
         public Chainable HeroMove(Character hero, Tile destination) {
@@ -374,18 +374,18 @@ namespace coregame.renderer {
         }
 
         public Chainable Attack(Tile from, Tile to, Damage damage, AttackType type) {
-            var lastFrame = 12;
+            var fps = 12;
             if (type == AttackType.Slash) {
                 // The slash sprite sits halfway between the tiles, turned to face the target; the
                 // 45 degree offset is subtracted from the direction angle.
-                var controller = C.Ani(type.Animation, lastFrame, (from.X + to.X) / 2d, (from.Y + to.Y) / 2d, 0);
+                var controller = C.Ani(type.Animation, fps, (from.X + to.X) / 2d, (from.Y + to.Y) / 2d, 0);
                 controller.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI - 45;
                 return M.Create(_root, controller).Fork(DamageText.Damage(_root, damage, to)).Then(M.Wait(0.2));
             }
             if (type == AttackType.Bullet || type == AttackType.Ball || type == AttackType.Tripleshot) {
-                var controller1 = C.Ani(type.Animation, lastFrame, from.X, from.Y, 0);
+                var controller1 = C.Ani(type.Animation, fps, from.X, from.Y, 0);
                 controller1.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI;
-                var controller2 = C.Ani("ani.hitbullet", lastFrame, to.X, to.Y, 0);
+                var controller2 = C.Ani("ani.hitbullet", fps, to.X, to.Y, 0);
                 return M.Create(_root, controller1).Fork(
                     M.MoveToTile(controller1, to.X, to.Y, 0.25).Fork(
                         M.Create(_root, controller2)
@@ -400,13 +400,13 @@ namespace coregame.renderer {
                 // starts 0.6 tiles out.
                 var distance = Math.Sqrt((to.X - from.X) * (to.X - from.X) + (to.Y - from.Y) * (to.Y - from.Y));
                 var len = distance / 0.6;
-                var controller1 = C.Ani(type.Animation, lastFrame, 
+                var controller1 = C.Ani(type.Animation, fps, 
                     from.X + (to.X - from.X) / len, 
                     from.Y + (to.Y - from.Y) / len,
                     0
                 );
                 controller1.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI;
-                var controller2 = C.Ani("ani.hitbullet", lastFrame, to.X, to.Y, 0);
+                var controller2 = C.Ani("ani.hitbullet", fps, to.X, to.Y, 0);
                 return M.Create(_root, controller1).Then(M.Wait(0.2)).Fork(
                     M.Create(_root, controller2)
                 ).Fork(
@@ -414,7 +414,7 @@ namespace coregame.renderer {
                 );
             }
             if (type == AttackType.Poison) {
-                var controller = C.Ani(type.Animation, lastFrame, from.X, from.Y, 0);
+                var controller = C.Ani(type.Animation, fps, from.X, from.Y, 0);
                 controller.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI;
                 return M.Create(_root, controller).Then(M.Wait(0.2)).Fork(
                     DamageText.Damage(_root, damage, to)   
@@ -424,7 +424,7 @@ namespace coregame.renderer {
                 // The bolt's centre is half-way along the line, so the sprite spans shooter to
                 // target.
                 var lineLen = 2d;
-                var controller1 = C.Ani(type.Animation, lastFrame, 
+                var controller1 = C.Ani(type.Animation, fps, 
                     from.X + (to.X - from.X) / lineLen, 
                     from.Y + (to.Y - from.Y) / lineLen,
                     0
@@ -468,9 +468,9 @@ namespace coregame.renderer {
                 return M.Create(_root, C.Ani(assetKey, 12, where.X + aniEffect.Dx, where.Y + aniEffect.Dy, aniEffect.Angle));
             }
             if (effect is PushEffect) {
-                var anchored = C.Ani("ani.push", 12, where.X, where.Y);
-                anchored.Angle = ((PushEffect)effect).Angle;
-                return M.Create(_root, anchored);
+                var push = C.Ani("ani.push", 12, where.X, where.Y);
+                push.Angle = ((PushEffect)effect).Angle;
+                return M.Create(_root, push);
             }
             if (effect is DamageTextEffect) {
                 var damageTextEffect = (DamageTextEffect) effect;

@@ -21,7 +21,7 @@ namespace coregame.engine.clinq
         public int _radius;
         public int _shape;
         public Func<MapObject, bool> _predicate;
-        public int _flagFilter;
+        public int _teamFilter;
         public List<MapObjectType> _moFilter;
 
         public CQuery(Tile origin)
@@ -37,7 +37,7 @@ namespace coregame.engine.clinq
                 _radius = _radius,
                 _shape = _shape,
                 _predicate = _predicate,
-                _flagFilter = _flagFilter,
+                _teamFilter = _teamFilter,
                 _moFilter = _moFilter
             };
         }
@@ -91,7 +91,7 @@ namespace coregame.engine.clinq
         public CQuery<TR> Filter<TR>(int team) where TR : MapObject
         {
             var query = Copy<TR>();
-            query._flagFilter = team;
+            query._teamFilter = team;
             return query;
         }
 

@@ -14,7 +14,7 @@ namespace coregame.engine.input
         public static PlayerInput Down = new PlayerInput("B", SkillType.None);
         
         public static PlayerInput Kidd = new PlayerInput("KI", SkillType.Kidd);
-        public static PlayerInput Health = new PlayerInput("HE", SkillType.Heal);
+        public static PlayerInput Heal = new PlayerInput("HE", SkillType.Heal);
         public static PlayerInput Napalm = new PlayerInput("NA", SkillType.Napalm);
         public static PlayerInput Barrel = new PlayerInput("BA", SkillType.Barrel);
         public static PlayerInput Armor = new PlayerInput("AR", SkillType.Armor);
@@ -85,9 +85,9 @@ namespace coregame.engine.input
             {
                 return Kidd;
             }
-            if (code == Health.Code)
+            if (code == Heal.Code)
             {
-                return Health;
+                return Heal;
             }
             if (code == Napalm.Code)
             {

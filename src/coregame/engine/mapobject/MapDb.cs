@@ -413,9 +413,9 @@ namespace coregame.engine.mapobject
 
             // Free tiles sorted by squared distance; OrderBy is stable, so ties keep ascending
             // tile-id order.
-            var once = list.OrderBy(t => t.Second).Select(t => t.First).ToList();
+            var byDistance = list.OrderBy(t => t.Second).Select(t => t.First).ToList();
             var result = new List<int>(new int[length]);
-            foreach (var c in once)
+            foreach (var c in byDistance)
             {
                 if (_wave[c] != 0)
                 {
@@ -538,9 +538,9 @@ namespace coregame.engine.mapobject
                 rowHandler(obj);
 
             // Team-filtered queries scan only that team's storage and never the tile grid.
-            if (query._flagFilter > 0)
+            if (query._teamFilter > 0)
             {
-                var list = query._flagFilter == 1 ? _storage1 : _storage2;
+                var list = query._teamFilter == 1 ? _storage1 : _storage2;
                 if (query._origin == null)
                 {
                     for (var index = 0; index < list.Count; index++)

@@ -17,7 +17,7 @@ namespace coregame.engine.robo
     {
         private static readonly PlayerInput[] SkillInputs =
         {
-            PlayerInput.Kidd, PlayerInput.Health, PlayerInput.Napalm, PlayerInput.Barrel, PlayerInput.Armor,
+            PlayerInput.Kidd, PlayerInput.Heal, PlayerInput.Napalm, PlayerInput.Barrel, PlayerInput.Armor,
             PlayerInput.Ram, PlayerInput.Sniper, PlayerInput.Tripleshot, PlayerInput.Shaman, PlayerInput.Doctor,
             PlayerInput.Axe, PlayerInput.Lightning, PlayerInput.Poison
         };

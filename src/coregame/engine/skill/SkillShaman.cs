@@ -66,8 +66,8 @@ namespace coregame.engine.skill
             var all = ctx.Renderer.Empty();
             for (var i = _mods.Count - 1; i >= 0; i--)
             {
-                var dynamicWave = _mods[i].Tick(ctx);
-                if (dynamicWave != null) all.Fork(dynamicWave);
+                var tick = _mods[i].Tick(ctx);
+                if (tick != null) all.Fork(tick);
                 // Removed once inactive, iterating backwards so indexes stay valid.
                 if(!_mods[i].Active) _mods.RemoveAt(i);
             }

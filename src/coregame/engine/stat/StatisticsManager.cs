@@ -32,7 +32,7 @@ namespace coregame.engine.stat
             _json[key] = _json[key].AsInt + amount;
         }
 
-        public void AddAchivement(string key)
+        public void AddAchievement(string key)
         {
             AddMany(key, 1);
         }

@@ -33,14 +33,14 @@ namespace coregame.renderer.state
         {
             return X.Img(_character.AssetKeyFrame)[
                 X.Img(_character.AssetKeyCharacter),
-                X.DivFixed(null, null, Anchor.MiddleBottom, 0, 8)[X.ProgressBar(112, Health, Bar)]
+                X.DivFixed(null, null, Anchor.MiddleBottom, 0, 8)[X.ProgressBar(112, Health, BarStyle)]
             ];
         }
 
         /// <summary>
         /// The bar's style: green.
         /// </summary>
-        protected virtual int Bar => 0;
+        protected virtual int BarStyle => 0;
 
         public Chainable AnimateSwords()
         {

@@ -14,6 +14,6 @@ namespace coregame.renderer.state
             _fighter = fighter;
         }
 
-        protected override int Bar => _fighter.Team == engine.ctx.Context.Instance.TargetTeam ? 0 : 2;
+        protected override int BarStyle => _fighter.Team == engine.ctx.Context.Instance.TargetTeam ? 0 : 2;
     }
 }

@@ -179,7 +179,7 @@ namespace coregame.engine.mapobject.impl {
 			if (!IsAlive())
 				return ctx.Renderer.Empty();
 
-			var me = ctx.Renderer.Empty();
+			var result = ctx.Renderer.Empty();
 
 			if (Location.FogOfWar) {
 				ctx.Then(ext.Action.OpenMap(Location, 0, true));
@@ -194,7 +194,7 @@ namespace coregame.engine.mapobject.impl {
 			if (Health < MinHealth())
 				Health = MinHealth();
 
-			me.Then(OnHpChanged(from, Health, ctx));
+			result.Then(OnHpChanged(from, Health, ctx));
 
 			if (!IsAlive()) {
 				ctx.MissionMgr.OfferMissionObject(ctx, TypeId);
@@ -207,13 +207,13 @@ namespace coregame.engine.mapobject.impl {
 				// turn no longer finds it.
 				Location.RemoveObject(this);
 
-				return me
+				return result
 					.Then(Hide(ctx)
 						.Then(ShowRewards(ctx))
 						.Then(ctx.KinoManager.OnDie(Id, ctx)));
 			}
 
-			return me.Then(ctx.Renderer.UpdateMapObject(this));
+			return result.Then(ctx.Renderer.UpdateMapObject(this));
 		}
 
 		protected virtual Chainable OnHpChanged(int oldHealth, int newHealth, Context ctx) {

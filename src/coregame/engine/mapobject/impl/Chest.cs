@@ -16,7 +16,7 @@ namespace coregame.engine.mapobject.impl {
 		}
 
 		public override Chainable Turn(Context ctx) {
-			var me = ctx.Renderer.Empty();
+			var result = ctx.Renderer.Empty();
 
 			// Unlocks once the key is in the inventory; the key amount is only checked, never
 			// spent here.
@@ -24,7 +24,7 @@ namespace coregame.engine.mapobject.impl {
 				Locked = false;
 				Steppable = true;
 				MapManager.UpdateFlags(this);
-				me.Then(ctx.Renderer.UpdateMapObject(this));
+				result.Then(ctx.Renderer.UpdateMapObject(this));
 			}
 
 			var hero = ctx.Hero;
@@ -32,12 +32,12 @@ namespace coregame.engine.mapobject.impl {
 			// accepts it.
 			if (hero.Location == Location && ctx.MissionMgr.OfferMissionObject(ctx, TypeId)) {
 				Location.RemoveObject(this);
-				me.Then(Hide(ctx))
+				result.Then(Hide(ctx))
 					.Then(_rewards.ShowRewards(Location, ctx))
 					.Then(ctx.KinoManager.OnDie(Id, ctx));
 			}
 
-			return me;
+			return result;
 		}
 
 		public override MapObjectType GetMapObjectType() {

@@ -18,13 +18,13 @@ namespace coregame.engine.mapobject.impl {
 		}
 
 		public override Chainable Turn(Context ctx) {
-			var me = ctx.Renderer.UpdateMapObject(this);
+			var result = ctx.Renderer.UpdateMapObject(this);
 
 			// Burning: damages the hero standing here each turn until lifetime reaches zero. A
 			// starting lifetime of zero or less never reaches zero, so it burns forever.
 			if (Color == None) {
 				if (ctx.Hero.Location == Location) {
-					me.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.burn", 0, 0, 0), Location))
+					result.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.burn", 0, 0, 0), Location))
 						.Then(ctx.Hero.IncreaseHp(-_damage, ctx));
 				}
 
@@ -32,20 +32,20 @@ namespace coregame.engine.mapobject.impl {
 
 				if (_lifetime == 0) {
 					Location.RemoveObject(this);
-					me.Then(Hide(ctx));
+					result.Then(Hide(ctx));
 				}
 			} else if (Color == Red) {
 				Color = None;
-				me.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.burn", 0, 0, 0), Location));
+				result.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.burn", 0, 0, 0), Location));
 
 				if (ctx.Hero.Location == Location) {
-					me.Then(ctx.Hero.IncreaseHp(-_damage, ctx));
+					result.Then(ctx.Hero.IncreaseHp(-_damage, ctx));
 				}
 			} else {
 				Color--;
 			}
 
-			return me;
+			return result;
 		}
 
 		public override MapObjectType GetMapObjectType() {

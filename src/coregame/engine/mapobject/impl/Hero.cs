@@ -122,7 +122,7 @@ namespace coregame.engine.mapobject.impl {
 			// chests test for the key then.
 			nextTile.Qu.Filter(MapObjectType.Collectable, MapObjectType.Chest).ForEach(m => ctx.Then(m.Turn(ctx)));
 
-			ctx.StatMgr.AddAchivement("move");
+			ctx.StatMgr.AddAchievement("move");
 
 			// Teleport runs last, after the move and pickups are queued.
 			var teleport = nextTile.Qu.Filter(MapObjectType.Teleport).Any();

@@ -17,7 +17,7 @@ namespace coregame.engine.mapobject.impl
 
         public override Chainable Turn(Context ctx)
         {
-            var me = ctx.Renderer.UpdateMapObject(this);
+            var result = ctx.Renderer.UpdateMapObject(this);
 
             // Counts down each turn; at Red it strikes once and removes itself.
             if (Color != Red)
@@ -26,20 +26,20 @@ namespace coregame.engine.mapobject.impl
             }
             else
             {
-                me.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.lightning", 0.3, -1, 115), Location));
+                result.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.lightning", 0.3, -1, 115), Location));
                 // Removed before the hero check; the Location reference is still read after
                 // removal.
                 Location.RemoveObject(this);
 
                 if (ctx.Hero.Location == Location)
                 {
-                    me.Then(ctx.Hero.IncreaseHp(-_damage, ctx));
+                    result.Then(ctx.Hero.IncreaseHp(-_damage, ctx));
                 }
 
-                me.Then(Hide(ctx));
+                result.Then(Hide(ctx));
             }
 
-            return me;
+            return result;
         }
 
         public override MapObjectType GetMapObjectType()

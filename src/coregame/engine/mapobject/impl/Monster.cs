@@ -67,13 +67,13 @@ namespace coregame.engine.mapobject.impl {
 				}
 			}
 
-			var me = ctx.Renderer.UpdateMapObject(this);
+			var result = ctx.Renderer.UpdateMapObject(this);
 			if (needOpenMap && Location.FogOfWar) {
-				me.Then(Action.OpenMap(Location, 0, true));
+				result.Then(Action.OpenMap(Location, 0, true));
 			}
 
 			if (IsStunned()) {
-				return me;
+				return result;
 			}
 
 			var enemies = Map.Q.Filter(IsEnchanted() ? Team.Enemy : Team.Hero).ToList();
@@ -81,7 +81,7 @@ namespace coregame.engine.mapobject.impl {
 			// An enemy still in fog is revealed when a target enters its radius, which lets
 			// Lifetime start counting on later turns.
 			if (Lifetime == -1 && Location.FogOfWar && enemies.Any(t => Location.InRadius(t.Location, Radius))) {
-                me.Then(Action.OpenMap(Location, 0, true));
+                result.Then(Action.OpenMap(Location, 0, true));
 			}
 
 			if (!Location.FogOfWar || Lifetime != -1)
@@ -100,12 +100,12 @@ namespace coregame.engine.mapobject.impl {
 					// Does not move when already at the best tile or when it has no movement
 					// speed.
 					if (tileToGo != Location && MovementSpeed > 0) {
-                        me.Then(new MoveAction(this, tileToGo).Apply(ctx));
+                        result.Then(new MoveAction(this, tileToGo).Apply(ctx));
 					}
 				}
 			}
 
-			return me;
+			return result;
 		}
 
 		protected override Chainable OnHpChanged(int oldHealth, int newHealth, Context ctx) {

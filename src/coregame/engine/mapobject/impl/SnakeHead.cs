@@ -35,7 +35,7 @@ namespace coregame.engine.mapobject.impl {
 
         public override Chainable Turn(Context ctx) {
             Chainable chainable = base.Turn(ctx);
-            // A head that has just split (Split2) is off the map and must not move back onto it.
+            // A head that has just split (SplitInTwo) is off the map and must not move back onto it.
             if (!Awake || !_mOn) {
                 return chainable;
             }
@@ -120,14 +120,14 @@ namespace coregame.engine.mapobject.impl {
                         Health -= head.Health;
                     }
 
-                    List<int> cur = pairs.Where(c => !c.Second).Select(c => c.First).ToList();
-                    while (cur.Count > 0) {
-                        int split = Health / cur.Count;
-                        SnakeHead head = new SnakeHead(null, protoPool[cur[0]], protoPool);
+                    List<int> sharedHeads = pairs.Where(c => !c.Second).Select(c => c.First).ToList();
+                    while (sharedHeads.Count > 0) {
+                        int split = Health / sharedHeads.Count;
+                        SnakeHead head = new SnakeHead(null, protoPool[sharedHeads[0]], protoPool);
                         head.MoveToLocation(tile);
                         head.Health = split;
                         Health -= split;
-                        cur.RemoveAt(0);
+                        sharedHeads.RemoveAt(0);
                     }
                     return;
                 }
@@ -135,7 +135,7 @@ namespace coregame.engine.mapobject.impl {
             MoveToLocation(tile);
         }
 
-        public Chainable Split2(List<int> protoIds, Context ctx) {
+        public Chainable SplitInTwo(List<int> protoIds, Context ctx) {
             Location.RemoveObject(this);
             foreach (SnakeTail t in _tails) {
                 t.Location.RemoveObject(t);

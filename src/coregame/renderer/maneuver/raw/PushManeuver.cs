@@ -16,7 +16,7 @@ namespace coregame.renderer.maneuver.raw {
         private double _y1;
         private double _r;
 
-        private double _rnd;
+        private double _swayFrequency;
 
         public PushManeuver(IObj element, double x1, double y1, double duration = -1, Easing easing = null) {
             _element = element;
@@ -24,7 +24,7 @@ namespace coregame.renderer.maneuver.raw {
             _x1 = x1;
             _y1 = y1;
             // Random sway frequency in the range 5 to 10, fixed for the life of this step.
-            _rnd = 5f + 5f * Random.value;
+            _swayFrequency = 5f + 5f * Random.value;
             _easing = easing ?? Easing.Linear;
         }
 
@@ -44,13 +44,13 @@ namespace coregame.renderer.maneuver.raw {
             if (perc > 1) perc = 1;
 
             // Remaining share of the distance: 1 at start, 0 at the end.
-            var timeFn = 1f - _easing.Map(perc);
+            var remaining = 1f - _easing.Map(perc);
             
             // Swing of up to 0.3 radians around the direct direction; it shrinks to nothing only
             // because the distance reaches zero.
-            var tmp = _alpha + 0.3 * System.Math.Sin((1f - timeFn) * _rnd);
-            _element.X = _x1 - _r * timeFn * System.Math.Cos(tmp);
-            _element.Y = _y1 - _r * timeFn  * System.Math.Sin(tmp);
+            var angle = _alpha + 0.3 * System.Math.Sin((1f - remaining) * _swayFrequency);
+            _element.X = _x1 - _r * remaining * System.Math.Cos(angle);
+            _element.Y = _y1 - _r * remaining  * System.Math.Sin(angle);
 
             return completed;
         }

@@ -89,18 +89,18 @@ namespace coregame.engine.mapobject.boss.skill
             // The counter starts at 0, so the skill fires on the first turn.
             if (_waitMoves == 0)
             {
-                var res = ctx.PathFinder.GetTilesInRadius(owner.Location, _radius).Where(TileExt.Clear).ToList();
+                var clearTiles = ctx.PathFinder.GetTilesInRadius(owner.Location, _radius).Where(TileExt.Clear).ToList();
                 chain.Then(SpawnFountain(ctx.Hero.Location, ctx));
 
                 // Each chosen tile is removed from the pool, so extra fountains never share a
                 // tile; fewer spawn if clear tiles run out.
                 for (var i = 0; i < _amount - 1; i++)
                 {
-                    if (res.Count == 0)
+                    if (clearTiles.Count == 0)
                         break;
-                    var index = ctx.RandomItem(res);
-                    res.Remove(index);
-                    chain.Then(SpawnFountain(index, ctx));
+                    var tile = ctx.RandomItem(clearTiles);
+                    clearTiles.Remove(tile);
+                    chain.Then(SpawnFountain(tile, ctx));
                 }
 
                 // Subtracting one makes the firing turn count toward the cooldown. For example,
@@ -157,15 +157,15 @@ namespace coregame.engine.mapobject.boss.skill
                 // fewer, the turn does nothing.
                 if (spawnPoints.Count > 1)
                 {
-                    var myPossition = spawnPoints[0];
+                    var newLocation = spawnPoints[0];
                     spawnPoints.RemoveAt(0);
 
                     // The old location is captured before the move so the vanish effect plays
                     // where the boss stood.
-                    var childPoint = owner.Location;
+                    var oldLocation = owner.Location;
                     
-                    owner.MoveToLocation(myPossition);
-                    chain.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.stun", 0, 0, 0), childPoint)).Then(owner.Hide(ctx)).Then(ctx.Renderer.Wait(0.5)).Then(ctx.Renderer.ShowEffect(new AniEffect("ani.stun", 0, 0, 0), myPossition)).Then(owner.Show(ctx));
+                    owner.MoveToLocation(newLocation);
+                    chain.Then(ctx.Renderer.ShowEffect(new AniEffect("ani.stun", 0, 0, 0), oldLocation)).Then(owner.Hide(ctx)).Then(ctx.Renderer.Wait(0.5)).Then(ctx.Renderer.ShowEffect(new AniEffect("ani.stun", 0, 0, 0), newLocation)).Then(owner.Show(ctx));
 
                     foreach (var spawnPoint in spawnPoints)
                     {
@@ -214,18 +214,18 @@ namespace coregame.engine.mapobject.boss.skill
             }
             else if (_waitMoves == 0)
             {
-                var res = ctx.PathFinder.GetTilesInRadius(owner.Location, _radius).Where(TileExt.Clear).ToList();
+                var clearTiles = ctx.PathFinder.GetTilesInRadius(owner.Location, _radius).Where(TileExt.Clear).ToList();
                 // The first net always targets the hero's tile, and the rest go to distinct random
                 // clear tiles near the boss.
                 chain.Then(SpawnNet(ctx.Hero.Location, ctx));
 
                 for (var i = 0; i < _amount - 1; i++)
                 {
-                    if (res.Count == 0)
+                    if (clearTiles.Count == 0)
                         break;
-                    var index = ctx.RandomItem(res);
-                    res.Remove(index);
-                    chain.Then(SpawnNet(index, ctx));
+                    var tile = ctx.RandomItem(clearTiles);
+                    clearTiles.Remove(tile);
+                    chain.Then(SpawnNet(tile, ctx));
                 }
 
                 _waitMoves = -1;

@@ -28,7 +28,7 @@ public class BossSkillSplit : BossSkill {
 		if (_trigger.IsActive(owner)) {
 			// The cast assumes this skill is configured only on SnakeHead bosses; any other boss
 			// throws InvalidCastException.
-			return ((SnakeHead)owner).Split2(_targets, ctx);
+			return ((SnakeHead)owner).SplitInTwo(_targets, ctx);
 		}
 		return Q.Null;
 	}
