@@ -156,9 +156,8 @@ namespace coregame.pvp
                 _defender
             ));
 
-            // Header param 1 is PvpHeader.ID_MOVES, so the move counter starts at the configured
-            // maximum.
-            _ctx.Then(_ctx.Renderer.UpdateHeaderParam(1, _maxMoves));
+            // The move counter starts at the configured maximum.
+            _ctx.Then(_ctx.Renderer.UpdateHeaderParam(PvpHeader.ID_MOVES, _maxMoves));
 
             foreach (var tile in _ctx.Map)
             {

@@ -121,7 +121,7 @@ namespace coregame.renderer {
                     // The raid countdown only speeds up with the speed setting while auto-play is
                     // on; under manual play it runs in real seconds.
                     _raidTimeout -= delta * (Auto.Get() ? speedBonus : 1);
-                    _header.UpdateParam(1, (int) _raidTimeout);
+                    _header.UpdateParam(RaidHeader.IdTime, (int) _raidTimeout);
                     // Running out of raid time raises the same flag as the manual complete button,
                     // so input waiting ends the same way.
                     if (_raidTimeout < 0) {
@@ -198,7 +198,7 @@ namespace coregame.renderer {
             _maxSpeed = maxSpeed;
             _header = new RaidHeader(boss);
             _raidTimeout = timeout;
-            _header.UpdateParam(1, timeout);
+            _header.UpdateParam(RaidHeader.IdTime, timeout);
             return SpawnBaseField(center, width, height);
         }
 
@@ -349,8 +349,8 @@ namespace coregame.renderer {
         
         public Chainable HeroMove(Character hero, Tile destination) {
             return M.Empty().WhenAll(
-                M.MoveToTile(_mapObjects[hero.Id].GetRoot(), destination.X, destination.Y, 0.22),
-                M.MoveCenter(_fieldController, destination.X * Conf.TileSize, destination.Y * Conf.TileSize, 0.22)
+                M.MoveToTile(_mapObjects[hero.Id].GetRoot(), destination.X, destination.Y, Conf.Duration.HeroMove),
+                M.MoveCenter(_fieldController, destination.X * Conf.TileSize, destination.Y * Conf.TileSize, Conf.Duration.HeroMove)
             );
         }
         
@@ -366,7 +366,7 @@ namespace coregame.renderer {
                 Debug.Log("Id " + enemy.Id + " not found");
             }
             // A zero duration places the enemy without animation.
-            return M.MoveToTile(_mapObjects[enemy.Id].GetRoot(), destination.X, destination.Y, animated ? 0.2 : 0);
+            return M.MoveToTile(_mapObjects[enemy.Id].GetRoot(), destination.X, destination.Y, animated ? Conf.Duration.EnemyMove : 0);
         }
 
         public Chainable SkipFrames(int count) {
@@ -387,7 +387,7 @@ namespace coregame.renderer {
                 controller1.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI;
                 var controller2 = C.Ani("ani.hitbullet", fps, to.X, to.Y, 0);
                 return M.Create(_root, controller1).Fork(
-                    M.MoveToTile(controller1, to.X, to.Y, 0.25).Fork(
+                    M.MoveToTile(controller1, to.X, to.Y, Conf.Duration.Attack).Fork(
                         M.Create(_root, controller2)
                     ).Fork(
                         DamageText.Damage(_root, damage, to)    
@@ -453,19 +453,17 @@ namespace coregame.renderer {
 
         public Chainable ShowEffect(UiEffect effect, Tile where) {
             if (effect is SimpleEffect) {
-                var simpleEffect = (SimpleEffect) effect;
-                var type = simpleEffect.type;
+                var type = ((SimpleEffect) effect).type;
                 if (type == EffectType.Heal) {
-                    return M.Create(_root, C.Ani("ani.heal", 12, where.X, where.Y));
+                    return M.Create(_root, C.Ani("ani.heal", Conf.HealFps, where.X, where.Y));
                 }
                 if (type == EffectType.Explosion) {
-                    return M.Create(_root, C.Ani("ani.blast", 12, where.X, where.Y)).Then(M.Wait(0.22));
+                    return M.Create(_root, C.Ani("ani.blast", Conf.BlastFps, where.X, where.Y)).Then(M.Wait(0.22));
                 }
             }
             if (effect is AniEffect) {
                 var aniEffect = (AniEffect) effect;
-                var assetKey = aniEffect.AssetKey;
-                return M.Create(_root, C.Ani(assetKey, 12, where.X + aniEffect.Dx, where.Y + aniEffect.Dy, aniEffect.Angle));
+                return M.Create(_root, C.Ani(aniEffect.AssetKey, 12, where.X + aniEffect.Dx, where.Y + aniEffect.Dy, aniEffect.Angle));
             }
             if (effect is PushEffect) {
                 var push = C.Ani("ani.push", 12, where.X, where.Y);
@@ -473,18 +471,15 @@ namespace coregame.renderer {
                 return M.Create(_root, push);
             }
             if (effect is DamageTextEffect) {
-                var damageTextEffect = (DamageTextEffect) effect;
-                return DamageText.Damage(_root, damageTextEffect.damage, where);
+                return DamageText.Damage(_root, ((DamageTextEffect) effect).damage, where);
             }
             
             if (effect is HealTextEffect) {
-                var healTextEffect = (HealTextEffect) effect;
-                return DamageText.Heal(_root, healTextEffect.Value, where);
+                return DamageText.Heal(_root, ((HealTextEffect) effect).Value, where);
             }
             
             if (effect is TutorHandEffect) {
-                var tutorHandEffect = effect as TutorHandEffect;
-                var show = tutorHandEffect.Show;
+                var show = ((TutorHandEffect) effect).Show;
                 // Only one hand can exist; a repeat show or a hide without a hand falls through to
                 // the empty step.
                 if (show && _hand == null) {
@@ -557,8 +552,7 @@ namespace coregame.renderer {
         }
 
         public Chainable AnimateSwords(Character hero) {
-            var state = (CharacterState) _mapObjects[hero.Id];
-            return state.AnimateSwords();
+            return ((CharacterState) _mapObjects[hero.Id]).AnimateSwords();
         }
 
         public Chainable Wait(double duration) {
@@ -595,10 +589,9 @@ namespace coregame.renderer {
             var amount = skill.Amount;
             return M.Lambda(() => {
                 PvpFooter.UpdateSkillNode(skill, amount);
-                // A negative amount on an enemy skill reports its owner's type in header parameter
-                // 0.
+                // A negative amount on an enemy skill reports its owner's type to the header as dead.
                 if (amount < 0 && enemy) {
-                    _header.UpdateParam(0, skill.PvpOwner.TypeId);
+                    _header.UpdateParam(PvpHeader.ID_DEAD, skill.PvpOwner.TypeId);
                 }
             });
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using coregame.engine.ctx;
 using coregame.engine.tile;
+using state;
 using utils.lang;
 using utils.SimpleJSON;
 
@@ -43,9 +44,10 @@ namespace coregame.engine.mapobject
             {
                 foreach (var pair in _rewards)
                 {
-                    // Types 3, 1 and 16 show one icon whatever their amount; every other type
-                    // shows one icon per unit of amount. An amount of 0 shows nothing.
-                    if (pair.First == 3 || pair.First == 1 || pair.First == 16)
+                    // Gold, experience and team experience show one icon whatever their amount;
+                    // every other type shows one icon per unit of amount. An amount of 0 shows
+                    // nothing.
+                    if (pair.First == PermanentId.IdGold || pair.First == PermanentId.IdExperience || pair.First == PermanentId.TeamXp)
                     {
                         rewards.Add(pair.First);
                         continue;

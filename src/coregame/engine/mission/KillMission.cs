@@ -12,8 +12,7 @@ namespace coregame.engine.mission
 
         public KillMission(JSONNode config) : base(config)
         {
-            JSONArray jsonArray = config["targetTypeIds"].AsArray;
-            foreach (JSONNode node in jsonArray)
+            foreach (JSONNode node in config["targetTypeIds"].AsArray)
             {
                 _targetTypeIds.Add(node.AsInt);
             }

@@ -21,8 +21,7 @@ namespace coregame.engine.mission
         public MissionManager(JSONNode config)
         {
             Status = CompleteStatus.NotCompleted;
-            JSONArray jsonArray = config["entries"].AsArray;
-            foreach (JSONNode node in jsonArray)
+            foreach (JSONNode node in config["entries"].AsArray)
             {
                 Missions.Add(MissionEntryFactory.FromJson(node));
             }

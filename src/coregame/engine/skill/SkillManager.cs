@@ -41,8 +41,7 @@ namespace coregame.engine.skill
 
         public Chainable ProcessUseSkillInput(SkillType skillType, Context ctx)
         {
-            var skill = _skills[skillType];
-            return skill.Apply(ctx);
+            return _skills[skillType].Apply(ctx);
         }
 
         public void OnKill()

@@ -79,9 +79,9 @@ namespace coregame.renderer.header
             var header = Div(Parent, Parent, 0, 0, 0, 0, null, 1, 1, 10000)[
                 ImgSlicedFixed("ui.marginal.header.back", Parent, null, 0, 0, 0, 0, Anchor.MiddleTop, 0, 0, 1, 1, 1)[
                     HDiv(Parent, null, 20, 20, 0, 0, 14)[
-                        (Div((U)70, null, 0, 0, 0, 0, Anchor.RightTop))[
+                        Div(70, null, 0, 0, 0, 0, Anchor.RightTop)[
                             Img("res.playerlevel.header")[
-                                Txt.HeaderPlayerLvl(GameState.OfTypeId(6).NumValue.CastToT())
+                                Txt.HeaderPlayerLvl(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.CastToT())
                             ]
                         ],
                         WinBlock.Spacer(60),

@@ -68,7 +68,7 @@ namespace coregame.renderer.header {
                         X.HDiv(U.Parent, null, 20, 20, 0, 0, 12, null, 1, null)[
                             X.Div(70, null, 0, 0, 0, 0, Anchor.RightTop, 1, 1, 1, null)[
                                 X.Img("res.playerlevel.header", null,null, 0, 1)[
-                                    Txt.HeaderPlayerLvl(global::state.GameState.OfTypeId(6).NumValue.CastToT())]],
+                                    Txt.HeaderPlayerLvl(global::state.GameState.OfTypeId(global::state.PermanentId.IdPlayerLevel).NumValue.CastToT())]],
                             X.Div(U.Parent, null, 34, 0, 2, 0)[
                                 X.ImgFixed(_boss.BannerAssetKey, null, null, 0, 0, 16, 0, Anchor.LeftMiddle,
                                     Anchor.MiddleTop, 0, 12, 1, 1, 0, 2)[

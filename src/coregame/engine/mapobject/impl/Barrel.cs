@@ -51,9 +51,9 @@ public class Barrel : MapObject {
 						result.Fork(f.Skill.AddForPvp(ctx.SkillManager.DamageRecharge, ctx));
 					});
 				} else {
-					// Outside PvP every character in range takes damage, and each hit feeds kill
+					// Outside PvP every enemy in range takes damage, and each hit feeds kill
 					// or attack stats to the skill manager.
-					t.Qu.Filter<Character>(2).ForEach(c => {
+					t.Qu.Filter<Character>(Team.Enemy).ForEach(c => {
 						result.Fork(c.IncreaseHp(-_damage, ctx));
 						if (!c.IsAlive()) {
 							ctx.SkillManager.OnKill();

@@ -128,7 +128,7 @@ public class Boss : Enemy {
 		if (IsStunned()) {
 			return Q.Null;
 		}
-		var enemy = GlobalMap.Q.Filter<Character>(1).Filter(a => Location.CanXRayAttack(a.Location, Radius)).Random();
+		var enemy = GlobalMap.Q.Filter<Character>(Team.Hero).Filter(a => Location.CanXRayAttack(a.Location, Radius)).Random();
 		if (enemy != null) {
 			return Action.OpenMap(Location, 0).Then(new AttackAction(this, enemy).Apply(ctx));
 		}

@@ -31,8 +31,7 @@ namespace coregame.engine.mapobject.impl {
 			_powerUp = proto["powerUpMultiplier"].AsDouble;
 
 			// Repeated bonus ids add up rather than overwrite.
-			var al = proto["extraBoosts"].AsArray;
-			foreach (JSONNode node in al) {
+			foreach (JSONNode node in proto["extraBoosts"].AsArray) {
 				var type = node["bonusId"].AsInt;
 				var value = node["value"].AsDouble;
 

@@ -23,7 +23,7 @@ namespace coregame.engine.mapobject.impl {
         private JSONNode _initTable;
 
         public SnakeHead(JSONNode config, JSONNode proto, ProtoPool protoPool) : base(config, proto) {
-            _tails = proto["tails"].AsArray.Children.Select(c => new SnakeTail(protoPool[(int)c], this)).ToList();
+            _tails = proto["tails"].AsArray.Children.Select(c => new SnakeTail(protoPool[c], this)).ToList();
             _initTable = proto["initTable"];
             // The length counts the head, so a snake with three tails covers four tiles.
             _length = _tails.Count + 1;
@@ -46,7 +46,7 @@ namespace coregame.engine.mapobject.impl {
             }
 
             // Check attack
-            Pair<MapObject, Tile> targetPair = Map.Q.Filter(1).Filter(a => Location.InRadius(a.Location, Aggressivity)).ClosestAttackable(Location, Radius);
+            Pair<MapObject, Tile> targetPair = Map.Q.Filter(Team.Hero).Filter(a => Location.InRadius(a.Location, Aggressivity)).ClosestAttackable(Location, Radius);
             // Attack
             if (targetPair.First != null) {
                 Tile closestTile = targetPair.Second;

@@ -25,14 +25,7 @@ namespace coregame.engine.mapobject.pool
         {
             get
             {
-                try
-                {
-                    return _pool[id];
-                }
-                catch
-                {
-                    throw;
-                }
+                return _pool[id];
             }
         }
     }

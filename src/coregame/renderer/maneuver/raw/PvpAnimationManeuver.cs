@@ -104,7 +104,7 @@ namespace coregame.renderer.maneuver.raw {
             }, 2, 2.5));
 
             // The name moves further out when a crest is shown, so the two do not overlap.
-            var topName = Txt.PvpName(L.Fixed(_defender.Name), _defender.Id == myId, (int)(_defender.Crest == -1 ? -360 : -480), 1402);
+            var topName = Txt.PvpName(L.Fixed(_defender.Name), _defender.Id == myId, _defender.Crest == -1 ? -360 : -480, 1402);
             iterations.Add(new AniHelper(() => {
                 _root.Add(topName);
             }, v => {
@@ -125,7 +125,7 @@ namespace coregame.renderer.maneuver.raw {
                 }, 0.5, 2));
             }
             
-            var bottomName = Txt.PvpName(L.Fixed(_attacker.Name), _attacker.Id == myId, (int)(_attacker.Crest == -1 ? 360 : 480), 1402);
+            var bottomName = Txt.PvpName(L.Fixed(_attacker.Name), _attacker.Id == myId, _attacker.Crest == -1 ? 360 : 480, 1402);
             iterations.Add(new AniHelper(() => {
                 _root.Add(bottomName);
             }, v => {

@@ -121,7 +121,7 @@ namespace coregame.engine.mapobject.boss.skill
             return new Fountain(ctx.RandomItem(Colors), location, _lifetime, _damage).Show(ctx).Then(Action.OpenMap(location, 0, true));
         }
 
-        private static readonly List<int> Colors = new List<int> {0, 1, 2};
+        private static readonly List<int> Colors = new List<int> {ColorableObject.Red, ColorableObject.Orange, ColorableObject.Green};
     }
 
     public class BossSkillMirage : BossSkill
@@ -243,6 +243,6 @@ namespace coregame.engine.mapobject.boss.skill
             return new Net(ctx.RandomItem(Colors), location, _lifetime).Show(ctx).Then(Action.OpenMap(location, 0, true));
         }
 
-        private static readonly List<int> Colors = new List<int> {0, 1, 2};
+        private static readonly List<int> Colors = new List<int> {Net.Red, Net.Orange, Net.Green};
     }
 }

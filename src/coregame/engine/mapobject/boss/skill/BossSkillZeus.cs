@@ -18,7 +18,7 @@ public class BossSkillZeus : BossSkill {
 	/// <summary>
 	/// Each spot gets a random colour index from this list.
 	/// </summary>
-	private static readonly List<int> Colors = new List<int> {0, 1, 2};
+	private static readonly List<int> Colors = new List<int> {ColorableObject.Red, ColorableObject.Orange, ColorableObject.Green};
 
 	private Trigger _trigger;
 	private int _damage;
