@@ -92,8 +92,7 @@ namespace state
 		/// </summary>
 		private static state.items.Item ProcessItem( library.item.LibraryItem item )
 		{
-			LibraryItemType libraryItemType = item.GetLibraryItemType();
-			switch ( libraryItemType )
+			switch ( item.GetLibraryItemType() )
 			{
 			case library.item.LibraryItemType.Collection:
 				return new state.items.SCollection( item as library.item.libraryItem.LibraryItemCollection );
@@ -125,7 +124,7 @@ namespace state
 			// Reached for any type the switch does not list.
 			throw new System.ArgumentOutOfRangeException();
 		}
-		public static readonly AVar<string> Name = new AVar<string>( default(string) );
+		public static readonly AVar<string> Name = new AVar<string>( null );
 		public static readonly AVar<bool> Notifications = new AVar<bool>( false );
 		public static readonly state.UserProfile UserProfile = new state.UserProfile();
 		public static bool LibInit = false;
@@ -154,7 +153,7 @@ namespace state
 		{
 			JSONArray itemNodes = node["items"].AsArray;
 			// Seeds the chat id generator from the snapshot id before anything else is applied.
-			state.chat.IdGen.InitR( node["id"].AsInt );
+			state.chat.IdGen.Init( node["id"].AsInt );
 			foreach ( JSONNode itemNode in itemNodes )
 			{
 				int typeId = itemNode["typeId"].AsInt;
@@ -169,8 +168,7 @@ namespace state
 					UnityEngine.Debug.Log( "Key not found " + typeId );
 				}
 			}
-			JSONArray objectNodes = node["objects"].AsArray;
-			foreach ( JSONNode objectNode in objectNodes )
+			foreach ( JSONNode objectNode in node["objects"].AsArray )
 			{
 				string type = objectNode["type"].Value;
 				// Handlers registered on Gs take priority. The built-in types below are used only
@@ -206,7 +204,7 @@ namespace state
 				GameState.Name.Set( node["name"] );
 			}
 			System.Collections.Generic.Dictionary<int,int> lastSplits = system.storage.LocalStorage.LastSplits;
-			if ( node["split"] != default(object) )
+			if ( node["split"] != null )
 			{
 				foreach ( JSONNode splitNode in node["split"].AsArray )
 				{

@@ -72,7 +72,7 @@ namespace state
 		/// </summary>
 		private void Unwrap( JSONNode wrapped, Action<JSONNode> handler )
 		{
-			if ( wrapped["errorKey"] != default(object) )
+			if ( wrapped["errorKey"] != null )
 			{
 				UnityEngine.Debug.Log( "Error " + wrapped["errorKey"].Value );
 			}

@@ -30,12 +30,9 @@ namespace state {
         public const int BonusAntiDodge = 50;
         public const int BonusIgnoreArmor = 51;
 
-        /// <summary>
-        /// The same values as the Bonus* constants, 38 through 51, so both lists have to be changed
-        /// together.
-        /// </summary>
         public static int[] Bonuses = {
-            38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51
+            BonusStamina, BonusAgility, BonusStrength, BonusCritMultiplier, BonusAttackSpeed, BonusMovementSpeed,
+            BonusHealth, BonusAttack, BonusArmor, BonusCrit, BonusDodge, BonusAntiCrit, BonusAntiDodge, BonusIgnoreArmor
         };
     }
 }

@@ -119,7 +119,7 @@ namespace Game.Tests.state
             fake.InitLibItem();
             fake.UpdateFromJson(JSON.Parse(@"{""level"": 1, ""slots"": [0, 0, 0, 0]}"));
             // 1 + 0.16 * 275 health + 0.5 * 1 attack + 100 * 0.043 + 120 * 0.032, rounded up, and no skill.
-            Assert.Equal(54, fake.Migth.Get());
+            Assert.Equal(54, fake.Might.Get());
         }
 
         [Fact]

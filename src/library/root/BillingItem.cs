@@ -6,8 +6,8 @@ namespace library.root
 {
     /// <summary>
     /// A ruby pack sold for real money: its label, bonus percent and art, and the rubies it gives
-    /// (MultipliedAmount instead of RewardAmount while Multiplied); the store's id of it, and the
-    /// price the stand-in store asks.
+    /// (MultipliedAmount instead of RewardAmount while Multiplied); the store's id of it, and its
+    /// price and currency there.
     /// </summary>
     public class BillingItem
     {

@@ -9,7 +9,7 @@ namespace state.chat
         private static int _userId;
         private static int _counter;
 
-        public static void InitR(int userId)
+        public static void Init(int userId)
         {
             _userId = userId;
         }

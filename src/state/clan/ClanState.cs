@@ -36,7 +36,7 @@ namespace state.clan
         /// <summary>
         /// The push says only that someone left, so the clan is read again.
         /// </summary>
-        public void HandlerLeave()
+        public void HandleLeave()
         {
             SetDirty();
             Load();

@@ -51,10 +51,10 @@ namespace state.equip
                 item.EquipHero(heroId);
             }
 
-            var lib = Item.Get();
-            FrameAssetKey.Set(lib == null ? "ui.equipment.frame.empty" : lib.BackAssetKey(AssetSize.Normal));
-            BgAssetKey.Set(lib == null ? "ui.equipment.ui.circle" : lib.AssetKey(AssetSize.Normal));
-            FgAssetKey.Set(lib == null ? "ui.equipment.ui.plus" : lib.StarsAssetKey(AssetSize.Normal));
+            var equipped = Item.Get();
+            FrameAssetKey.Set(equipped == null ? "ui.equipment.frame.empty" : equipped.BackAssetKey(AssetSize.Normal));
+            BgAssetKey.Set(equipped == null ? "ui.equipment.ui.circle" : equipped.AssetKey(AssetSize.Normal));
+            FgAssetKey.Set(equipped == null ? "ui.equipment.ui.plus" : equipped.StarsAssetKey(AssetSize.Normal));
         }
     }
 }

@@ -28,9 +28,9 @@ namespace state.items
 		{
 			// The old level is read first, so the completion stat fires only when the level goes
 			// up, not on an equal or lower value.
-			int num = this.NumValue.Get();
+			int oldLevel = this.NumValue.Get();
 			this.NumValue.Set( item["level"] );
-			if ( num < this.NumValue.Get() )
+			if ( oldLevel < this.NumValue.Get() )
 			{
 				StatEvents.Complete.Collection( this.TypeId, this.NumValue.Get() );
 			}
@@ -105,8 +105,8 @@ namespace state.items
 		}
 		public static System.Collections.Generic.IEnumerable<state.items.SCollection> CurrentShipMenuItems()
 		{
-			// Item 609's value selects which ship level's collections appear.
-			int shipLevel = state.GameState.OfTypeId( 609 ).NumValue.Get();
+			// The ship's level selects which ship level's collections appear.
+			int shipLevel = state.GameState.OfTypeId( state.PermanentId.IdShip ).NumValue.Get();
 			return 
 				from c in state.GameState.ListAll<state.items.SCollection>()
 				where c.LibItem.ShipLevel == shipLevel && c.LevelInfo.MaxLevel > 0

@@ -29,14 +29,14 @@ namespace state.items
     /// </summary>
     public class SHero : SBaseItem<LibraryItemHero>
     {
-        public new L ClassName;
+        public L ClassName;
         public string ClassAssetKey;
-        public new bool IsFake;
+        public bool IsFake;
         public Prop<bool> IsInTeam;
         public SLevel Level;
         public STier Tier;
-        public new Prop<bool> GlobalMarker;
-        public new Prop<bool> EquipmentMarker;
+        public Prop<bool> GlobalMarker;
+        public Prop<bool> EquipmentMarker;
 
         [NotNull] public readonly SSkill[] Skills = new SSkill[4];
         [NotNull] public AVar<bool> TempTeamMark = new AVar<bool>(false);
@@ -44,7 +44,7 @@ namespace state.items
 
         [NotNull] public readonly Dictionary<int, AVar<double>> BaseBonuses = new Dictionary<int, AVar<double>>();
         [NotNull] public readonly Dictionary<int, AVar<double>> ExtraBonuses = new Dictionary<int, AVar<double>>();
-        [NotNull] public readonly AVar<int> Migth = new AVar<int>(0);
+        [NotNull] public readonly AVar<int> Might = new AVar<int>(0);
 
 
         public SHero(LibraryItemHero libItem) : base(libItem)
@@ -121,7 +121,7 @@ namespace state.items
                 .Select<SSkill, Prop<bool>>(s => AFunc<bool>.Of(s.IsMaxLevel, s.IsNextLevelRejected, (max, rej) => !max && !rej)).ToList()).Map(v => v.Contains(true));
             Prop<bool> levelMarker = AFunc<bool>.Of(Level.LevelInfo.IsMaxLevel, Level.LevelInfo.IsNextLevelRejected,
                 Level.EnoughExp, (max, rej, enough) => !max && !rej && enough);
-            Prop<bool> tierMarker = this.IsFake ? (Prop<bool>) new AVar<bool>(false) : AFunc<bool>.Of(Tier.TierInfo.IsMaxLevel, Tier.TierInfo.IsNextLevelRejected, 
+            Prop<bool> tierMarker = this.IsFake ? new AVar<bool>(false) : AFunc<bool>.Of(Tier.TierInfo.IsMaxLevel, Tier.TierInfo.IsNextLevelRejected, 
                 (max, rej) => !max && !rej);
             // Only the first four slots feed the marker, matching the four slots read from server
             // data.
@@ -157,8 +157,7 @@ namespace state.items
             // Only four slots come from server data; slots 4 and 5 keep whatever they had.
             for (var i = 0; i < 4; i++)
             {
-                int slotItemId = nodeSlots[i].AsInt;
-                Slots[i].Update(slotItemId, TypeId);
+                Slots[i].Update(nodeSlots[i].AsInt, TypeId);
             }
 
             // Primary stats grow linearly with level, e.g. Str 10 with StrStep 2 at level 5 gives
@@ -168,25 +167,25 @@ namespace state.items
             float sta = LibItem.Attributes.Sta + LibItem.Attributes.StaStep * lvl;
             float agl = LibItem.Attributes.Agl + LibItem.Attributes.AglStep * lvl;
             
-            BaseBonuses[40].Set(str);
-            BaseBonuses[38].Set(sta);
-            BaseBonuses[39].Set(agl);
+            BaseBonuses[PermanentId.BonusStrength].Set(str);
+            BaseBonuses[PermanentId.BonusStamina].Set(sta);
+            BaseBonuses[PermanentId.BonusAgility].Set(agl);
             // With sta 10 at level 5: 50 + 9*25 + 4*3 = 287.
-            BaseBonuses[44].Set(JsRound(50f + (sta - 1) * 25 + (lvl - 1) * 3));
+            BaseBonuses[PermanentId.BonusHealth].Set(JsRound(50f + (sta - 1) * 25 + (lvl - 1) * 3));
             
             // Clamped to at least 1 so low stats never give zero or negative.
-            BaseBonuses[45].Set(Math.Max(1, JsRound(lvl + agl + str * 3 - 40)));
-            BaseBonuses[46].Set((int)(agl * lvl * (agl * 1.2 / (agl + 400f + 85 * lvl))));
+            BaseBonuses[PermanentId.BonusAttack].Set(Math.Max(1, JsRound(lvl + agl + str * 3 - 40)));
+            BaseBonuses[PermanentId.BonusArmor].Set((int)(agl * lvl * (agl * 1.2 / (agl + 400f + 85 * lvl))));
             
             // Rounded to three decimals, e.g. agl 15 gives (1 + 10)/100 = 0.11.
-            BaseBonuses[47].Set(ToFixed3((1.0 + agl / 1.5) / 100));
-            BaseBonuses[41].Set(2.0);
-            BaseBonuses[48].Set(ToFixed3((1.0 + agl / 1.5) / 100));
-            BaseBonuses[49].Set(ToFixed3((1.0 + agl / 2.25) / 100));
+            BaseBonuses[PermanentId.BonusCrit].Set(ToFixed3((1.0 + agl / 1.5) / 100));
+            BaseBonuses[PermanentId.BonusCritMultiplier].Set(2.0);
+            BaseBonuses[PermanentId.BonusDodge].Set(ToFixed3((1.0 + agl / 1.5) / 100));
+            BaseBonuses[PermanentId.BonusAntiCrit].Set(ToFixed3((1.0 + agl / 2.25) / 100));
             
-            BaseBonuses[50].Set(ToFixed3((1.0 + agl / 2.25) / 100));
+            BaseBonuses[PermanentId.BonusAntiDodge].Set(ToFixed3((1.0 + agl / 2.25) / 100));
 
-            BaseBonuses[51].Set(JsRound(agl * lvl * (agl * 1.5 / (agl + 400f + 85 * lvl)))); 
+            BaseBonuses[PermanentId.BonusIgnoreArmor].Set(JsRound(agl * lvl * (agl * 1.5 / (agl + 400f + 85 * lvl)))); 
             
             // Extra bonuses are rebuilt last because might reads the base bonuses just set.
             UpdateExtraBonuses();
@@ -228,19 +227,19 @@ namespace state.items
             }
 
             // A hero whose first skill was never set (a fake one, with no tiers) counts it as 0.
-            double migth = 1
+            double might = 1
                 + 0.35 * (Skills[0] == null ? 0 : Skills[0].NumValue.Get())
-                + 0.16 * Bonus(44)
-                + 0.10 * Bonus(46)
-                + 0.50 * Bonus(45)
-                + 50 * Bonus(47)
-                + 50 * Bonus(48)
-                + 60 * Bonus(49)
-                + 60 * Bonus(50)
-                + 0.10 * Bonus(51)
+                + 0.16 * Bonus(PermanentId.BonusHealth)
+                + 0.10 * Bonus(PermanentId.BonusArmor)
+                + 0.50 * Bonus(PermanentId.BonusAttack)
+                + 50 * Bonus(PermanentId.BonusCrit)
+                + 50 * Bonus(PermanentId.BonusDodge)
+                + 60 * Bonus(PermanentId.BonusAntiCrit)
+                + 60 * Bonus(PermanentId.BonusAntiDodge)
+                + 0.10 * Bonus(PermanentId.BonusIgnoreArmor)
             ;
             // Rounds up unless the fraction is under 0.00001, e.g. 12.3 becomes 13.
-            Migth.Set((int)(migth + 0.99999));
+            Might.Set((int)(might + 0.99999));
         }
 
         private double Bonus(int id)

@@ -26,7 +26,7 @@ namespace state.items
         public readonly List<int> UsedForHeroes = new List<int>();
         private int _classId;
 
-        public new L ClassName;
+        public L ClassName;
         public string ClassAssetKey;
 
         private readonly string[] _slotNames = new[] { "weapon", "chest", "head", "feet" };
@@ -212,7 +212,7 @@ namespace state.items
             {
                 ret.Add(new ForgeLocation(this));
             }
-            ret.AddRange(missions.Select(m => (ItemLocation)new MissionLocation(m)));
+            ret.AddRange(missions.Select(m => new MissionLocation(m)));
 
             return ret;
         }

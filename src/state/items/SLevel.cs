@@ -44,9 +44,9 @@ namespace state.items
             // At max level the next requirement is 0, so NeedExp goes negative or zero.
             NextLevelExp = NumValue.Map(lvl => lvl == maxLevel ? 0 : exp[lvl + 1]);
             NeedExp = AFunc<int>.Of(Xp, NextLevelExp, (have, next) => next - have);
-            // Resource 16 is the experience pool the hero draws from; enough when it covers the
+            // Team experience is the pool the hero draws from; enough when it covers the
             // remaining need.
-            EnoughExp = AFunc<bool>.Of(GameState.OfTypeId(16).NumValue, NeedExp, (total, need) => need <= total);
+            EnoughExp = AFunc<bool>.Of(GameState.OfTypeId(PermanentId.TeamXp).NumValue, NeedExp, (total, need) => need <= total);
         }
 
         public override void UpdateFromJson(JSONNode node)
@@ -72,8 +72,8 @@ namespace state.items
 
         public override List<ItemLocation> WhereToGet(RejectEntry requirement)
         {
-            // Level experience comes from the same places as resource 16.
-            return GameState.OfTypeId(16).WhereToGet(requirement);
+            // Level experience comes from the same places as team experience.
+            return GameState.OfTypeId(PermanentId.TeamXp).WhereToGet(requirement);
         }
     }
 }

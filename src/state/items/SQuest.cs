@@ -38,8 +38,7 @@ namespace state.items
 
         public void ToggleCollapsed()
         {
-            bool oldValue = Collapsed.Get();
-            Collapsed.Set(!oldValue);
+            Collapsed.Set(!Collapsed.Get());
             ShowNewMarker.Set(false);
             // Opening or closing a quest also marks it seen, both now and in storage.
             QuestManager.SetQuestNotNew(this.TypeId);

@@ -34,7 +34,7 @@ namespace state.items
 
         public override void UpdateFromJson(JSONNode item)
         {
-            _lastGenTimestamp = (int) item["lastGenTimestamp"];
+            _lastGenTimestamp = item["lastGenTimestamp"];
             _lastAmount = item["amount"].AsInt;
         }
 

@@ -19,9 +19,9 @@ namespace state.items
     {
         public SResource(LibraryItemResource libItem) : base(libItem)
         {
-            // Resource 6 starts at 1, so the first server update, seen as old value 1, still
+            // The player level starts at 1, so the first server update, seen as old value 1, still
             // reports a team level.
-            if (TypeId == 6)
+            if (TypeId == PermanentId.IdPlayerLevel)
             {
                  NumValue.Set(1);
             }
@@ -32,14 +32,14 @@ namespace state.items
             int oldValue = NumValue.Get();
             NumValue.Set(node["amount"].AsInt);
             var newValue = NumValue.Get();
-            if (TypeId == 3)
+            if (TypeId == PermanentId.IdGold)
             {
                 DStat.Profile.ChangeProfileValues(
                     DStat.Misc.GetFieldFromResourceId(TypeId), newValue);
             }
 
             // Only reported when an earlier value exists, so the initial 0 does not send an event.
-            if (TypeId == 6 && oldValue > 0)
+            if (TypeId == PermanentId.IdPlayerLevel && oldValue > 0)
             {
                 DStat.Profile.ChangeProfileValues(
                     DStat.Misc.GetFieldFromResourceId(TypeId),
@@ -47,12 +47,12 @@ namespace state.items
                 StatEvents.Complete.TeamLevel(newValue);
             }
 
-            if (TypeId == 609 && oldValue > 0 && newValue > oldValue)
+            if (TypeId == PermanentId.IdShip && oldValue > 0 && newValue > oldValue)
             {
                 MWindow.NewShip();
             }
 
-            if (TypeId == 2)
+            if (TypeId == PermanentId.IdGem)
             {
                 DStat.Profile.ChangeProfileValues(
                     DStat.Misc.GetFieldFromResourceId(TypeId), newValue);
@@ -76,14 +76,14 @@ namespace state.items
         public override List<ItemLocation> WhereToGet(RejectEntry requirement)
         {
             List<Item> missions;
-            if (TypeId == 6 || TypeId == 1)
+            if (TypeId == PermanentId.IdPlayerLevel || TypeId == PermanentId.IdExperience)
             {
-                // Resources 6 and 1 share the mission sources of resource 1.
-                missions = MissionFinder.WhereToFind( 1);
+                // The player level and experience share the mission sources of experience.
+                missions = MissionFinder.WhereToFind(PermanentId.IdExperience);
             }
-            else if (TypeId == 16)
+            else if (TypeId == PermanentId.TeamXp)
             {
-                missions = MissionFinder.WhereToFind(16);
+                missions = MissionFinder.WhereToFind(PermanentId.TeamXp);
             }
             else
             {
@@ -92,15 +92,15 @@ namespace state.items
             var ret = missions
                 .Select(m =>  (ItemLocation) new MissionLocation(m))
                 .ToList();
-            if (TypeId == 3)
+            if (TypeId == PermanentId.IdGold)
             {
-                // Resource 3 can also be bought; the needed amount is taken as a single value.
-                ret.Add((ItemLocation)new BuyGoldLocation(requirement.Needed.GetSingleValue()));
+                // Gold can also be bought; the needed amount is taken as a single value.
+                ret.Add(new BuyGoldLocation(requirement.Needed.GetSingleValue()));
             }
             var raidItem = Gs.Raid.GetForRes(TypeId);
             if (raidItem != null)
             {
-                ret.Add((ItemLocation)new RaidLocation(raidItem));
+                ret.Add(new RaidLocation(raidItem));
             }
             return ret;
         }

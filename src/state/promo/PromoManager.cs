@@ -24,8 +24,8 @@ namespace state.promo {
         public static void UpdatePromos(List<int> newPromos) {
             // A promo counts as new if its id was not in the last list, and the flag stays set
             // until View clears it.
-            var n = newPromos.Any(v => !curPromos.Contains(v));
-            NewPromos.Set(NewPromos.Get() || n);
+            var anyNew = newPromos.Any(v => !curPromos.Contains(v));
+            NewPromos.Set(NewPromos.Get() || anyNew);
             curPromos = newPromos;
         }
     }

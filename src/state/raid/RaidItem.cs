@@ -157,9 +157,9 @@ namespace state.raid
         public void Start(List<int> team)
         {
             var arr = new JSONArray();
-            foreach (var lbId in team)
+            foreach (var heroId in team)
             {
-                arr.Add(lbId);
+                arr.Add(heroId);
             }
 
             // Uses the room id held at send time; the response is handed to a new sandbox along

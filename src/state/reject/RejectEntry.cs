@@ -52,30 +52,30 @@ namespace state.reject
         }
 
         /// <summary>
-        /// Higher number means more important; resources with TypeId 6 outrank every type except
+        /// Higher number means more important; the player level outranks every type except
         /// refillables and hero items.
         /// </summary>
         public static int GetPriority(Item item)
         {
             if (item is SResource)
             {
-                if (item.TypeId == 3)
+                if (item.TypeId == PermanentId.IdGold)
                 {
                     return 1;
                 }
 
-                if (item.TypeId == 6)
+                if (item.TypeId == PermanentId.IdPlayerLevel)
                 {
                     return 12;
                 }
 
-                var rew = (item as SResource).LibItem;
-                if (rew.Tags.Contains("common"))
+                var resource = (item as SResource).LibItem;
+                if (resource.Tags.Contains("common"))
                 {
                     return 3;
                 }
 
-                if (rew.Tags.Contains("rare"))
+                if (resource.Tags.Contains("rare"))
                 {
                     return 4;
                 }

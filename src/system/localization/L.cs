@@ -470,9 +470,8 @@ namespace system.localization {
             public static class Quest {
                 public static L Task(int a) {
                     // The number becomes part of the key, so each task needs its own entry. For
-                    // example, Task(4) looks up T_WND_QUEST_TASK_4. Appending the empty string
-                    // changes nothing.
-                    return new L("T_WND_QUEST_TASK_" + a + "");
+                    // example, Task(4) looks up T_WND_QUEST_TASK_4.
+                    return new L("T_WND_QUEST_TASK_" + a);
                 }
                 public static L Day(object a) {
                     return new L("T_WND_QUEST_DAY", a);
@@ -611,16 +610,16 @@ namespace system.localization {
             }
             public static class Title {
                 public static L Promo(int a) {
-                    return new L("T_WND_TITLE_PROMO_" + a + "");
+                    return new L("T_WND_TITLE_PROMO_" + a);
                 }
                 public static L Lootbox(int a) {
-                    return new L("T_WND_TITLE_LOOTBOX_" + a + "");
+                    return new L("T_WND_TITLE_LOOTBOX_" + a);
                 }
                 public static L Business(int a) {
-                    return new L("T_WND_TITLE_BUSINESS_" + a + "");
+                    return new L("T_WND_TITLE_BUSINESS_" + a);
                 }
                 public static L Raid(int a) {
-                    return new L("T_WND_TITLE_RAID_" + a + "");
+                    return new L("T_WND_TITLE_RAID_" + a);
                 }
                 public static readonly L Team = new L("T_WND_TITLE_TEAM");
                 public static readonly L Quests = new L("T_WND_TITLE_QUESTS");
@@ -789,7 +788,7 @@ namespace system.localization {
                 public static L Name(int a) {
                     // Unlike most numbered keys here, the number comes last. For example, Name(4)
                     // looks up T_ITEM_SHIP_NAME_4.
-                    return new L("T_ITEM_SHIP_NAME_" + a + "");
+                    return new L("T_ITEM_SHIP_NAME_" + a);
                 }
             }
             public static class Raidboss {
@@ -1106,15 +1105,15 @@ namespace system.localization {
         }
         public static class Journal {
             public static L Title(int a) {
-                return new L("T_JOURNAL_TITLE_" + a + "");
+                return new L("T_JOURNAL_TITLE_" + a);
             }
             public static L Desc(int a) {
-                return new L("T_JOURNAL_DESC_" + a + "");
+                return new L("T_JOURNAL_DESC_" + a);
             }
             public static L Comment(int a, int b) {
                 // Both numbers go into the key. For example, Comment(2, 3) looks up
                 // T_JOURNAL_COMMENT_2_3.
-                return new L("T_JOURNAL_COMMENT_" + a + "_" + b + "");
+                return new L("T_JOURNAL_COMMENT_" + a + "_" + b);
             }
         }
         public static class Spinner {

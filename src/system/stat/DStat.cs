@@ -40,11 +40,11 @@ namespace system.stat
             {
                 switch (typeId)
                 {
-                    case 2:
+                    case state.PermanentId.IdGem:
                         return "rubies";
-                    case 3:
+                    case state.PermanentId.IdGold:
                         return "gold";
-                    case 6:
+                    case state.PermanentId.IdPlayerLevel:
                         return "team_level";
                     default:
                         return "resource_" + typeId;

@@ -55,7 +55,7 @@ namespace system.ws
                     break;
                 
                 case "ally.memberLeft":
-                    GameState.ClanState.HandlerLeave();
+                    GameState.ClanState.HandleLeave();
                     break;
                 
                 case "ally.msg":

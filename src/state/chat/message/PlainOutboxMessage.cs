@@ -40,7 +40,7 @@ namespace state.chat.message {
                     Txt.AccentLeftEllipsis(L.Fixed(Username)),
                     Txt.Accent(FormatTimestamp())
                 ],
-                ((IObj)ImgSliced("ui.area.bubble_r", Parent, Content, 24f))[
+                ImgSliced("ui.area.bubble_r", Parent, Content, 24f)[
                     HDiv(Parent, null, 0f, 12f)[
                         Txt.NormalMultiline(L.Fixed(Message), Parent, Default),
                         Status == 2 ? null : X.Img(Status == 0 ? "ui.chat.msg.wait" : "ui.chat.msg.error")

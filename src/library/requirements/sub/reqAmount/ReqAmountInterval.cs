@@ -11,8 +11,8 @@ namespace library.requirements.sub.reqAmount
         public readonly int? Min;
         public readonly int? Max;
         public ReqAmountInterval(JSONNode config) : base(config) {
-            Min = config["min"] != null ? config["min"].AsInt : (int?) null;
-            Max = config["max"] != null ? config["max"].AsInt : (int?) null;
+            Min = config["min"] != null ? config["min"].AsInt : null;
+            Max = config["max"] != null ? config["max"].AsInt : null;
         }
 
         public override ReqAmountType GetReqAmountType()

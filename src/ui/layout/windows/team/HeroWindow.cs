@@ -64,7 +64,7 @@ namespace ui.layout.windows.team
                         X.HDiv(null, null, 0, 0, 0, 0, 6)[X.Img(_hero.ClassAssetKey), Txt.Accent(_hero.ClassName)],
                         X.HDiv(null, null, 0, 0, 0, 0, 6)[Txt.Accent(L.Wnd.Hero.Level), Txt.Accent(_hero.Level.ValueFormatted)],
                         X.HDiv(null, null, 0, 0, 0, 0, 6)[Txt.Accent(L.Wnd.Hero.Mastery), Txt.Accent(_hero.Tier.NumValue.Map(L.Hero.Tier.Letter))],
-                        X.HDiv(null, null, 0, 0, 0, 0, 6)[Txt.Accent(L.Wnd.Rating.Score.Might), Txt.Accent(_hero.Migth.CastToT())]
+                        X.HDiv(null, null, 0, 0, 0, 0, 6)[Txt.Accent(L.Wnd.Rating.Score.Might), Txt.Accent(_hero.Might.CastToT())]
                     ]
                 ],
                 Area.Light(U.Parent, U.Parent)[

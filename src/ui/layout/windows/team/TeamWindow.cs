@@ -66,7 +66,7 @@ namespace ui.layout.windows.team
                     X.Img("ui.marker.team.mastery"),
                     Txt.Accent(hero.Tier.NumValue.Map(L.Hero.Tier.Letter))
                 ],
-                Txt.Accent(hero.Migth.CastToT()),
+                Txt.Accent(hero.Might.CastToT()),
                 Btn.Blue(hero.IsInTeam.Map(v => v ? L.Btn.Hero.From.Team : L.Btn.Hero.To.Team), true.Bool(), hero.ToggleInTeam, 136)
             ];
         }
