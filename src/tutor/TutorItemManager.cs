@@ -12,10 +12,8 @@ namespace tutor
     {
         public static bool CanRun(TutorialItem tutorialItem)
         {
-            int tutorialId = tutorialItem.ScenarioId;
-            
             // Non-repeatable tutorials run only once per local storage.
-            if (!tutorialItem.Repeatable && LocalStorage.LocalTutorial.Contains(tutorialId))
+            if (!tutorialItem.Repeatable && LocalStorage.LocalTutorial.Contains(tutorialItem.ScenarioId))
             {
                 return false;
             }
@@ -36,10 +34,7 @@ namespace tutor
             // Requirement checks apply only to after-mission tutorials.
             if (tutorialItem is TutorialItemAfterMission)
             {
-                var missionTrigger = ((TutorialItemAfterMission) tutorialItem).Trigger;
-                var requirements = missionTrigger.Requirements;
-                
-                if (!ReqChecker.CheckOk(requirements))
+                if (!ReqChecker.CheckOk(((TutorialItemAfterMission) tutorialItem).Trigger.Requirements))
                 {
                     return false;
                 }

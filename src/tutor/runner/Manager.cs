@@ -83,16 +83,16 @@ namespace tutor.runner
                                 return;
                             }
 
-                            var a = _actionQueue.Dequeue();
+                            _actionQueue.Dequeue();
                             // A "spinner" step executes nothing; it just waits until the spinner
                             // tag is gone.
-                            if (a.Tag == "spinner")
+                            if (action.Tag == "spinner")
                             {
                                 _status = 4;
                             }
                             else
                             {
-                                new TutorAction(a).Execute();
+                                new TutorAction(action).Execute();
                                 _status = 3;                        
                             }
 

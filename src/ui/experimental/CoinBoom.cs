@@ -65,25 +65,25 @@ namespace ui.experimental
         public IObj Img;
         public AVar<string> AssetKey;
         private double x, y;
-        private double f0;
-        private double yf0;
+        private double _framePhase;
+        private double _bouncePhase;
 
-        public Entry(double x, double rx, double ry, double t)
+        public Entry(double x, double framePhase, double bouncePhase, double t)
         {
             Img = X.ImgFixed(
                 AssetKey = new AVar<string>("ani.armor"),
                 x: x
             );
 
-            f0 = rx;
-            yf0 = ry;
+            _framePhase = framePhase;
+            _bouncePhase = bouncePhase;
             Update(t);
         }
 
         public void Update(double t)
         {
             // Six frames per time unit; e.g. phase 0.5 at t=1 gives (1.5*6)%6 = 3.
-            int ix = (int) ((f0 + t) * 6) % 6;
+            int ix = (int) ((_framePhase + t) * 6) % 6;
             // The asset key is set only when the frame changes.
             if (ix != _ixCache)
             {
@@ -93,7 +93,7 @@ namespace ui.experimental
 
             // Parabolic bounce over a 2-unit period: f=0.5 gives a=1, so Y=400-800=-400 at the
             // peak, back to 400 at f=0 and f=1.
-            double f = ((t + yf0) % 2) / 2;
+            double f = ((t + _bouncePhase) % 2) / 2;
             double a = -4 * f * f + 4 * f;
             Img.Y = 400 - a * 800;
         }

@@ -125,7 +125,7 @@ namespace ui.layout {
                     X.HDiv(U.Parent, null, 20, 20, 0, 0, 14, null, 1, null)[
                         X.Div(70, null, 0, 0, 0, 0, Anchor.RightTop, 1, 1, 1, null)[
                             X.Btn("res.playerlevel.header", ToPlayer)[
-                                Txt.HeaderPlayerLvl(GameState.OfTypeId(6).NumValue.CastToT())
+                                Txt.HeaderPlayerLvl(Pm.Level.NumValue.CastToT())
                             ]
                         ],
                         X.HDiv(U.Parent, null, 0, 0, 2, 0, 10, null, 1, null)[
@@ -167,7 +167,7 @@ namespace ui.layout {
         private static void EnsureInit() {
             if (!_smoothInit) {
 
-                var goldAttr = GameState.OfTypeId(3).NumValue;
+                var goldAttr = Pm.Gold.NumValue;
                 // Seeding with the current value makes the first header show the real count at
                 // once instead of counting up from zero.
                 _smoothGold = new AVar<int>(goldAttr.Get());
@@ -176,12 +176,12 @@ namespace ui.layout {
                 // Smoother updates when goldAttr changes.
                 new utils.Smoother(goldAttr, _smoothGold);
 
-                var gemAttr = GameState.OfTypeId(2).NumValue;
+                var gemAttr = Pm.Ruby.NumValue;
                 _smoothGem = new AVar<int>(gemAttr.Get());
                 _smoothGem.DependOn(gemAttr);
                 new utils.Smoother(gemAttr, _smoothGem);
 
-                var arenaCoinAttr = GameState.OfTypeId(1429).NumValue;
+                var arenaCoinAttr = Pm.ArenaCoin.NumValue;
                 _smoothArenaCoin = new AVar<int>(arenaCoinAttr.Get());
                 _smoothArenaCoin.DependOn(arenaCoinAttr);
                 new utils.Smoother(arenaCoinAttr, _smoothArenaCoin);

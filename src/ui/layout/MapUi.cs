@@ -79,15 +79,13 @@ namespace ui.layout
             foreach (var s in GameState.ListPromos().Where(p => p.LibItem.PromoType != "hidden"))
             {
                 var promo = s.LibItem;
-                // Copied into a local so the click handler keeps this iteration's promo.
-                var state = s;
                 container.Add
                     (
                         X.BtnFixed
                             (
                                 "ui.frame.event",
                                 s.Show,
-                                () => state.ShowPromo(),
+                                () => s.ShowPromo(),
                                 null, null, null,
                                 promo.Position.X,
                                 promo.Position.Y,
@@ -109,9 +107,9 @@ namespace ui.layout
                     (
                         "ui.pvp.mapicon", () =>
                         {
-                            // Arena needs the value of type 6 to reach 15; below that only a
-                            // notice is shown.
-                            if (GameState.OfTypeId(6).NumValue.Get() < 15)
+                            // Arena needs the player level to reach 15; below that only a notice
+                            // is shown.
+                            if (Pm.Level.NumValue.Get() < 15)
                             {
                                 MWindow.Notify
                                     (L.Wnd.Title.Arena, L.Wnd.Arena.Unavailable);
@@ -152,7 +150,7 @@ namespace ui.layout
                                     .Where(m => m.LibItem.StageId == stageId && m.IsAvailable())
                                     .ToList();
             // Locked missions are drawn separately as dimmed, non-clickable icons with a lock.
-            var failMissions = GameState.ListAll<SMission>()
+            var lockedMissions = GameState.ListAll<SMission>()
                                         .Where(m => m.LibItem.StageId == stageId && m.IsLocked())
                                         .ToList();
             // Only slots with difficulty above 1 are shown.
@@ -165,10 +163,10 @@ namespace ui.layout
             var stage = GameState.OfTypeId<SStage>(stageId);
             var business = Gs.Business.GetForStage(stageId);
             var raid = Gs.Raid.GetForStage(stageId);
-            var raidUnlockLvl = GameState.LibSettings.RaidBossConfig.ShowMinLevel;
+            var raidShowLvl = GameState.LibSettings.RaidBossConfig.ShowMinLevel;
             // Below the raid-boss show level, both the business and the raid building are hidden,
             // not just the raid.
-            if (Pm.Level.NumValue.Get() < raidUnlockLvl)
+            if (Pm.Level.NumValue.Get() < raidShowLvl)
             {
                 business = null;
                 raid = null;
@@ -197,7 +195,7 @@ namespace ui.layout
                     ],
                      X.Div()
                        [
-                        failMissions.Select(m =>
+                        lockedMissions.Select(m =>
                         {
                             // Assigned in the initializer so its opacity can be set once the node
                             // is built.

@@ -47,12 +47,12 @@ namespace ui.layout
                    [
                     X.ImgSlicedFixed("ui.marginal.footer.back", U.Parent, null, 0, 0, 0, 0, Anchor.MiddleBottom)
                       [
-                       X.HDiv(U.Parent, U.Parent, spacing: 22)[system.storage.LocalStorage.Team.Map(_ =>
+                       X.HDiv(U.Parent, U.Parent, spacing: 22)[system.storage.LocalStorage.Team.Map(team =>
                             {
                                  // Copied into a new list so padding does not change the stored
                                  // team.
                                  var result = new List<int>();
-                                 _.ForEach(e => result.Add(e));
+                                 team.ForEach(e => result.Add(e));
 
                                  // Pads to five seats with -1, so a team of 3 gives [a, b, c, -1,
                                  // -1]; a team already at 5 or more is left as is.

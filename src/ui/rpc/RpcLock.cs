@@ -82,8 +82,7 @@ namespace ui.rpc
                 list.Add(move);
             }
 
-            var call = new JSONObject {{"slotId", slotId}, {"missionId", missionId}, {"attemptId", attemptId}, {"moves", list}};
-            Call("completeMission", call, data =>
+            Call("completeMission", new JSONObject {{"slotId", slotId}, {"missionId", missionId}, {"attemptId", attemptId}, {"moves", list}}, data =>
             {
                 if (data["win"].AsBool)
                 {

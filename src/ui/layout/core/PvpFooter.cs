@@ -43,7 +43,7 @@ namespace ui.layout.core {
     public void UpdateSkillNode(Skill skill, int value) {
       // Matches by reference, so the same Skill instances passed in the constructor must be given
       // here.
-      var updater = _skillUpdaters.FirstOrDefault(u => (object) u.Skill == skill);
+      var updater = _skillUpdaters.FirstOrDefault(u => u.Skill == skill);
       if (updater != null) updater.Update(value);
     }
 

@@ -67,7 +67,7 @@ namespace ui.layout.windows {
         }];
 
     static IObj SkillGeneralInfo(state.items.SSkill skill) => X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)[new IObj[] {
-      ((IObj) X.Img("ui.frame.ability"))[new IObj[] { X.Img(skill.AssetKey(AssetSize.Normal)) }],
+      X.Img("ui.frame.ability")[new IObj[] { X.Img(skill.AssetKey(AssetSize.Normal)) }],
       Txt.NormalMultiline(skill.Description(), U.Parent, U.Default)
     }];
 
@@ -103,26 +103,26 @@ namespace ui.layout.windows {
       }];
     }
 
-    static IObj ResRequiredRight(state.reject.RejectEntry amount) => X.HDiv(U.Parent, null, 0, 0, 0, 0, 8)[new IObj[] {
+    static IObj ResRequiredRight(state.reject.RejectEntry requirement) => X.HDiv(U.Parent, null, 0, 0, 0, 0, 8)[new IObj[] {
       Txt.Accent(L.Wnd.Required),
-      Txt.AccentCenter(amount.Item.Name()),
-      Frame.SmallWithTooltip(amount.Item),
-      Txt.Accent(AmountFormatted(amount))
+      Txt.AccentCenter(requirement.Item.Name()),
+      Frame.SmallWithTooltip(requirement.Item),
+      Txt.Accent(AmountFormatted(requirement))
     }];
 
-    static IObj ResRequiredRightTiny(state.reject.RejectEntry amount) => X.HDiv(U.Parent, null, 0, 0, 0, 0, 8)[new IObj[] {
+    static IObj ResRequiredRightTiny(state.reject.RejectEntry requirement) => X.HDiv(U.Parent, null, 0, 0, 0, 0, 8)[new IObj[] {
       Txt.Accent(L.Wnd.Required),
-      Txt.AccentCenter(amount.Item.Name()),
-      X.Img(amount.Item.AssetKey(AssetSize.Tiny)),
-      Txt.Accent(AmountFormatted(amount))
+      Txt.AccentCenter(requirement.Item.Name()),
+      X.Img(requirement.Item.AssetKey(AssetSize.Tiny)),
+      Txt.Accent(AmountFormatted(requirement))
     }];
 
     /// <summary>
     /// Tier requirements are shown as the tier letter, any other item as the plain number.
     /// </summary>
-    static L AmountFormatted(state.reject.RejectEntry amount) {
-      if (amount.Item is state.items.STier) return L.Hero.Tier.Letter(amount.Needed.GetSingleValue());
-      return (L) amount.Needed.GetSingleValue();
+    static L AmountFormatted(state.reject.RejectEntry requirement) {
+      if (requirement.Item is state.items.STier) return L.Hero.Tier.Letter(requirement.Needed.GetSingleValue());
+      return (L) requirement.Needed.GetSingleValue();
     }
 
     /// <summary>

@@ -47,28 +47,27 @@ namespace ui.layout.windows
          // taken to be the fragment resource.
          var fragment = _stage.LibItem.UnlockCost[0];
          var fragmentRes = GameState.OfTypeId(fragment.TypeId);
-         var owedFragments = fragmentRes.NumValue.Get();
+         var ownedFragments = fragmentRes.NumValue.Get();
          var needFragments = fragment.Amount;
          // Seeding with the numeric user id makes the shuffle repeat for a given player, so owned
          // fragments keep their places between openings; a non-numeric id makes int.Parse throw.
-         var seeds = new Random(int.Parse(LocalStorage.UserId));
-         // Each piece index gets a random key, and the first owedFragments by that key are shown.
+         var random = new Random(int.Parse(LocalStorage.UserId));
+         // Each piece index gets a random key, and the first ownedFragments by that key are shown.
          // Take never goes past needFragments, so owning 7 of 5 shows all 5.
-         var rndFragments = Enumerable.Range(0, needFragments).Select(_ => new Pair<int, double>(_, seeds.NextDouble()))
-            .OrderBy(_ => _.Second).Take(owedFragments).Select(_ => _.First);
+         var rndFragments = Enumerable.Range(0, needFragments).Select(i => new Pair<int, double>(i, random.NextDouble()))
+            .OrderBy(p => p.Second).Take(ownedFragments).Select(p => p.First);
          return X.VDiv(null, U.Parent, 0, 0, 12, 12, 12, null, 1, 1, 1, null)[
             X.Img(_stage.GetMapBack(), null, null, 0, 1)[rndFragments.Select(f => X.Img(_stage.GetFragment(f), null, null, 0, 1)).ToArray()],
             Txt.AccentMultilineCenter(L.Wnd.Stage.Restore, U.Parent, U.Parent),
-            owedFragments >= needFragments
+            ownedFragments >= needFragments
                ? X.BtnSliced("splash.btn.green", () => RpcLock.UnlockStage(_stage.TypeId), 200, null, 0, 0, 0, 4, null, 1, 1, 1, 1, null, true)[Txt.BtnGreen(L.Btn.Stage.Restore)]
                : X.BtnSliced("ui.btn.dark", () =>
                {
                   // Owning fewer fragments than needed leads to the where-to-get screen for the
                   // full required amount.
-                  var reject = new RejectEntry(
+                  MWindow.WhereToGet(new RejectEntry(
                      fragmentRes,
-                     needFragments);
-                  MWindow.WhereToGet(reject);
+                     needFragments));
                }, 200, null, 0, 0, 0, 4, null, 1, 1, 1, 1, null, true)[
                   X.ImgFixed("ui.marker.info", null, null, 0, 0, 0, 0, Anchor.RightTop, null, -10, -10, 1, 1, 0, 1, null),
                   Txt.BtnDisabled(L.Btn.Stage.Restore)

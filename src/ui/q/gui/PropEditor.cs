@@ -1,7 +1,7 @@
 namespace ui.q.gui;
 
 /// <summary>
-/// Editor of a holder's properties (see IPropHolder); nothing in the client opens one yet.
+/// Editor of a holder's properties (see IPropHolder).
 /// </summary>
 public class PropEditor {
 }

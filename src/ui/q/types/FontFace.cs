@@ -20,7 +20,7 @@ namespace ui.q.types
         public static FontFace Bold = new FontFace("Font/bold");
         public static FontFace Hdr = new FontFace("Font/hdr");
 
-        public TMP_FontAsset AssetAsset
+        public TMP_FontAsset FontAsset
         {
             get
             {

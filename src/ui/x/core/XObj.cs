@@ -25,7 +25,7 @@ namespace ui.x.core {
 		/// Nodes whose show value changed while the parent was active; drained by
 		/// ProcessVisibility, which resolves each against its ancestors.
 		/// </summary>
-		private static FList _sReg = new FList();
+		private static FList _showQueue = new FList();
 		/// <summary>
 		/// Nodes waiting for a pooled engine object (MakeQueue) or waiting to return one
 		/// (UnmakeQueue); both are drained by UpdateComponents.
@@ -174,7 +174,7 @@ namespace ui.x.core {
 		}
 
 		private void SetDirty() {
-			_sReg.Add(this);
+			_showQueue.Add(this);
 			_showDirty = true;
 			for (XObj parent = _parent; parent != null; parent = parent._parent)
 				parent._showDirty = true;
@@ -262,9 +262,9 @@ namespace ui.x.core {
 		}
 
 		public static void ProcessVisibility() {
-			for (int i = 0; i < _sReg.Count; i++)
-				_sReg[i].UpdateShow();
-			_sReg.Clear();
+			for (int i = 0; i < _showQueue.Count; i++)
+				_showQueue[i].UpdateShow();
+			_showQueue.Clear();
 		}
 
 		// тот кто меняет показ/непоказ
@@ -337,14 +337,14 @@ namespace ui.x.core {
 			for (int i = 0; i < MakeQueue.Count; i++) {
 				XObj obj = MakeQueue[i];
 				if (obj._needUnityObject) {
-					// 0 fetches an engine object now; any other mode only marks the node as
-					// pending, and mode 1 also runs OnPreConfigure.
+					// Never fetches an engine object now; any other mode only marks the node as
+					// pending, and Partial also runs OnPreConfigure.
 					int mode = obj.GetDeferMode();
-					if (mode == 0)
+					if (mode == DeferMode.Never)
 						FetchAndConfigureUnityObject(obj);
 					else {
 						obj.CreateRequest = true;
-						if (mode == 1) {
+						if (mode == DeferMode.Partial) {
 							obj.OnPreConfigure();
 						}
 					}
@@ -381,7 +381,7 @@ namespace ui.x.core {
 		protected virtual void OnPreConfigure() { }
 		protected virtual void OnConfigure(XWrap wrap) { }
 		protected virtual void OnDestroy() { }
-		protected virtual int GetDeferMode() { return 0; }
+		protected virtual int GetDeferMode() { return DeferMode.Never; }
 
 		public virtual int GetComponentType() {
 			throw new InvalidOperationException("Cannot instanciate XObj directly");
@@ -788,7 +788,7 @@ namespace ui.x.core {
 			if (CurScroll != null) {
 				// A button being scrolled is never culled, so it keeps its engine object during
 				// the drag.
-				if (GetComponentType() == 3 && ((XBtn)this).IsScrolling)
+				if (GetComponentType() == XType.Button && ((XBtn)this).IsScrolling)
 					mustClip = false;
 				else {
 					var scrollRect = CurScroll.SRect;

@@ -52,22 +52,22 @@ namespace ui.x.pool {
 			GameObject newGo = new GameObject();
 			var rt = newGo.AddComponent<RectTransform>();
 			// The root type is not parented under the UI root and gets no depth tree.
-			if (type != 4)
+			if (type != XType.Root)
 				rt.SetParent(UiRoot.GetRootRt());
 			Image image = null;
 			SButton btn = null;
 			TMPro.TextMeshProUGUI txt = null;
 			TMPro.TMP_InputField input = null;
-			if (type == 0 || type == 3 || type == 2)
+			if (type == XType.Image || type == XType.Button || type == XType.Scroll)
 				image = newGo.AddComponent<Image>();
-			if (type != 4)
+			if (type != XType.Root)
 				btn = newGo.AddComponent<SButton>();
-			if (type == 1)
+			if (type == XType.Text)
 				txt = newGo.AddComponent<TMPro.TextMeshProUGUI>();
 			if (type == XType.Input)
 				input = newGo.AddComponent<TMPro.TMP_InputField>();
 			// Image, button, text and input are null for types that do not use them.
-			return new XWrap(type, newGo, rt, image, btn, txt, input, z, type == 4 ? null : _zTree, this);
+			return new XWrap(type, newGo, rt, image, btn, txt, input, z, type == XType.Root ? null : _zTree, this);
 		}
 
 		public static void PrintStat() {

@@ -46,7 +46,7 @@ namespace ui.x.raw {
 			var tm = wrap.TmPro;
 			wrap.Go.name = "Txt";
 			tm.text = _text;
-			tm.font = _style.Face.AssetAsset;
+			tm.font = _style.Face.FontAsset;
 			tm.fontSize = (float)(_style.Size * Ui._scale);
 			tm.alignment = _align;
 			tm.enableWordWrapping = _wrap;
@@ -70,7 +70,7 @@ namespace ui.x.raw {
 		private Vector2 Measure(double width) {
 			if (_measure == null)
 				_measure = new GameObject("Measure").AddComponent<TextMeshProUGUI>();
-			_measure.font = _style.Face.AssetAsset;
+			_measure.font = _style.Face.FontAsset;
 			_measure.fontSize = _style.Size;
 			_measure.enableWordWrapping = _wrap;
 			return _measure.GetPreferredValues(_text ?? "", (float)width, 0f);

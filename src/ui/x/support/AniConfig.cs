@@ -8,9 +8,9 @@ public class AniConfig {
 	public readonly AniMode Mode;
 	public readonly double Delay;
 
-	public AniConfig(double rate, AniMode mSingleLoop, double delay = 0) {
+	public AniConfig(double rate, AniMode mode, double delay = 0) {
 		Rate = rate;
-		Mode = mSingleLoop;
+		Mode = mode;
 		Delay = delay;
 	}
 

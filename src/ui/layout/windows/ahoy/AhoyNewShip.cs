@@ -20,9 +20,9 @@ namespace ui.layout.windows.ahoy
 		protected override ui.x.iface.IObj
 		AhoyContent ()
 		{
-			// The ship id is read from game state item 609 and used both for the preview image key
-			// and the ship name, so that item must hold a valid ship id.
-			var shipId = state.GameState.OfTypeId(609).NumValue.Get();
+			// The ship id is read from the ship item and used both for the preview image key and
+			// the ship name, so that item must hold a valid ship id.
+			var shipId = state.GameState.OfTypeId(state.PermanentId.IdShip).NumValue.Get();
 
 			return
 				X

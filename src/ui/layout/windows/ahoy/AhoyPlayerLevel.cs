@@ -26,13 +26,13 @@ namespace ui.layout.windows.ahoy
 		protected override ui.x.iface.IObj 
 		AhoyContent ()
 		{
-			// Bonuses come from the level held in resource 6, so this must run after the level has
-			// been raised. Types 42 and 43 are filtered out and never listed here.
+			// Bonuses come from the player level, so this must run after the level has been raised.
+			// Movement and attack speed are filtered out and never listed here.
 			var bonuses =
 				PlayerLevelsInfo
-					.GetBonusesForLevel(GameState.OfTypeId(6).NumValue.Get())
+					.GetBonusesForLevel(Pm.Level.NumValue.Get())
 				.Select(b => new Pair<SBonus, double>(GameState.OfTypeId<SBonus>(b.First), b.Second))
-				.Where(b => b.First.LibItem.TypeId != 43 && b.First.LibItem.TypeId != 42);
+				.Where(b => b.First.LibItem.TypeId != PermanentId.BonusMovementSpeed && b.First.LibItem.TypeId != PermanentId.BonusAttackSpeed);
 
 			return
 				X
@@ -94,8 +94,8 @@ namespace ui.layout.windows.ahoy
 		protected override IObj 
 		TapeValue ()
 		{	
-			// The same resource 6 drives both the icon and the number shown on the tape.
-			var playerLevel = GameState.OfTypeId<SResource>(6);
+			// The same player level drives both the icon and the number shown on the tape.
+			var playerLevel = GameState.OfTypeId<SResource>(PermanentId.IdPlayerLevel);
 
 			return
 			X.HDiv(U.Content, null, 0, 0, 0, 0, 8)[

@@ -44,18 +44,18 @@ namespace ui.layout.windows.ahoy
 								{
 									// Only typeId and amount are read; amount is displayed as-is,
 									// without formatting.
-									var reward = c["typeId"].AsInt;
-									var val = c["amount"].AsInt;
+									var typeId = c["typeId"].AsInt;
+									var amount = c["amount"].AsInt;
 									return
 										X.VDiv()
 											.Add(
-												ui.layout.resource.Frame.SmallWithTooltip(GameState.OfTypeId(reward))
+												ui.layout.resource.Frame.SmallWithTooltip(GameState.OfTypeId(typeId))
 												.With(
 													X.AniFixed(
 														"ani.ahoy_frame",
 														new AniConfig(
 															rate: 12,
-															mSingleLoop: AniMode.SingleLoop,
+															mode: AniMode.SingleLoop,
 															delay: i * 0.2),
 														default(Anchor),
 														0,
@@ -65,7 +65,7 @@ namespace ui.layout.windows.ahoy
 													)
 												)
 												,
-												Txt.AhoyNormal(val)
+												Txt.AhoyNormal(amount)
 											);
 								}
 							).ToArray()

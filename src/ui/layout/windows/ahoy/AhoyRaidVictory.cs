@@ -48,11 +48,11 @@ namespace ui.layout.windows.ahoy
 			// Both damage rows become null when _showDamage is false; the container is assumed to
 			// skip null children. The tape and wait text that follow always show.
 			var ahoy =
-				(IObj) X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
+				X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
 					X.VDiv(U.Parent, null, 12, 12, 0, 12, 12)[
 						_showDamage
-							? (IObj) X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Raid.Damage)]
-							: (IObj) null,
+							? X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Raid.Damage)]
+							: null,
 						_showDamage
 							? 
 							Area.Dark(null, null)
@@ -68,7 +68,7 @@ namespace ui.layout.windows.ahoy
 									]
 								]
 							] 
-							: (IObj) null,
+							: null,
 						X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Raid.Reward)],
 						Area.Dark(U.Parent, U.Content)
 						[

@@ -139,7 +139,7 @@ namespace ui.layout.windows.ahoy
 						[Txt.AhoyAccent(L.Wnd.Ahoy.Available.Now)],
 					Area.Dark(null, null)
 					[X.VDiv(U.Parent, null, 0, 0, 0, 0, 12)[available
-						.Select(el => (IObj) X.HDiv(U.Parent, null, 0, 0, 0, 0, 0)[
+						.Select(el => X.HDiv(U.Parent, null, 0, 0, 0, 0, 0)[
 							Frame.SmallWithTooltip(el.First),
 							WinBlock.Spacer(12),
 							Txt.AhoyAccent(el.Second),
@@ -229,19 +229,19 @@ namespace ui.layout.windows.ahoy
 				frames.Add(frame);
 			}
 
-			var yellowArea = (IObj) X.ImgSliced("ui.area.dark", U.Parent, U.Content, 0, 0, 0, 0)[
+			var rewardArea = X.ImgSliced("ui.area.dark", U.Parent, U.Content, 0, 0, 0, 0)[
 				X.GridDiv(464, U.Content, 5, 64, 92, 20)[rewardFrames.ToArray()]
 			];
 			
-			var darkArea = (IObj) X.ImgSliced("ui.area.dark", U.Parent, U.Content, 0, 0, 0, 0)[
+			var bonusArea = X.ImgSliced("ui.area.dark", U.Parent, U.Content, 0, 0, 0, 0)[
 				X.GridDiv(464, U.Content, 5, 64, 92, 20)[bonusFrames.ToArray()]
 			];
 			
 			var ahoy =
-				(IObj) X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
+				X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
 					X.VDiv(U.Parent, null, 12, 12, 0, 12, 12)[
 						X.Img("ui.wnd.reward.tape")[Txt.AhoyYellow(L.Wnd.Mission.Rewards)],
-						yellowArea,
+						rewardArea,
 						X.VDiv(_bonusState.Map(v=>v > 0), null, null, 0, 0, 0, 0, 12)
 						[
 							X.Img("ui.wnd.reward.tape")[
@@ -250,7 +250,7 @@ namespace ui.layout.windows.ahoy
 									Txt.AhoyYellow(L.Wnd.Mission.Bonus)
 								]
 							],
-							darkArea
+							bonusArea
 						],
 						X.HDiv(null, null, 0, 0, 0, 0, 12)[
 							Btn.AlwaysGreen(L.Btn.Ok, () =>

@@ -23,11 +23,11 @@ public FbGifts() : base(true, false) {}
 protected override IObj ContentPane() => X.VDiv(U.Parent, padL: 12, padR: 12, padT: 12, padB: 12)
 [
 Txt.Accent(L.Wnd.Fb.Gifts),
-Frame.Shop(2),
+Frame.Shop(state.PermanentId.IdGem),
 Area.Light()[
-	((IObj)X.ScrollBox(U.Parent, U.Content, Anchor.LeftMiddle))
+	X.ScrollBox(U.Parent, U.Content, Anchor.LeftMiddle)
 	[
-	X.HDiv(spacing: 12)[Enumerable.Range(0, 10).Select(i => ((IObj)X.Img("ui.frame.small2"))[X.ImgSliced("ui.shade.black50", 60, 60)]).ToArray()]
+	X.HDiv(spacing: 12)[Enumerable.Range(0, 10).Select(i => X.Img("ui.frame.small2")[X.ImgSliced("ui.shade.black50", 60, 60)]).ToArray()]
 	]
 ],
 Btn.AlwaysGreen(L.Btn.Fb.Sendback, MWindow.Pop, width:352)

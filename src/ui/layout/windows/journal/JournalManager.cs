@@ -24,10 +24,10 @@ namespace ui.layout.windows.journal {
 
       // Saved ids no longer in the data are skipped; the matched ones are removed, so no id is
       // both restored and watched.
-      foreach (var eventRes in existingEntries) {
-        if (actualItems.ContainsKey(eventRes.First)) {
-          actualEntries.Add(new Pair<string, JournalItem>(eventRes.Second, actualItems[eventRes.First]));
-          actualItems.Remove(eventRes.First);
+      foreach (var saved in existingEntries) {
+        if (actualItems.ContainsKey(saved.First)) {
+          actualEntries.Add(new Pair<string, JournalItem>(saved.Second, actualItems[saved.First]));
+          actualItems.Remove(saved.First);
         }
       }
       JournalEvents.Set(actualEntries);
@@ -35,7 +35,6 @@ namespace ui.layout.windows.journal {
       foreach (var item in actualItems.Values) {
         var reqOk = ReqChecker.CheckOkProp(item.Requirements);
         var id = item.JournalId;
-        var entry = item;
         // Fires only when the requirement result changes, not on every evaluation.
         var changed = reqOk.Cached((a, b) => a != b).MapAction(v => {
           // completeCache keeps an id from being recorded twice if the requirement turns false and
@@ -46,7 +45,7 @@ namespace ui.layout.windows.journal {
             existingEntries.Add(new Pair<int, string>(id, date));
             // The list is assigned back so storage writes the new entry.
             system.storage.LocalStorage.Journal = existingEntries;
-            actualEntries.Add(new Pair<string, JournalItem>(date, entry));
+            actualEntries.Add(new Pair<string, JournalItem>(date, item));
             JournalEvents.Set(actualEntries);
             GameState.MarkerManager.JournalMarker.Set(true);
           }

@@ -61,7 +61,7 @@ namespace ui.layout.windows.lawka {
       // device. A zero price gives an empty number, leaving only the currency code.
       var title = meta.localizedPrice.ToString("#,#", System.Globalization.CultureInfo.InvariantCulture) + " " + item.StoreProduct.metadata.isoCurrencyCode;
       return X.ImgSliced(
-        "ui.lawka.frame", (U) 200, U.Content
+        "ui.lawka.frame", 200, U.Content
       ).With(
         X.ImgFixed("ui.lawka.hot", Ext.Bool(item.ServerBilling.EnumMarker == BillingItemMarker.Hot), 
           null, null, 0, 0, 0, 0, Anchor.LeftTop, null, -4, 13),
@@ -87,7 +87,7 @@ namespace ui.layout.windows.lawka {
           Btn.BillingBtn(title, () => {
             // The closure captures this item, so each button buys its own pack by store id.
             system.Billing.Instance.Purchase(item.StoreId);
-          }, (U) 176)
+          }, 176)
         )
       );
     }

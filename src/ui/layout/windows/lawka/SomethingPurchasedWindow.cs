@@ -48,7 +48,7 @@ namespace ui.layout.windows.lawka {
         Btn.AlwaysGreen(system.localization.L.Btn.Ok, () => {
           // Pops the top window, which is expected to be this popup.
           MWindow.Pop();
-        }, (U) 160)
+        }, 160)
       );
     }
 
@@ -57,7 +57,7 @@ namespace ui.layout.windows.lawka {
     }
 
     protected override U Width() {
-      return (U) 520;
+      return 520;
     }
 
     protected override U Height() {

@@ -29,11 +29,11 @@ namespace ui.layout.windows.lootbox {
         12, 12, 12).With(
         Txt.Accent(system.localization.L.Wnd.Lootbox.Content),
         Area.Light(null, null).With(
-          X.GridDiv((U) 444, U.Content, 6, 64, 64, 0, 0, 0, 0, 12, 12, Anchor.LeftTop).With(
+          X.GridDiv(444, U.Content, 6, 64, 64, 0, 0, 0, 0, 12, 12, Anchor.LeftTop).With(
             _rewards.Select(r => Frame.SmallWithTooltip(state.GameState.OfTypeId(r))).ToArray()
           )
         ),
-        Btn.AlwaysGreen(system.localization.L.Btn.Ok, MWindow.Pop, (U) 160)
+        Btn.AlwaysGreen(system.localization.L.Btn.Ok, MWindow.Pop, 160)
       );
     }
 
@@ -43,7 +43,7 @@ namespace ui.layout.windows.lootbox {
     }
 
     protected override U Width() {
-      return (U) 520;
+      return 520;
     }
 
     protected override U Height() {

@@ -19,8 +19,6 @@ namespace ui.layout.windows.player
     /// </summary>
     public class PlayerInfoWindow : SimplePopupBase
     {
-        private const int Experience = 1;
-
         public PlayerInfoWindow() : base(true, false)
         {
         }
@@ -28,7 +26,7 @@ namespace ui.layout.windows.player
         protected override IObj ContentPane()
         {
             var level = Pm.Level.NumValue.Get();
-            var exp = GameState.OfTypeId(Experience);
+            var exp = GameState.OfTypeId(PermanentId.IdExperience);
             var next = PlayerLevelsInfo.LevelLibData.Find(l => l.Level == level + 1);
             return X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
                 Txt.Header(GameState.Name.Map(n => L.Fixed(n ?? ""))),

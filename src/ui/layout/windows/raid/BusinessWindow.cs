@@ -83,7 +83,7 @@ namespace ui.layout.windows.raid {
                                 WinBlock.Spacer(2),
                                 Txt.Normal(_item.CurLevelIncome.CastToT()),
                                 WinBlock.Spacer(6),
-                                Btn.GreenOld(L.Btn.Business.Collect, _item.CanFarm, _item.Farm, (U) 210),
+                                Btn.GreenOld(L.Btn.Business.Collect, _item.CanFarm, _item.Farm, 210),
                                 WinBlock.Spacer(8),
                                 X.VDiv(_item.CanFarm.Not(), null, 60, 0, 0, 0, 0, 4, null, 1, 1, 1)[
                                     Txt.Accent(L.Wnd.Business.In),

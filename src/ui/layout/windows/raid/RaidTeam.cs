@@ -151,7 +151,7 @@ namespace ui.layout.windows.raid {
 			// The list is rebuilt on each build so it reflects the current filters and hero
 			// levels.
 			UpdateHeroList();
-			var lack = Pm.RaidToken.NumValue;
+			var raidTokens = Pm.RaidToken.NumValue;
 
 			return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)[
 				X.HDiv(U.Parent, U.Content, 0, 0, 0, 0, 12)[
@@ -171,7 +171,7 @@ namespace ui.layout.windows.raid {
 					]
 				],
 				X.Div(null, null, 0, 0, 0, 0, null, 1, 1, 10)[
-					Btn.GreenWithCost(L.Btn.Tobattle, lack.Map(v => v >= 1), SaveAndGo, MWindow.BuyRaidTokens, Pm.RaidToken, 1, 160)
+					Btn.GreenWithCost(L.Btn.Tobattle, raidTokens.Map(v => v >= 1), SaveAndGo, MWindow.BuyRaidTokens, Pm.RaidToken, 1, 160)
 				]
 			];
 		}

@@ -14,9 +14,8 @@ using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using UnityEngine.Events;
-using UI = ui.q.lego.@alias.Btn;
+using Btn = ui.q.lego.@alias.Btn;
 using Area = ui.q.lego.@alias.Area;
-using T = ui.x.Txt;
 
 namespace ui.layout.windows.raid
 {
@@ -51,28 +50,28 @@ namespace ui.layout.windows.raid
 			// over total, for example "350/1000".
 			return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 0, null, 1, 1, 1, null)[new IObj[] {
 				X.HDiv(U.Parent, U.Content, 0, 0, 0, 0, 12, null, 1, null)[new IObj[] {
-					((IObj)X.Img("ui.frame.metal", null, null, 0, 1))[new IObj[] {
+					X.Img("ui.frame.metal", null, null, 0, 1)[new IObj[] {
 						X.Img(_item.LibItem.AssetData.Main, null, null, 0, 1)}],
 					X.VDiv(U.Parent, U.Parent, 0, 0, 0, 0, 12, Anchor.LeftBottom, 1, 1, 1, null)[new IObj[] {
 						X.HDiv(U.Content, U.Content, 0, 0, 0, 0, 0, null, 1, null)[new IObj[] {
-							T.Accent(system.localization.L.Item.Raidboss.Name(_item.Id)), WinBlock.Spacer(12),
+							Txt.Accent(system.localization.L.Item.Raidboss.Name(_item.Id)), WinBlock.Spacer(12),
 							X.Img("ui.marker.star", null, null, 0, 1), WinBlock.Spacer(4),
-							T.Accent((system.localization.L)_item.LibItem.Level)}],
+							Txt.Accent((system.localization.L)_item.LibItem.Level)}],
 						Area.Light(U.Parent, 104)[new IObj[] {
 							X.HDiv(U.Parent, U.Parent, 0, 0, 0, 0, 12, null, 1, null)[new IObj[] {
 								X.VDiv(U.Parent, U.Parent, 0, 0, 8, 6, 0, null, 1, 1, 1, null)[new IObj[] {
-									T.AccentLeft(system.localization.L.Wnd.Raid.Progress),
+									Txt.AccentLeft(system.localization.L.Wnd.Raid.Progress),
 									WinBlock.Spacer(6),
 									X.ProgressBar(284, _item.Progress, 1),
 									WinBlock.Spacer(4),
-									T.Accent(_item.HpLeft.Map(v => system.localization.L.Fixed(v + "/" + _item.LibItem.HitPoints)))}],
-								UI.AlwaysGreen(system.localization.L.Btn.Raid.Attack, () => MWindow.RaidSelectTeam(_item), 160)}]}]}]}],
+									Txt.Accent(_item.HpLeft.Map(v => system.localization.L.Fixed(v + "/" + _item.LibItem.HitPoints)))}],
+								Btn.AlwaysGreen(system.localization.L.Btn.Raid.Attack, () => MWindow.RaidSelectTeam(_item), 160)}]}]}]}],
 				WinBlock.Spacer(10),
 				X.HDiv(U.Parent, U.Content, 40, 0, 0, 0, 0, null, 1, null)[new IObj[] {
-					T.AccentCenter(system.localization.L.Wnd.Raid.Participants),
-					T.AccentCenter(system.localization.L.Wnd.Raid.Damage, 160)}],
+					Txt.AccentCenter(system.localization.L.Wnd.Raid.Participants),
+					Txt.AccentCenter(system.localization.L.Wnd.Raid.Damage, 160)}],
 				WinBlock.Spacer(12),
-				((IObj)X.ScrollBox(U.Parent, 414, Anchor.MiddleTop))[new IObj[] {
+				X.ScrollBox(U.Parent, 414, Anchor.MiddleTop)[new IObj[] {
 					X.VDiv(U.Parent, U.Content, 0, 0, 0, 0, 0, null, 1, 1, 1, null)[
 						_item.Top.Repeat(BossRow)]}],
 				WinBlock.Spacer(12),
@@ -81,9 +80,9 @@ namespace ui.layout.windows.raid
 						Frame.SmallWithTooltip(state.utils.Pm.Level)[new IObj[] {
 							X.ImgFixed("mission.marker.check", _item.PowerUp, null, null, 0, 0, 0, 0, Anchor.RightBottom, null, -4, -4, 1, 1, 0, 1, null)}],
 						WinBlock.Spacer(30),
-						T.AccentMultiline(system.localization.L.Wnd.Raid.Powerup.Info, 282, U.Content),
+						Txt.AccentMultiline(system.localization.L.Wnd.Raid.Powerup.Info, 282, U.Content),
 						WinBlock.Spacer(12), 
-						UI.GreenWithCost(system.localization.L.Btn.Raid.Powerup, _item.PowerUp.Not(), _item.DoPowerUp, null, state.utils.Pm.Ruby, state.raid.RaidItem.PowerUpCost, 220)}]}]}];
+						Btn.GreenWithCost(system.localization.L.Btn.Raid.Powerup, _item.PowerUp.Not(), _item.DoPowerUp, null, state.utils.Pm.Ruby, state.raid.RaidItem.PowerUpCost, 220)}]}]}];
 		}
 
 		private IObj BossRow(state.raid.RaidTopEntry entry) {
@@ -98,11 +97,11 @@ namespace ui.layout.windows.raid
 				place = X.Img("ui.pvp.bronze", null, null, 0, 1);
 			} 
 			else {
-				place = T.Accent((system.localization.L)entry.Place);
+				place = Txt.Accent((system.localization.L)entry.Place);
 			}
 			// Odd places get the rating background, so place 1 is always shaded. The top three
 			// rows are 72 tall to fit the medal images, and all other rows are 32.
-			return ((IObj)X.ImgSliced(entry.Place % 2 == 1 ? "ui.rating.back" : "ui.shade.white00", U.Parent, entry.Place < 4 ? 72 : 32, 0, 0, 0, 0, null, 1, 1, 1, null))[new IObj[] {
+			return X.ImgSliced(entry.Place % 2 == 1 ? "ui.rating.back" : "ui.shade.white00", U.Parent, entry.Place < 4 ? 72 : 32, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 				X.HDiv(U.Parent, null, 12, 12, 0, 0, 0, null, 1, null)[new IObj[] {
 					X.Div(56, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {place}],
 					WinBlock.Spacer(48),
@@ -111,11 +110,11 @@ namespace ui.layout.windows.raid
 					WinBlock.Spacer(6),
 					X.HDiv(64, null, 0, 0, 0, 0, 4, Anchor.LeftMiddle, 1, null)[new IObj[] {
 						X.Img("ui.marker.star", null, null, 0, 1),
-						T.Accent((system.localization.L)entry.Level)}],
-					T.AccentLeftEllipsis(system.localization.L.Fixed(entry.Name)),
+						Txt.Accent((system.localization.L)entry.Level)}],
+					Txt.AccentLeftEllipsis(system.localization.L.Fixed(entry.Name)),
 					X.HDiv(180, null, 0, 0, 0, 0, 4, Anchor.RightMiddle, 1, null)[new IObj[] {
 						X.Img("ui.rating.damage", null, null, 0, 1),
-						T.Accent((system.localization.L)entry.Damage)}]}]}];
+						Txt.Accent((system.localization.L)entry.Damage)}]}]}];
 		}
 
 		/// <summary>
@@ -125,18 +124,18 @@ namespace ui.layout.windows.raid
 		private IObj RewardTab()	{
 			return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 0, null, 1, 1, 1, null)[new IObj[] {
 				X.HDiv(U.Parent, null, 0, 0, 0, 0, 0, null, 1, null)[new IObj[] {
-					((IObj)X.Img("ui.frame.metal", null, null, 0, 1))[new IObj[] {
+					X.Img("ui.frame.metal", null, null, 0, 1)[new IObj[] {
 						X.Img("coregame.npc1", null, null, 0, 1)}],
-					((IObj)X.ImgSliced("ui.area.bubble", U.Parent, U.Parent, 24, 12, 0, 0, null, 1, 1, 1, null))[new IObj[] {
-						((IObj)X.BtnSliced("ui.shade.white00", () => MWindow.Tooltip(system.localization.L.Item.Raidboss.Desc(_item.Id), 0), U.Parent, U.Parent, 0, 0, 0, 0, null, 1, 1, 1, 1, null, false))[new IObj[] {
-							T.NormalMultilineEllipsis(system.localization.L.Item.Raidboss.Desc(_item.Id), U.Parent, U.Parent)}]}]}],
+					X.ImgSliced("ui.area.bubble", U.Parent, U.Parent, 24, 12, 0, 0, null, 1, 1, 1, null)[new IObj[] {
+						X.BtnSliced("ui.shade.white00", () => MWindow.Tooltip(system.localization.L.Item.Raidboss.Desc(_item.Id), 0), U.Parent, U.Parent, 0, 0, 0, 0, null, 1, 1, 1, 1, null, false)[new IObj[] {
+							Txt.NormalMultilineEllipsis(system.localization.L.Item.Raidboss.Desc(_item.Id), U.Parent, U.Parent)}]}]}],
 				WinBlock.Spacer(8),
 				X.HDiv(U.Parent, null, 2, 0, 0, 0, 0, null, 1, null)[new IObj[] {
-					T.AccentLeft(system.localization.L.Wnd.Raid.Rating.Place, 132),
-					T.AccentLeft(system.localization.L.Wnd.Raid.Reward, 248),
-					T.AccentCenter(system.localization.L.Wnd.Raid.Changetoget)}],
+					Txt.AccentLeft(system.localization.L.Wnd.Raid.Rating.Place, 132),
+					Txt.AccentLeft(system.localization.L.Wnd.Raid.Reward, 248),
+					Txt.AccentCenter(system.localization.L.Wnd.Raid.Changetoget)}],
 				WinBlock.Spacer(12),
-				((IObj)X.ScrollBox(U.Parent, U.Parent, Anchor.MiddleTop))[new IObj[] {
+				X.ScrollBox(U.Parent, U.Parent, Anchor.MiddleTop)[new IObj[] {
 					X.VDiv(U.Parent, null, 0, 0, 0, 0, 0, null, 1, 1, 1, null)[
 						_item.LibItem.RewardsByPlace.Select<library.root.raidBossRewardsByPlace.RaidRewardByPlace, IObj>(RewardRow).ToArray()]}]}];
 		}
@@ -156,16 +155,16 @@ namespace ui.layout.windows.raid
 			} else if (min == 3) {
 				place = X.Img("ui.pvp.bronze", null, null, 0, 1);
 			} else if (min == max) {
-				place = T.Accent((system.localization.L)min);
+				place = Txt.Accent((system.localization.L)min);
 			} else if (max > 999) {
-				place = T.Accent(system.localization.L.Fixed(min + "+"));
+				place = Txt.Accent(system.localization.L.Fixed(min + "+"));
 			} else {
-				place = T.Accent(system.localization.L.Fixed(min + "-" + max));
+				place = Txt.Accent(system.localization.L.Fixed(min + "-" + max));
 			}
 			
 			// Reward rows alternate backgrounds by list index, starting with the even index.
 			// Leaderboard rows alternate by place instead.
-			return ((IObj)X.ImgSliced(ix % 2 == 0 ? "ui.rating.back" : "ui.shade.white00", U.Parent, 72, 0, 0, 0, 0, null, 1, 1, 1, null))[new IObj[] {
+			return X.ImgSliced(ix % 2 == 0 ? "ui.rating.back" : "ui.shade.white00", U.Parent, 72, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 				X.HDiv(U.Parent, null, 0, 0, 0, 0, 0, null, 1, null)[new IObj[] {
 					X.DivFixed(80, null, Anchor.LeftMiddle, 0, 0, 0, 0, 0, 0, 1, 1, null)[new IObj[] {place}],
 					X.VDivFixed(200, null, 0, 0, 6, 6, 4, Anchor.LeftMiddle, 122, 0, null, 1, null)[
@@ -173,7 +172,7 @@ namespace ui.layout.windows.raid
 							X.HDiv(U.Parent, null, 40, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
 								X.DivFixed(40, null, Anchor.LeftMiddle, 0, 0, 0, 0, 0, 0, 1, 1, null)[new IObj[] {
 									X.Img(state.GameState.OfTypeId(r.TypeId).AssetKey(state.assetkey.AssetSize.Tiny), null, null, 0, 1)}],
-								T.Accent((system.localization.L)r.Amount)}]).ToArray()],
+								Txt.Accent((system.localization.L)r.Amount)}]).ToArray()],
 					X.DivFixed(0, null, Anchor.LeftMiddle, 512, 0, 0, 0, 0, 0, 1, 1, null)[new IObj[] {
 						Frame.Small(entry.AssetKey)}]}]}];
 		}
@@ -196,27 +195,27 @@ namespace ui.layout.windows.raid
 					PeriodButton(periodIndex, ratingData, myPlace, myScore, 1, system.localization.L.Wnd.Raid.Rating.Yesterday),
 					PeriodButton(periodIndex, ratingData, myPlace, myScore, 2, system.localization.L.Wnd.Raid.Rating.AllTime)}],
 				X.HDiv(U.Parent, U.Content, 2, 2, 8, 12, 0, null, 1, null)[new IObj[] {
-					T.AccentLeft(system.localization.L.Wnd.Raid.Rating.Place, 158),
-					T.AccentLeft(system.localization.L.Wnd.Raid.Rating.Name, 200),
-					T.AccentRight(system.localization.L.Wnd.Raid.Rating.Kills)}],
-				((IObj)X.ScrollBox(U.Parent, U.Parent, Anchor.MiddleTop))[new IObj[] {
+					Txt.AccentLeft(system.localization.L.Wnd.Raid.Rating.Place, 158),
+					Txt.AccentLeft(system.localization.L.Wnd.Raid.Rating.Name, 200),
+					Txt.AccentRight(system.localization.L.Wnd.Raid.Rating.Kills)}],
+				X.ScrollBox(U.Parent, U.Parent, Anchor.MiddleTop)[new IObj[] {
 					X.VDiv(U.Parent, U.Content, 0, 0, 0, 0, 0, null, 1, 1, 1, null)[ratingData.Repeat(RatingRow)]}],
 				WinBlock.Spacer(12),
 				X.Div(U.Parent, 88, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 					Area.Light(myPlace.Map(v => v != -1), U.Parent, 88)[new IObj[] {
 						X.VDiv(myPlace.Map(v => v > 0), U.Parent, null, 0, 0, 0, 0, 8, null, 1, 1, 1, null)[new IObj[] {
-							T.Accent(system.localization.L.Wnd.Raid.Rating.You),
+							Txt.Accent(system.localization.L.Wnd.Raid.Rating.You),
 							X.HDiv(632, 28, 0, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
-								T.AccentRight(myPlace.CastToT(), 46),
+								Txt.AccentRight(myPlace.CastToT(), 46),
 								WinBlock.Spacer(6),
 								X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 									state.GameState.ClanState.Crest.Get() == -1 ? null : CrestUtils.Tiny(state.GameState.ClanState.Crest.Get())}],
 								X.Img("ui.marker.star", null, null, 0, 1), WinBlock.Spacer(4), 
-								T.AccentLeft((system.localization.L)state.utils.Pm.Level.NumValue.Get(), 52),
-								T.AccentLeftEllipsis(system.localization.L.Fixed(state.GameState.Name.Get()), 340),
-								T.AccentRight(myScore.CastToT(), 118)}]}],
+								Txt.AccentLeft((system.localization.L)state.utils.Pm.Level.NumValue.Get(), 52),
+								Txt.AccentLeftEllipsis(system.localization.L.Fixed(state.GameState.Name.Get()), 340),
+								Txt.AccentRight(myScore.CastToT(), 118)}]}],
 						X.Div(myPlace.Map(v => v == 0), null, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
-							T.Accent(system.localization.L.Wnd.Raid.Rating.Not)}]}]}]}];
+							Txt.Accent(system.localization.L.Wnd.Raid.Rating.Not)}]}]}]}];
 		}
 
 		/// <summary>
@@ -225,33 +224,33 @@ namespace ui.layout.windows.raid
 		/// </summary>
 		private static IObj RatingRow(journal.RatingRow row) {
 			if (row.Me) {
-				return ((IObj)X.ImgSliced("ui.rating.you", U.Parent, U.Content, 0, 0, 0, 0, null, 1, 1, 1, null))[new IObj[] {
+				return X.ImgSliced("ui.rating.you", U.Parent, U.Content, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 					X.HDiv(632, 32, 0, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
-						T.AhoyAccentRight((system.localization.L)row.Place, 46),
+						Txt.AhoyAccentRight((system.localization.L)row.Place, 46),
 						WinBlock.Spacer(6),
 						X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {row.Crest == -1 ? null : CrestUtils.Tiny(row.Crest)}],
 						X.Img("ui.rating.lightstar", null, null, 0, 1), WinBlock.Spacer(4), 
-						T.AhoyAccentLeft((system.localization.L)row.Level, 52),
-						T.AhoyAccentLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
-						T.AhoyAccentRight((system.localization.L)row.Score, 118)}]}];
+						Txt.AhoyAccentLeft((system.localization.L)row.Level, 52),
+						Txt.AhoyAccentLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
+						Txt.AhoyAccentRight((system.localization.L)row.Score, 118)}]}];
 			}
-			return ((IObj)X.ImgSliced(row.Place % 2 == 1 ? "ui.rating.back" : "ui.shade.white00", U.Parent, U.Content, 0, 0, 0, 0, null, 1, 1, 1, null))[new IObj[] {
+			return X.ImgSliced(row.Place % 2 == 1 ? "ui.rating.back" : "ui.shade.white00", U.Parent, U.Content, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {
 				X.HDiv(632, 32, 0, 0, 0, 0, 0, Anchor.LeftMiddle, 1, null)[new IObj[] {
-					T.NormalRight((system.localization.L)row.Place, 46),
+					Txt.NormalRight((system.localization.L)row.Place, 46),
 					WinBlock.Spacer(6),
 					X.Div(42, null, 0, 0, 0, 0, null, 1, 1, 1, null)[new IObj[] {row.Crest == -1 ? null : CrestUtils.Tiny(row.Crest)}],
 					X.Img("ui.marker.star", null, null, 0, 1), WinBlock.Spacer(4), 
-					T.NormalLeft((system.localization.L)row.Level, 52),
-					T.NormalLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
-					T.NormalRight((system.localization.L)row.Score, 118)}]}];
+					Txt.NormalLeft((system.localization.L)row.Level, 52),
+					Txt.NormalLeftEllipsis(system.localization.L.Fixed(row.Name), 340),
+					Txt.NormalRight((system.localization.L)row.Score, 118)}]}];
 		}
 
 		private IObj PeriodButton(AVar<int> periodIndex, AVar<List<journal.RatingRow>> ratingData, AVar<int> myPlace,
 			AVar<int> myScore, int periodIx, system.localization.L title) {
 			// Clicking a period always sends a new request, even if that period is already
 			// selected.
-			return ((IObj)X.Btn("ui.rating.period", () => UpdateRating(periodIndex, ratingData, myPlace, myScore, periodIx), null, null, 0, 36, 0, 0, null, 1, "[Btn]", 1, false))[new IObj[] {
-				T.Tab(title),
+			return X.Btn("ui.rating.period", () => UpdateRating(periodIndex, ratingData, myPlace, myScore, periodIx), null, null, 0, 36, 0, 0, null, 1, "[Btn]", 1, false)[new IObj[] {
+				Txt.Tab(title),
 				X.ImgFixed("ui.rating.greenlight", periodIndex.Map(v => v == periodIx), null, null, 0, 0, 0, 0, Anchor.RightMiddle, null, 10, 0, 1, 1, 0, 1, null)}];
 		}
 
