@@ -7,7 +7,6 @@ using ui.x.support;
 using ui.x.prop;
 using system.sound;
 using system.localization;
-using ui.x.support;
 
 namespace coregame.renderer
 {
