@@ -67,6 +67,8 @@ namespace Game.Tests.battle
             // Held on past the tile, the joystick tries the edge once more.
             Assert.Equal(new[] {"B", "B", "R", "R", "U"}, SentMoves());
             Assert.Contains("T_WND_TITLE_AHOY_VICTORY", UiScene.Texts());
+            // The press was held as the battle ended: no stick shows under the victory.
+            Assert.Equal(0, UiScene.Drawn("coregame.stick.base"));
             Assert.Equal(1, mission.NumValue.Get());
             Assert.Equal(gold + 150, Pm.Gold.NumValue.Get());
             UiScene.Tap("T_BTN_OK");

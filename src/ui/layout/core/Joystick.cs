@@ -18,9 +18,12 @@ namespace ui.layout.core {
 
     public static void Stop() {
       Ticker.OnTick -= Listen;
-      // A press held when the battle ends is forgotten, so the next battle does not start with it.
+      // A press held when the battle ends is forgotten and its stick hidden, so the next battle does
+      // not start with it.
       _touched = false;
       CurrentInput = null;
+      _stick.Hide();
+      _stick = null;
     }
 
     public static PlayerInput CurrentInput { get; private set; }
@@ -29,6 +32,8 @@ namespace ui.layout.core {
     static bool _touched;
 
     static void Listen() {
+      // Stopped earlier in the same tick, the ticker still calls Listen once: no press counts then.
+      if (_stick == null) return;
       if (!_touched && Input.GetMouseButton(0)) {
         _touched = true;
         _touchOrigin = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
