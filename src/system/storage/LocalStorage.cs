@@ -16,6 +16,7 @@ namespace system.storage {
     /// </summary>
     public static class LocalStorage {
         private static readonly string FilePath = Application.persistentDataPath + "/storage.json";
+        private static string _written;
 
         public static readonly AVar<string> Language = new AVar<string>("en");
 
@@ -73,7 +74,7 @@ namespace system.storage {
 
         static LocalStorage() {
             if (File.Exists(FilePath)) {
-                var kept = JSON.Parse(File.ReadAllText(FilePath));
+                var kept = JSON.Parse(_written = File.ReadAllText(FilePath));
                 Language.Set(kept["language"]);
                 Music.Set(kept["music"]);
                 Sound.Set(kept["sound"]);
@@ -105,7 +106,7 @@ namespace system.storage {
         }
 
         private static void Write() {
-            File.WriteAllText(FilePath, new JSONObject {
+            var text = new JSONObject {
                 {"language", Language.Get()},
                 {"music", Music.Get()},
                 {"sound", Sound.Get()},
@@ -115,7 +116,10 @@ namespace system.storage {
                 {"questsSeen", JsonList(_notNewQuests, id => id)},
                 {"promoShow", JsonList(_promoShow, show => new JSONObject {{"typeId", show.Key}, {"day", show.Value.First}, {"times", show.Value.Second}})},
                 {"journal", JsonList(_journal, entry => new JSONObject {{"id", entry.First}, {"date", entry.Second}})}
-            }.ToString());
+            }.ToString();
+            // The first pass after the start hands each setting's value back: only a change is written.
+            if (text != _written)
+                File.WriteAllText(FilePath, _written = text);
         }
     }
 }
