@@ -72,7 +72,7 @@ namespace ui.layout.windows.raid {
 		}
 
 		IObj HeroFrame(SHero hero) {
-			return X.Btn("ui.frame.metal", () => { if (!Full.Get() || hero.TempTeamMark.Get()) ToggleHero(hero); })[
+			return X.Btn("ui.frame.metal", () => ToggleHero(hero))[
 				X.Img(hero.AssetKey(AssetSize.Normal)),
 				X.ImgFixed("ui.marker.check", hero.TempTeamMark, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 0, 0, 1, 1, 0, 2),
 				X.ImgSlicedFixed("village.level_bar", 128, null, 0, 0, 0, 0, Anchor.MiddleBottom, 0, 4, 1, 1, 2)[
@@ -89,10 +89,12 @@ namespace ui.layout.windows.raid {
 
 		/// <summary>
 		/// The list is mutated in place and set again so that listeners on Team, such as Full,
-		/// recompute. The mark is flipped last to mirror the list.
+		/// recompute. The mark is flipped last to mirror the list. A full team takes no one more,
+		/// whether the portrait or the add button is tapped.
 		/// </summary>
 		void ToggleHero(SHero hero) {
 			var visible = hero.TempTeamMark.Get();
+			if (!visible && Full.Get()) return;
 			var t = Team.Get();
 			if (visible) {
 				t.Remove(hero.TypeId);
